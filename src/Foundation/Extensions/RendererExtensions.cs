@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Classes.Foundation.Extensions
+{
+    public static class RendererExtensions
+    {
+        public static void AlignToCameraViewRect(this Renderer renderer, Camera camera)
+        {
+        }
+    }
+}

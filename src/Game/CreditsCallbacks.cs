@@ -1,0 +1,67 @@
+using Assets.Classes.Game.External;
+using Assets.Classes.Core;
+using Assets.Classes.Core.Localization;
+using Assets.Classes.Core.Open_Social;
+using DarkArtsStudios;
+using DarkArtsStudios.ScreenshotCreator;
+using DG.Tweening;
+using SmartLocalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Classes.Game
+{
+    /// <summary>
+    /// Button callbacks for the credits screen; each forwards to the shared Social singleton, which
+    /// picks the native app or the browser.
+    /// </summary>
+    public class CreditsCallbacks : MonoBehaviour
+    {
+        public void DeveloperTwitter()
+        {
+            SingletonEntity<External.Social>.Instance.FollowDeveloper();
+        }
+
+        /// <summary>
+        /// Opens the Android mail composer with a fixed recipient and subject and an empty body.
+        /// </summary>
+        public void DeveloperMail()
+        {
+            AndroidSocialGate.SendMail("Contact", string.Empty, "My E-mail Subject", "contact@developer.example", null);
+        }
+
+        public void PublisherTwitter()
+        {
+            SingletonEntity<External.Social>.Instance.FollowPublisher();
+        }
+
+        public void PublisherFacebook()
+        {
+            SingletonEntity<External.Social>.Instance.LikePublisher();
+        }
+
+        public void PublisherYoutube()
+        {
+            SingletonEntity<External.Social>.Instance.WatchPublisher();
+        }
+
+        /// <summary>
+        /// Twitter, Facebook and YouTube entries route through Social so that the app-or-browser
+        /// choice stays in one place.
+        /// </summary>
+        public void SorryBroTwitter()
+        {
+            SingletonEntity<External.Social>.Instance.FollowSorryBro();
+        }
+
+        public void SorryBroFacebook()
+        {
+            SingletonEntity<External.Social>.Instance.LikeSorryBro();
+        }
+
+        public void SorryBroYoutube()
+        {
+            SingletonEntity<External.Social>.Instance.WatchSorryBro();
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using Assets.Classes.Core;
+using Assets.Classes.Game.Sound;
+using UnityEngine;
+
+namespace Assets.Classes.Game.External
+{
+    /// <summary>
+    /// Requests the promo interstitial unless NoAds was bought, and pauses time and sound while it
+    /// is on screen.
+    /// </summary>
+    public class CrossPromotion : SingletonEntity<CrossPromotion>
+    {
+        public void ShowCrossPromotion()
+        {
+            if (SingletonEntity<NoAds>.Instance.IsNoAdsPurchased == false)
+            {
+                TelbetorPromo.RequestTelbetorPromo();
+            }
+        }
+
+
+        private bool wasMuted;
+
+
+        public void InterstitielDidLoad(string fuckload)
+        {
+            // Freezes gameplay while the promo interstitial is on screen.
+            Time.timeScale = 0f;
+
+            if (SingletonEntity<SoundManager>.Instance.IsMuted == false)
+            {
+
+                // Set only when this class mutes the sound, so that closing restores it only in
+                // that case.
+                wasMuted = true;
+                SingletonEntity<SoundManager>.Instance.SwitchMuted();
+            }
+        }
+
+        public void InterstitielDidClose(string fuckload)
+        {
+            Time.timeScale = 1.0f;
+
+            if (wasMuted)
+            {
+                // The flag is never cleared, so after the first mute every later close toggles the
+                // sound.
+                SingletonEntity<SoundManager>.Instance.SwitchMuted();
+            }
+        }
+    }
+}

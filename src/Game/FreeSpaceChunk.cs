@@ -1,0 +1,21 @@
+using Assets.Classes.Core.States;
+using UnityEngine;
+
+namespace Assets.Classes.Game
+{
+    /// <summary>
+    /// Notifies gameplay that a free-space chunk appeared, but only while the Gameplay state is
+    /// enabled.
+    /// </summary>
+    public class FreeSpaceChunk : MonoBehaviour
+    {
+        private void Awake()
+        {
+            if (GameState<Gameplay>.Instance.IsEnabled)
+            {
+            // Expects a Chunk on the same GameObject; GetComponent returns null otherwise.
+            GameState<Gameplay>.Instance.OnFreeSpaceChunkSpawned(GetComponent<Chunk>());
+            }
+        }
+    }
+}

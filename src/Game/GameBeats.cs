@@ -1,0 +1,55 @@
+using Assets.Classes.Core;
+using Assets.Classes.Core.Events;
+
+namespace Assets.Classes.Game {
+    public class GameBeats : SingletonEntity<GameBeats> {
+        public const string BeatEventName = "Beat";
+        public float BeatsPerMinute;
+        private float lastBeatTime;
+
+        public float BeatInTime;
+        public float BeatOutTime;
+
+        /// <summary>
+        /// Example: 120 BPM gives 0.5 s between beats; zero BPM gives infinity, so no beat fires
+        /// after the one from EnabledBeats.
+        /// </summary>
+        public float BeatsIntervalInSeconds {
+            get { return 60.0f / BeatsPerMinute; }
+        }
+
+        public bool IsBeatsEnabled { get; private set; }
+
+        public void EnabledBeats() {
+            IsBeatsEnabled = true;
+            // Broadcasts the first beat immediately instead of waiting a full interval.
+            ReportBeat();
+            lastBeatTime = 0;
+        }
+
+        public void DisableBeats() {
+            IsBeatsEnabled = false;
+            lastBeatTime = 0;
+        }
+
+        private void ReportBeat() {
+            GameMessenger.Broadcast(BeatEventName);
+        }
+
+        private void UpdateBeats() {
+            if (IsBeatsEnabled) {
+                lastBeatTime += UnityEngine.Time.deltaTime;
+                if (lastBeatTime > BeatsIntervalInSeconds) {
+                    ReportBeat();
+                    // Resetting to zero drops the overshoot past the interval, so beats drift
+                    // slightly later on long frames.
+                    lastBeatTime = 0;
+                }
+            }
+        }
+
+        void Update() {
+            UpdateBeats();
+        }
+    }
+}

@@ -1,0 +1,773 @@
+namespace Assets.Classes.Game
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Assets.Classes.Core;
+    using Assets.Classes.Core.Effects;
+    using Assets.Classes.Core.Effects.Screenshake;
+    using Assets.Classes.Core.Events;
+    using Assets.Classes.Core.States;
+    using Assets.Classes.Foundation.Extensions;
+    using Assets.Classes.Game.Sound;
+    using Assets.Classes.Game.Sound.Spectrum;
+    using UnityEngine;
+    using UnityEngine.UI;
+    using SmartLocalization;
+
+    /// <summary>
+    /// Game state for a run. It chains chunks to the right, tracks the player's chunk and island
+    /// colour, scores on beats and handles death.
+    /// </summary>
+    public class Gameplay : GameState<Gameplay>
+    {
+        public const string StartMovingEN = "StartMoving";
+        public const string CollisionWithObstacleEN = "CollWithAsd";
+        public const string ObstacleTag = "Obstacle";
+        public const string PlayerTay = "Player";
+        public const string BackgroundTag = "Background";
+        public const string BackgroundIslandTag = "BackgroundIsland";
+        public const string ChunkElementLayer = "ChunkElement";
+        public const string DiamondTag = "Diamond";
+
+        /// <summary>
+        /// Pulls the first chunk left of the viewport's left edge by this many units.
+        /// </summary>
+        private const float chunkOffset = 19.3f;
+        
+        private const string ContinueDbKey = "ContinueManagement";
+        
+        public Diamond DiamondPrefab;
+
+        public Chunk FreeSpaceChunk;
+        
+        public Chunk FirstImpressionChunkPrefab;
+        
+        public Chunk ChunkToTestPrefab;
+
+        public Chunk ContinueChunkPrefab;
+
+        public List<Chunk> ChunksPrefabs;
+
+        public List<Chunk> ChunksToTestPrefabs;
+        
+        public bool IsFirstImpressionAlways;
+        
+        private bool isFirstImpressionChunkWasSpawned;
+
+        public Chunk PlayerChunk;
+
+        private Chunk lastPlayerChunk;
+
+        private List<GameObject> currentPlayerIslands;
+        
+        public int ContinuesPerDay;
+        
+        public bool ResetContinuesEveryPlay;
+        
+        public bool IsContinueLimitDisabled;
+
+        public GameObject BlackBottom;
+
+        private float currentRunTime;
+        
+        public float ScoreIncrementPerSecond;
+
+        private float lastCollisionWithDiamondTime = -1f;
+        
+        public void OnPauseClick()
+        {
+            SoundManager.Instance.PlayUIInputSfx();
+        }
+        
+        public enum GameplayContext
+        {
+            NewRun,
+            ContinueRun
+        }
+
+        public enum GameplayTranslationSource
+        {
+            MainMenu,
+            Gameover,
+            Skins
+        }
+
+        public GameplayTranslationSource CurrentContext { get; private set; }
+        
+        /// <summary>
+        /// A null model means the run started from the main menu. Otherwise the model must box an
+        /// int or this enum, or unboxing throws InvalidCastException.
+        /// </summary>
+        void FetchContextFromModel(object model)
+        {
+            if (model == null)
+            {
+                CurrentContext = GameplayTranslationSource.MainMenu;
+            }
+            else
+            {
+                CurrentContext = (GameplayTranslationSource) (int) model;
+            }
+        }
+
+        public bool ShouldSpawnFirstImpressionChunk
+        {
+            get { return GameSessions.IsFirstSession && !ActiveChunks.Any(); }
+        }
+
+        public bool ShouldSpawnNextChunk
+        {
+            get
+            {
+                // Refresh the viewport so the check uses the camera's current position.
+                GameCamera.Instance.InvalidateViewport();
+                // Last() throws on an empty list. A new chunk is spawned once the viewport's right
+                // edge passes the last chunk's transform x.
+                return IsEnabled && GameCamera.Instance.Viewport.xMax > ActiveChunks.Last().transform.position.x;
+            }
+        }
+
+        public bool ShouldDestroyChunk(Chunk chunk)
+        {
+            GameCamera.Instance.InvalidateViewport();
+            var viewport = GameCamera.Instance.Viewport;
+            // A chunk is destroyed only once it lies entirely left of the viewport.
+            return viewport.xMin > chunk.WorldRect.xMax;
+        }
+
+        public List<Chunk> ActiveChunks { get; private set; }
+
+        private Chunk GetRandomChunkPrefab()
+        {
+            var instance = ChunksPrefabs.NonRecurringRandom();
+            return instance;
+        }
+
+        /// <summary>
+        /// Priority: an empty list gives FreeSpaceChunk. Then the first-impression chunk comes
+        /// once, only right after a FreeSpaceChunk. Then queued test chunks, then the fixed test
+        /// chunk, then a random prefab.
+        /// </summary>
+        private Chunk GetNextChunkPrefab()
+        {
+            InitializeChunksIfNeeded();
+
+            if (!ActiveChunks.Any())
+            {
+                return FreeSpaceChunk;
+            }
+            
+
+            var lastChunk = ActiveChunks.LastOrDefault();
+
+            if (GameSessions.IsFirstSession || IsFirstImpressionAlways)
+            {
+                if (!isFirstImpressionChunkWasSpawned &&
+                    lastChunk != null &&
+                    lastChunk.GetComponent<FreeSpaceChunk>() != null)
+                {
+                    isFirstImpressionChunkWasSpawned = true;
+                    return FirstImpressionChunkPrefab;
+                }
+            }
+
+            if (ChunkToTestPrefab != null || ChunksToTestPrefabs.Any())
+            {
+                if (ChunksToTestPrefabs.Any())
+                {
+                    var firstChunkToTest = ChunksToTestPrefabs.FirstOrDefault();
+                    // Each queued test chunk is spawned once, in list order. After the queue
+                    // empties, ChunkToTestPrefab is returned on every call if it is set, otherwise
+                    // chunks are random.
+                    ChunksToTestPrefabs.Remove(firstChunkToTest);
+                    
+                    return firstChunkToTest;
+                }
+
+                return ChunkToTestPrefab;
+            }
+
+            return GetRandomChunkPrefab();
+        }
+
+        private Chunk CreateChunkInstance(Chunk chunkPrefab)
+        {
+            if (chunkPrefab == null)
+            {
+                Debug.LogWarning("chunkPrefab = null");
+                return null;
+            }
+
+            var instance = Instantiate(chunkPrefab);
+            // Keeps the prefab name without Unity's "(Clone)" suffix, so LastDieChunk reports the
+            // prefab name.
+            instance.gameObject.name = chunkPrefab.name;
+            return instance;
+        }
+
+        private void SpawnChunkInstance(Chunk chunkPrefab)
+        {
+            InitializeChunksIfNeeded();
+
+            var instance = CreateChunkInstance(chunkPrefab);
+            // Must run before Add, because positioning anchors on the current last chunk in the
+            // list.
+            PositionateChunkInstance(instance);
+            ActiveChunks.Add(instance);
+        }
+
+        private void SpawnNextChunkInstance()
+        {
+            SpawnChunkInstance(GetNextChunkPrefab());
+        }
+
+        private void SpawnContinueChunkInstance()
+        {
+            SpawnChunkInstance(ContinueChunkPrefab);
+        }
+
+        private void DestroyChunkInstance(Chunk instance)
+        {
+            InitializeChunksIfNeeded();
+
+            // Removed from the list at once, so spawning, destruction and player detection stop
+            // seeing the chunk while it is still being torn down.
+            ActiveChunks.Remove(instance);
+            instance.DestroyAsync();
+        }
+        
+        public void DestroyAllChunkInstances()
+        {
+            InitializeChunksIfNeeded();
+
+            foreach (var chunkInstance in ActiveChunks)
+            {
+                Destroy(chunkInstance.gameObject);
+            }
+
+            ActiveChunks.Clear();
+        }
+
+        public void DestroyAllChunkInstancesAsync()
+        {
+            StartCoroutine(DestroyAllChunkInstancesAsyncInternal());
+        }
+
+        public IEnumerator DestroyAllChunkInstancesAsyncInternal()
+        {
+            foreach (var chunkInstance in ActiveChunks)
+            {
+                chunkInstance.DestroyAsync();
+                yield return new WaitForEndOfFrame();
+                yield return new WaitForEndOfFrame();
+                yield return new WaitForEndOfFrame();
+            }
+
+            ActiveChunks.Clear();
+        }
+
+        private void PositionateChunkInstance(Chunk instance)
+        {
+            var lastChunk = ActiveChunks.LastOrDefault();
+
+            if (lastChunk == null)
+            {
+                GameCamera.Instance.InvalidateViewport();
+
+                
+                // The first chunk has nothing to follow. For example, viewport xMin -10 and Width
+                // 40 give x = -10 + 20 - 19.3 = -9.3, at the camera's height.
+                instance.Positionate(
+                    new Vector3(GameCamera.Instance.Viewport.xMin + instance.Width / 2.0f - chunkOffset,
+                        GameCamera.Instance.Camera.transform.position.y));
+            }
+            else
+            {
+                instance.PositionateAfter(lastChunk);
+            }
+        }
+
+        private void UpdateChunks()
+        {
+            // At most one spawn and one destruction per frame.
+            if (ShouldSpawnNextChunk)
+            {
+                SpawnNextChunkInstance();
+            }
+
+            var firstChunk = ActiveChunks.First();
+            if (firstChunk != null && ShouldDestroyChunk(firstChunk))
+            {
+                DestroyChunkInstance(firstChunk);
+            }
+        }
+
+        private void InitializeChunksIfNeeded()
+        {
+            if (ActiveChunks == null)
+            {
+                ActiveChunks = new List<Chunk>();
+            }
+        }
+        /// <summary>
+        /// Returns the first chunk whose x range strictly contains the header's x. Returns null on
+        /// an exact boundary or in a gap.
+        /// </summary>
+        public Chunk DetectPlayerChunk()
+        {
+            var playerX = SingletonEntity<Player>.Instance.GetHeaderPosition().x;
+            for (int index = 0; index < ActiveChunks.Count; index++)
+            {
+                var chunk = ActiveChunks[index];
+
+                if (chunk.WorldRect.xMin < playerX)
+                {
+                    if (playerX < chunk.WorldRect.xMax)
+                    {
+                        return chunk;
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Callbacks fire only on transitions to or from "no chunk". Passing straight from one
+        /// chunk into the next fires neither.
+        /// </summary>
+        private void UpdatePlayerChunk()
+        {
+            var playerChunk = DetectPlayerChunk();
+
+            if (playerChunk == null && lastPlayerChunk != null)
+            {
+                lastPlayerChunk.OnPlayerLeaveChunk();
+            }
+
+            else if (playerChunk != null && lastPlayerChunk == null)
+            {
+                playerChunk.OnPlayerEnterChunk();
+            }
+
+            lastPlayerChunk = playerChunk;
+        }
+
+        private void StartIslandDetection()
+        {
+            currentPlayerIslands = new List<GameObject>();
+        }
+
+        private void AddIslandToDetection(GameObject island)
+        {
+            currentPlayerIslands.Add(island);
+        }
+
+        private void RemoveIslandFromDetection(GameObject island)
+        {
+            currentPlayerIslands.Remove(island);
+        }
+
+        private bool IsIslandDetectionEmpty
+        {
+            get { return !currentPlayerIslands.Any(); }
+        }
+
+       
+
+        public void DisableContinueLimit()
+        {
+            IsContinueLimitDisabled = true;
+        }
+
+        public void EnableContinueLimit()
+        {
+            IsContinueLimitDisabled = false;
+        }
+
+        public int CurrentContinues { get; private set; }
+
+        /// <summary>
+        /// Stores "year.month.day_count" without zero padding, so the count is tied to the day it
+        /// was made.
+        /// </summary>
+        private void RegisterContinue()
+        {
+            CurrentContinues++;
+
+            var today = DateTime.Now;
+            var todayDateString = today.Year + "." + today.Month + "." + today.Day + "_" + CurrentContinues;
+            TelbetorGame.Instance.Database.SetString(ContinueDbKey, todayDateString);
+        }
+
+        /// <summary>
+        /// The count always starts at 0. A missing key returns early. A stored value not in
+        /// "Y.M.D_N" form throws while parsing.
+        /// </summary>
+        private void InitializeContinueManagement()
+        {
+            CurrentContinues = 0;
+
+          
+            if (!TelbetorGame.Instance.Database.ContainsKey(ContinueDbKey))
+            {
+                return;
+            }
+
+            var dateString = TelbetorGame.Instance.Database.GetString(ContinueDbKey);
+            var dayDateComponents = dateString.Split('_');
+            var dateComponents = dayDateComponents[0].Split('.');
+            var date = new DateTime(Convert.ToInt32(dateComponents[0]), Convert.ToInt32(dateComponents[1]),
+                Convert.ToInt32(dateComponents[2]));
+
+            var currentContinues = dayDateComponents[1];
+
+            var today = DateTime.Now;
+
+            if (date.Day != today.Day || date.Month != today.Month || date.Year != today.Year)
+            {
+                return;
+            }
+        }
+
+        public void EnableBlackBottom()
+        {
+        }
+
+        public void DisableBlackBottom()
+        {
+        }
+
+        /// <summary>
+        /// With an empty list, the first of these is FreeSpaceChunk, and in a first session the
+        /// second is the first-impression chunk.
+        /// </summary>
+        public void PreloadInitialChunks()
+        {
+            SpawnNextChunkInstance();
+            SpawnNextChunkInstance();
+            SpawnNextChunkInstance();
+        }
+
+        public string LastDieChunk { get; private set; }
+
+        public bool IsRunning { get; private set; }
+
+        private void UpdateRunTime()
+        {
+            currentRunTime += Time.deltaTime;
+        }
+
+        private void StartRun()
+        {
+            StartIslandDetection();
+
+            // The colour theme changes for every run except one entered straight from the main
+            // menu.
+            if (SingletonEntity<GameStates>.Instance.PreviousState != GameState<MainMenu>.Instance)
+                SingletonEntity<ColorThemes>.Instance.ChangeThemeToNextRandom(true);
+            
+            CurrentScore = 0.0f;
+            
+            SingletonEntity<GameBeats>.Instance.DisableBeats();
+            currentRunTime = 0.0f;
+
+            SingletonEntity<Player>.Instance.PrepareForRun();
+
+            // From Gameover or Skins, old chunks are dropped and a fresh FreeSpaceChunk starts the
+            // world. From the main menu the preloaded chunks stay, and a FreeSpaceChunk must exist
+            // in the scene.
+            if (CurrentContext != GameplayTranslationSource.MainMenu)
+            {
+                DestroyAllChunkInstances(); 
+                SpawnNextChunkInstance();
+            }
+            else
+            {
+                if (CurrentContext == GameplayTranslationSource.MainMenu)
+                    OnFreeSpaceChunkSpawned(FindObjectOfType<FreeSpaceChunk>().GetComponent<Chunk>());
+            }
+
+            SingletonEntity<Player>.Instance.ResetColor();
+            // Needs a scene object named "SetLine" with a MeshRenderer. It is looked up again on
+            // every run.
+            SingletonEntity<Player>.Instance.LineRenderer = GameObject.Find("SetLine").GetComponent<MeshRenderer>();
+        }
+
+        /// <summary>
+        /// Unlike StartRun, this does not reset CurrentScore, so the score carries over. The world
+        /// restarts from a single continue chunk.
+        /// </summary>
+        private void ContinueRun()
+        {
+            RegisterContinue();
+
+            StartIslandDetection();
+
+            SingletonEntity<Player>.Instance.PrepareForRun();
+
+            SingletonEntity<GameBeats>.Instance.DisableBeats();
+            currentRunTime = 0.0f;
+
+            DestroyAllChunkInstances();
+            SpawnContinueChunkInstance();
+
+            SingletonEntity<Player>.Instance.ResetColor();
+            SingletonEntity<Player>.Instance.LineRenderer = GameObject.Find("SetLine").GetComponent<MeshRenderer>();
+        }
+
+        private void OnPlayerCollisionEnterWithIsland(GameObject islandObject)
+        {
+            AddIslandToDetection(islandObject);
+            // The player takes the colour opposite to the island it touches.
+            var color = ColorTheme.Current.DetectOppositeColorOfBackfoundType(islandObject);
+            SingletonEntity<Player>.Instance.ChangeColor(
+                ColorTheme.Current.DetectOppositeColorOfBackfound(islandObject), color);
+        }
+
+        public bool IsHeaderAboveIsland()
+        {
+            // A zero direction makes RaycastAll a point query at the header's position.
+            var hits = Physics2D.RaycastAll(SingletonEntity<Player>.Instance.GetHeaderPosition(), Vector2.zero);
+
+            foreach (var hit in hits)
+            {
+                if (hit.collider.gameObject.CompareTag(BackgroundIslandTag))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void OnPlayerCollisionLeaveWithIsland(GameObject islandObject)
+        {
+            RemoveIslandFromDetection(islandObject);
+
+            // With overlapping islands, leaving one keeps the island colour while the header is
+            // still over another.
+            if (!IsHeaderAboveIsland())
+            {
+                SingletonEntity<Player>.Instance.ChangeColorToOppositeOfBackground();
+            }
+        }
+
+        private void OnPlayerCollisionWithObstacle(Player.JordanCollisionInfo c)
+        {
+            if (Godmode.IsEnabled)
+            {
+                return;
+            }
+
+            if (c != null && c.Collision != null)
+            {
+                SingletonEntity<Player>.Instance.FixObstacleCollision(c.Collision);
+            }
+            // The death marker goes at the first contact point, at the header's depth.
+            // Code-detected deaths have no collision and use the header's position.
+            Vector3 position;
+            if (c != null && c.Collision != null)
+            {
+                var point = c.Collision.contacts[0].point;
+                position = new Vector3(point.x, c.Collision.contacts[0].point.y,
+                    SingletonEntity<Player>.Instance.GetHeaderPosition().z);
+            }
+            else
+            {
+                position = SingletonEntity<Player>.Instance.GetHeaderPosition();
+            }
+
+            SingletonEntity<DeathPoint>.Instance.ShowAt(position);
+
+            StartCoroutine(OnPlayerCollisionWithObstacleInternal(c));
+        }
+
+        /// <summary>
+        /// IsRunning is cleared first. The score is finalized before the broadcast, so listeners
+        /// see the updated best. The 0.8 s wait lets the explosion play before GameOver.
+        /// </summary>
+        IEnumerator OnPlayerCollisionWithObstacleInternal(Player.JordanCollisionInfo c)
+        {
+            IsRunning = false;
+            // Invoked by name: renaming StopRecDelayed breaks this with no compile error.
+            Invoke("StopRecDelayed", 0.3f);
+
+            SingletonEntity<Player>.Instance.IsHeaderInMoving = false;
+            SingletonEntity<GameBeats>.Instance.DisableBeats();
+            SingletonEntity<ColorThemes>.Instance.StopSkinThemesLoop();
+            SingletonEntity<GameplayDiamonds>.Instance.Hide();
+            FinalizeScore();
+            LastDieChunk = DetectPlayerChunk().gameObject.name;
+            GameMessenger.Broadcast(CollisionWithObstacleEN);
+            GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.PlayExposionEffects();
+            yield return new WaitForSeconds(0.8f);
+            SingletonEntity<GameStates>.Instance.EnableState<GameOver>();
+            currentRunTime = 0.0f;
+        }
+
+        public void StopRecDelayed()
+        {
+            SingletonEntity<ShareGif>.Instance.StopRecIfNeeded();
+        }
+
+        private void OnPlayerCollisionWithDiamond(Player.JordanCollisionInfo c)
+        {
+            var diamond = c.Collider.gameObject.GetComponent<Diamond>();
+
+            // The same diamond can report several collisions before it disappears. This guard
+            // counts it only once.
+            if (diamond.IsDisposing)
+            {
+                return;
+            }
+
+            TelbetorGame.Instance.Diamonds++;
+            diamond.Dispose();
+        }
+
+        public void OnFreeSpaceChunkSpawned(Chunk chunk)
+        {
+            SingletonEntity<GameplayTips>.Instance.ShowBottomWithoutAnimation();
+            SingletonEntity<GameplayTips>.Instance.ShowPreviewWithoutAnimation(
+                SingletonEntity<Player>.Instance.GetHeaderPosition());
+            SingletonEntity<GameplayTips>.Instance.PlayFirstChunkFirstShow();
+        }
+
+        public void OnContinueChunkSpawned(Chunk chunk)
+        {
+            SingletonEntity<GameplayTips>.Instance.ShowBottomWithoutAnimation();
+        }
+
+        /// <summary>
+        /// Physics enters are routed by tag. A leave of any detection method matters only for
+        /// islands. A code-detected enter is always treated as death.
+        /// </summary>
+        public void OnJordanCollision(Player.JordanCollisionInfo collisionInfo)
+        {
+            var islandTag = BackgroundIslandTag;
+            if (collisionInfo.Type == Player.JordanCollisionInfo.CollisionType.Enter && collisionInfo.DetectionMethod == Player.JordanCollisionInfo.CollisionDetectionMethod.ByPhysics2D)
+            {
+                if (collisionInfo.Collider.gameObject.CompareTag(islandTag))
+                {
+                    OnPlayerCollisionEnterWithIsland(collisionInfo.Collider.gameObject);
+                }
+                else if (collisionInfo.Collider.gameObject.CompareTag(ObstacleTag))
+                {
+                    OnPlayerCollisionWithObstacle(collisionInfo);
+                }
+                else if (collisionInfo.Collider.gameObject.CompareTag(DiamondTag))
+                {
+                    OnPlayerCollisionWithDiamond(collisionInfo);
+                }
+            }
+            else if (collisionInfo.Type == Player.JordanCollisionInfo.CollisionType.Leave)
+            {
+                if (collisionInfo.Collider.gameObject.CompareTag(islandTag))
+                {
+                    OnPlayerCollisionLeaveWithIsland(collisionInfo.Collider.gameObject);
+                }
+            }
+            else if (collisionInfo.DetectionMethod == Player.JordanCollisionInfo.CollisionDetectionMethod.ByCode)
+            {
+                if (collisionInfo.Type == Player.JordanCollisionInfo.CollisionType.Enter)
+                {
+                    OnPlayerCollisionWithObstacle(null);
+                }
+            }
+        }
+
+        public void OnJordanStartMoving()
+        {
+            SingletonEntity<GameBeats>.Instance.EnabledBeats();
+            IsRunning = true;
+            GameMessenger.Broadcast(StartMovingEN);
+
+            SingletonEntity<GameplayTips>.Instance.HideBottomAnimated();
+            SingletonEntity<GameplayTips>.Instance.HidePreviewWithoutAnimation();
+            SingletonEntity<ShareGif>.Instance.StartRecIfNeeded();
+            SingletonEntity<ColorThemes>.Instance.StartSkinThemesLoop();
+        }
+
+        public int BestScore
+        {
+            get { return TelbetorGame.Instance.BestScore; }
+            set { TelbetorGame.Instance.BestScore = value; }
+        }
+
+        public float CurrentScore { get; private set; }
+
+        /// <summary>
+        /// One point per "Beat" message. Beats are off in StartRun and on in OnJordanStartMoving,
+        /// so the score grows only while moving.
+        /// </summary>
+        private void OnGameBeat()
+        {
+            CurrentScore += 1.0f;
+        }
+
+        private void InitializeScore()
+        {
+            GameMessenger.AddListener("Beat", OnGameBeat);
+        }
+
+        private void FinalizeScore()
+        {
+            // Counts every death as one game played.
+            TelbetorGame.Instance.GamesPlayed++;
+
+            if (CurrentScore > BestScore)
+            {
+                // The score only ever grows in whole steps, so the cast loses nothing. For
+                // example, 12.0 stores as 12.
+                BestScore = (int) CurrentScore;
+            }
+        }
+
+        private void UpdateScore()
+        {
+        }
+
+        private void Awake()
+        {
+            InitializeChunksIfNeeded();
+            InitializeContinueManagement();
+            InitializeScore();
+            GameMessenger.AddListener<Player.JordanCollisionInfo>("PlayerCollision", OnJordanCollision);
+        }
+
+        private void Start()
+        {
+        }
+
+        public override void OnGameStateEnter(object model)
+        {
+            // Must come first, because StartRun branches on CurrentContext.
+            FetchContextFromModel(model);
+            SingletonEntity<GameplayDiamonds>.Instance.Show();
+            GameCamera.Instance.ResetYOffset();
+
+            SingletonEntity<SpectrumManager>.Instance.EnableImageGeneratorWithPreset(
+                SpectrumGeneratorBase.SpectrumMeshGeneratorPreset.ForGameplay);
+            SingletonEntity<Borders>.Instance.Show();
+            StartRun();
+            EnableBlackBottom();
+        }
+
+        public override void OnGameStateUpdate()
+        {
+            // Chunks update before player detection, so detection sees this frame's spawns and
+            // removals.
+            UpdateChunks();
+            UpdateScore();
+            UpdatePlayerChunk();
+            UpdateRunTime();
+        }
+
+        public override void OnGameStateLeave()
+        {
+            DisableBlackBottom();
+        }
+    }
+}

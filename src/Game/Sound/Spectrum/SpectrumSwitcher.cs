@@ -1,0 +1,16 @@
+ using Assets.Classes.Core;
+ 
+ namespace Assets.Classes.Game.Sound.Spectrum
+ {
+     public class SpectrumSwitcher : SingletonEntity<SpectrumSwitcher>
+     {
+         /// <summary>
+         /// Renderers read the flag only in Start and OnDestroy.
+         /// </summary>
+         public void Switch()
+         {
+             SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported =
+               !SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported;
+         }
+     }
+ }

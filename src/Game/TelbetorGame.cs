@@ -1,0 +1,43 @@
+using Assets.Classes.Core;
+using UnityEngine;
+
+namespace Assets.Classes.Game
+{
+    public class TelbetorGame : RoseGame
+    {
+        public static TelbetorGame Instance
+        {
+            get { return SingletonEntity<RoseGame>.Instance as TelbetorGame; }
+        }
+
+        /// <summary>
+        /// Each stat reads and writes straight through Database under a fixed key, so renaming a
+        /// key orphans the value already stored on the device.
+        /// </summary>
+        public int BestScore
+        {
+            get { return Database.GetInt("BestScore"); }
+            set { Database.SetInt("BestScore", value); }
+        }
+
+        public int GamesPlayed
+        {
+            get { return Database.GetInt("GamesPlayed"); }
+            set { Database.SetInt("GamesPlayed", value); }
+        }
+
+        public int Diamonds
+        {
+            get { return Database.GetInt("Diamonds"); }
+            set { Database.SetInt("Diamonds", value); }
+        }
+
+        /// <summary>
+        /// Only defers to the base class; kept as the hook for game-specific startup.
+        /// </summary>
+        protected override void OnGameDidInitialized()
+        {
+            base.OnGameDidInitialized();
+        }
+    }
+}
