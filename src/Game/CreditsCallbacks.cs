@@ -1,9 +1,5 @@
 using Assets.Classes.Game.External;
 using Assets.Classes.Core;
-using Assets.Classes.Core.Localization;
-using Assets.Classes.Core.Open_Social;
-using DarkArtsStudios;
-using DarkArtsStudios.ScreenshotCreator;
 using DG.Tweening;
 using SmartLocalization;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using System.Collections;
 using Assets.Classes.Core;
-using Assets.Classes.Foundation;
 using Assets.Classes.Foundation.Extensions;
-using Assets.Classes.Game.Plugins.___TweenPlugin;
-using DarkArtsStudios.SpriteMask;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using Assets.Classes.Core.Animations;
 using Assets.Classes.Core.States;
 using DG.Tweening;
 using Assets.Classes.Game.Skins;
@@ -227,6 +226,7 @@ namespace Assets.Classes.Game
         /// </summary>
         public void OnSoundClick()
         {
+            SingletonEntity<SoundManager>.Instance.SwitchMuted();
         }
 
         /// <summary>
@@ -289,6 +289,7 @@ namespace Assets.Classes.Game
             SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
 
             SingletonEntity<Telemetry>.Instance.SendLeaderboardOpen();
+            SingletonEntity<Leaderboard>.Instance.Show();
         }
 
         /// <summary>
@@ -672,6 +673,7 @@ namespace Assets.Classes.Game
         }
         void InitializeNoAdsButton()
         {
+            GameMessenger.AddListener(Ads.NoAdsPurchasedEventName, OnNoAdsPurchased);
         }
         public void PrepareNoAdsButton()
         {

@@ -6,7 +6,6 @@ namespace Assets.Classes.Game
     using System.Linq;
     using Assets.Classes.Core;
     using Assets.Classes.Core.Effects;
-    using Assets.Classes.Core.Effects.Screenshake;
     using Assets.Classes.Core.Events;
     using Assets.Classes.Core.States;
     using Assets.Classes.Foundation.Extensions;

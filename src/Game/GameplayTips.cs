@@ -1,6 +1,7 @@
 namespace Assets.Classes.Game
 {
     using Assets.Classes.Core;
+    using Assets.Classes.Core.States;
     using Assets.Classes.Game.Sound.Spectrum.Images;
     using DG.Tweening;
     using UnityEngine;

@@ -4,7 +4,6 @@ using Assets.Classes.Core.Events;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game.External;
 using Assets.Classes.Game.Sound.Spectrum;
-using Assets.Classes.Game.Tiles;
 using DG.Tweening;
 using SmartLocalization;
 using UnityEngine;
@@ -17,6 +16,7 @@ namespace Assets.Classes.Game
     /// Main menu game state: plays its intro once loading ends, accepts one play tap, then hands
     /// over to Gameplay.
     /// </summary>
+    [EntryState]
     public class MainMenu : GameState<MainMenu>
     {
         public Animator Animator;
@@ -158,6 +158,7 @@ namespace Assets.Classes.Game
             Animator.Play(clipName);
 
             StartEffects();
+            StartThemeChangeLoop();
         }
 
         public void ShowCrossPromotion()

@@ -24,8 +24,13 @@ namespace Assets.Classes.Game
 
         public int GetDigitFromNumber(int number, int digitIndex)
         {
-            // Always returns 0 here, so the -1 branch below is never taken.
-            return 0;
+            // Index 0 is the units digit; an index past the number's last digit gives -1.
+            var digits = number.ToString(CultureInfo.InvariantCulture);
+            if (digitIndex >= digits.Length)
+            {
+                return -1;
+            }
+            return digits[digits.Length - 1 - digitIndex] - '0';
         }
 
         private void Update()

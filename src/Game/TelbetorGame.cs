@@ -33,11 +33,12 @@ namespace Assets.Classes.Game
         }
 
         /// <summary>
-        /// Only defers to the base class; kept as the hook for game-specific startup.
+        /// Applies the startup speed preset once the scene is awake.
         /// </summary>
         protected override void OnGameDidInitialized()
         {
             base.OnGameDidInitialized();
+            DevTools.SpeedPreset.InitializeAllPresets();
         }
     }
 }

@@ -9,9 +9,9 @@ namespace Assets.Classes.Foundation.Classes
     /// </summary>
     public struct Circle : ISizeInBytes
     {
-        public static Sphere One
+        public static Circle One
         {
-            get { return new Sphere(Vector2.zero, 1); }
+            get { return new Circle(Vector2.zero, 1); }
         }
 
         private readonly Vector2 _center;

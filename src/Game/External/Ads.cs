@@ -111,10 +111,12 @@ namespace Assets.Classes.Game.External
         
         public void PurchaseNoAds()
         {
+            SingletonEntity<NoAds>.Instance.Purchase();
         }
 
         private void InitializeNoAdsPurchaseCallbacks()
         {
+            GameMessenger.AddListener(NoAdsPurchasedEventName, HideBottomBanner);
         }
 
         public void StartExpensiveWork()

@@ -1,6 +1,5 @@
 using Assets.Classes.Core;
 using Assets.Classes.Core.Events;
-using Assets.Classes.Core.Open_Social;
 using Assets.Classes.Core.States;
 using Assets.Classes.Foundation.Extensions;
 using UnityEngine;

@@ -117,7 +117,7 @@ namespace Assets.Classes.Game.Skins
       // blink.
       GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, () => {
         SingletonEntity<GameStates>.Instance.EnableState<Gameplay>(Gameplay.GameplayTranslationSource.Skins);
-      });
+      }, null);
     }
 
     public void UnlockAll()

@@ -232,7 +232,7 @@ namespace Assets.Classes.Game.Sound
             if (bm.Clip == null)
             {
                 Debug.Log("Skinsound not initialzied. using default sound");
-                bm = Skins.Instance.DataHolders[0].Data.Sound;
+                bm = Skins.Skins.Instance.DataHolders[0].Data.Sound;
             }
             CurrentBackgroundMusic = bm;
             BackgroundMusicSource.clip = bm.Clip;
@@ -321,6 +321,13 @@ namespace Assets.Classes.Game.Sound
         private void Awake()
         {
             LinkEvents();
+            GameMessenger.AddListener<MainMenuSettings.MainMenuSettingsOption>(MainMenuSettings.MainMenuSettingsClickEventName, option =>
+            {
+                if (option == MainMenuSettings.MainMenuSettingsOption.SoundState)
+                {
+                    SwitchMuted();
+                }
+            });
         }
         private float gameplayBgMusicPitch;
         private float gameplayBgMusicVolume;

@@ -1,0 +1,7 @@
+namespace Assets.Classes.Foundation.Interfaces
+{
+    public interface ISizeInBytes
+    {
+        int SizeInBytes();
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Classes.Game
+{
+    /// <summary>
+    /// A text showing the player's diamonds; it is refreshed at start and by RefreshAll.
+    /// </summary>
+    public class UIDiamonds : MonoBehaviour
+    {
+        public Text Text;
+
+        public static void RefreshAll()
+        {
+            foreach (var diamonds in FindObjectsOfType<UIDiamonds>())
+            {
+                diamonds.Refresh();
+            }
+        }
+
+        public void Refresh()
+        {
+            Text.text = TelbetorGame.Instance.Diamonds.ToString();
+        }
+
+        private void Start()
+        {
+            Refresh();
+        }
+    }
+}

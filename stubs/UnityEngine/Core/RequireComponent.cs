@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine's RequireComponent attribute (Unity engine is not served by any registry): AddComponent adds the
+// required components first.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type[] Types;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            Types = new[] { requiredComponent };
+        }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2)
+        {
+            Types = new[] { requiredComponent, requiredComponent2 };
+        }
+    }
+}
