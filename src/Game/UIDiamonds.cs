@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Assets.Classes.Game
 {
     /// <summary>
-    /// A text showing the player's diamonds; it is refreshed at start and by RefreshAll.
+    /// A text showing the player's diamonds; it is refreshed whenever it is enabled and by RefreshAll.
     /// </summary>
     public class UIDiamonds : MonoBehaviour
     {
@@ -23,7 +23,7 @@ namespace Assets.Classes.Game
             Text.text = TelbetorGame.Instance.Diamonds.ToString();
         }
 
-        private void Start()
+        private void OnEnable()
         {
             Refresh();
         }

@@ -6,7 +6,8 @@ using UnityEngine;
 namespace Assets.Classes.Game
 {
     /// <summary>
-    /// Shows OnIcon while sound plays and OffIcon while it is muted.
+    /// Shows OnIcon while sound plays and OffIcon while it is muted; refreshed when enabled and
+    /// when the mute state changes.
     /// </summary>
     public class UISoundIcon : MonoBehaviour
     {
@@ -33,7 +34,7 @@ namespace Assets.Classes.Game
             GameMessenger.AddListener(SoundManager.MuteStateChangedEN, RefreshState);
         }
 
-        private void Start()
+        private void OnEnable()
         {
             RefreshState();
         }

@@ -67,8 +67,7 @@ namespace Assets.Classes.Core.Events
 
             foreach (var listener in current.GetInvocationList())
             {
-                var target = listener.Target as UnityEngine.Object;
-                if (target is UnityEngine.Object && target == null)
+                if (listener.Target is UnityEngine.Object target && target == null)
                 {
                     current = Delegate.Remove(current, listener);
                 }

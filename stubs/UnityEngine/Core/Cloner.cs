@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Instantiate (Unity engine is not served by any registry): copies a GameObject tree with every
-// component's fields; references to objects inside the tree point at the copies, lists/arrays and serializable classes are copied.
+// component's fields; references to objects inside the tree point at the copies, lists/arrays and serializable classes are copied,
+// a component's event handlers are not.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +19,8 @@ namespace UnityEngine
             public int GetHashCode(object o) { return RuntimeHelpers.GetHashCode(o); }
         }
 
-        internal static Object Clone(Object original, Transform parent, bool keepWorld)
+        // The copy has no parent and keeps the original's world position and rotation.
+        internal static Object Clone(Object original)
         {
             GameObject root = original is GameObject ? (GameObject)original : ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(new RefComparer());
@@ -32,16 +34,8 @@ namespace UnityEngine
                 }
             }
             Transform t = copy.transform;
-            if (parent != null)
-            {
-                t.parentTransform = parent;
-                parent.children.Add(t);
-            }
-            else if (keepWorld)
-            {
-                t.localPosition = root.transform.position;
-                t.localRotation = root.transform.rotation;
-            }
+            t.localPosition = root.transform.position;
+            t.localRotation = root.transform.rotation;
             RegisterTree(t);
             EngineLoop.OnActiveChanged(copy, false);
             return (Object)map[original];
@@ -114,7 +108,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
-                    f.SetValue(to, CopyValue(f.GetValue(from), map));
+                    f.SetValue(to, typeof(Delegate).IsAssignableFrom(f.FieldType) ? null : CopyValue(f.GetValue(from), map));
                 }
             }
         }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's Component (Unity engine is not served by any registry): a part of a GameObject.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,7 +26,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }

@@ -22,17 +22,11 @@ namespace UnityEngine
             public bool Cancelled;
         }
 
-        private class DestroyEntry
-        {
-            public Object Target;
-            public double Due;
-        }
-
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<Component> allComponents = new List<Component>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<DestroyEntry> pendingDestroys = new List<DestroyEntry>();
+        private static readonly List<Object> pendingDestroys = new List<Object>();
 
         public static void RunFrame()
         {
@@ -319,20 +313,18 @@ namespace UnityEngine
 
         // ---- destroy ----
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroys.Add(new DestroyEntry { Target = obj, Due = Time.ScaledTime + delay });
+            pendingDestroys.Add(obj);
         }
 
         private static void RunDestroys()
         {
-            foreach (DestroyEntry e in pendingDestroys.ToArray())
+            Object[] due = pendingDestroys.ToArray();
+            pendingDestroys.Clear();
+            foreach (Object obj in due)
             {
-                if (e.Due <= Time.ScaledTime + 1e-6)
-                {
-                    pendingDestroys.Remove(e);
-                    DestroyNow(e.Target);
-                }
+                DestroyNow(obj);
             }
         }
 
@@ -449,11 +441,6 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.Cancelled);
         }
 
-        internal static bool HasInvoke(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(e => !e.Cancelled && e.Owner == owner && (method == null || e.Method == method));
-        }
-
         // Due invokes run on scaled time; an inactive object's invokes wait until it is active again.
         private static void RunInvokes()
         {
@@ -498,22 +485,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner, routine = routine };
+            Coroutine co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines)
-            {
-                if (co.owner == owner && (routine == null || co.routine == routine))
-                {
-                    co.done = true;
-                }
-            }
         }
 
         private static void RunCoroutines(bool endOfFrame)

@@ -18,11 +18,6 @@ namespace UnityEngine
             EngineLoop.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            EngineLoop.CancelInvokes(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             EngineLoop.CancelInvokes(this, methodName);
@@ -32,6 +27,5 @@ namespace UnityEngine
         {
             return EngineLoop.StartCoroutine(this, routine);
         }
-
     }
 }

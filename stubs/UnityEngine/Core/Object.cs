@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Object (Unity engine is not served by any registry): name, destroyed-is-null equality,
 // Instantiate (tree clone with references remapped), Destroy at the end of the frame, FindObject(s)OfType over active objects.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -54,31 +53,22 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false);
+            return (T)Cloner.Clone(original);
         }
 
         public static void Destroy(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             if (obj == null)
             {
                 return;
             }
-            EngineLoop.ScheduleDestroy(obj, t);
+            EngineLoop.ScheduleDestroy(obj);
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
+            List<Object> found = EngineLoop.FindActive(typeof(T), true);
+            return found.Count > 0 ? (T)found[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -89,17 +79,6 @@ namespace UnityEngine
                 result.Add((T)o);
             }
             return result.ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            List<Object> found = EngineLoop.FindActive(type, true);
-            return found.Count > 0 ? found[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return EngineLoop.FindActive(type, false).ToArray();
         }
     }
 }

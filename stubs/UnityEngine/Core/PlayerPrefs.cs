@@ -101,7 +101,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        private static void Save()
         {
             StringBuilder builder = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in Values)

@@ -33,11 +33,6 @@ namespace UnityEngine
             return children.ToArray().GetEnumerator();
         }
 
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, parentTransform))
@@ -78,6 +73,11 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name)
+        {
+            return Find(name);
+        }
+
+        public Transform Find(string name)
         {
             foreach (Transform child in children)
             {

@@ -30,6 +30,8 @@ namespace Assets.Classes.Game.Sound.Spectrum.Sprites
         {
             if (!SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported)
             {
+                // Update still runs in this frame, before the destroy takes effect.
+                enabled = false;
                 Destroy(gameObject);
                 return;
             }

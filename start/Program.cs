@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Start
+{
+    /// <summary>
+    /// The host: builds the scene, then reads one command a line from standard input and runs
+    /// frames of 1/60 s. Scores and unlocks are kept in playerprefs.prefs in the working directory.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            PlayerPrefs.FilePath = Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.prefs");
+            SceneBuilder.Build();
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (!Commands.Execute(line, Console.Out))
+                {
+                    break;
+                }
+            }
+        }
+    }
+}
