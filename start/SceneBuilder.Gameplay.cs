@@ -50,10 +50,12 @@ namespace Start
             for (int i = 0; i < 3; i++)
             {
                 var box = Img("Digit " + i, ui, 100 - i * 100, 560, 90, 120, new Color(1, 1, 1, 0.2f));
-                var digit = box.gameObject.AddComponent<ScoreDigitBox>();
+                var number = Txt("Digit " + i + " Number", ui, 100 - i * 100, 560, "0", 90, 120);
+                // On the number, which stays active, so the box comes back when the digit does.
+                var digit = number.gameObject.AddComponent<ScoreDigitBox>();
                 digit.DigitIndex = i;
                 digit.GOToDisableIfDigitnotExist = box.gameObject;
-                digit.UINumber = Txt("Digit " + i + " Number", ui, 100 - i * 100, 560, "0", 90, 120);
+                digit.UINumber = number;
             }
 
             var diamondsObject = UIObj("Gameplay Diamonds", ui, 380, 820, 240, 80);
