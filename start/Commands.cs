@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game;
-using Assets.Classes.Game.Skins;
 using Assets.Classes.Game.Sound;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -113,23 +112,22 @@ namespace Start
                 return;
             }
 
-            object target = null;
             var candidates = FindActive(type);
-            if (args.Length > 0 && candidates.Any(c => c.gameObject.name == args[0]) &&
-                methods.Any(m => ArgCount(m) == args.Length - 1))
+            object target = candidates.FirstOrDefault();
+            if (args.Length > 0 && methods.Any(m => ArgCount(m) == args.Length - 1))
             {
-                target = candidates.First(c => c.gameObject.name == args[0]);
-                args = args.Skip(1).ToArray();
-            }
-            else if (args.Length > 0 && candidates.Count > 1 && methods.Any(m => ArgCount(m) == args.Length - 1))
-            {
-                output.WriteLine("no " + typeName + " named " + args[0] + "; one of: " +
-                                 string.Join(" ", candidates.Select(c => c.gameObject.name)));
-                return;
-            }
-            else
-            {
-                target = candidates.FirstOrDefault();
+                var named = candidates.FirstOrDefault(c => c.gameObject.name == args[0]);
+                if (named != null)
+                {
+                    target = named;
+                    args = args.Skip(1).ToArray();
+                }
+                else if (candidates.Count > 1)
+                {
+                    output.WriteLine("no " + typeName + " named " + args[0] + "; one of: " +
+                                     string.Join(" ", candidates.Select(c => c.gameObject.name)));
+                    return;
+                }
             }
 
             var method = methods.FirstOrDefault(m => ArgCount(m) == args.Length) ??
@@ -237,8 +235,7 @@ namespace Start
             output.WriteLine("line: header at " + Point(header) + (Player.Instance.IsHeaderInMoving ? ", moving" : "") +
                              ", death marker " + (death.SpriteRenderer.enabled ? "at " + Point(death.transform.position) : "hidden"));
             output.WriteLine("chunks: " + string.Join(", ", Gameplay.Instance.ActiveChunks.Where(c => c != null)
-                .Select(c => c.name + " " + c.WorldRect.xMin.ToString("0.0", CultureInfo.InvariantCulture) + ".." +
-                             c.WorldRect.xMax.ToString("0.0", CultureInfo.InvariantCulture))));
+                .Select(c => c.name + " " + Format(c.WorldRect.xMin) + ".." + Format(c.WorldRect.xMax))));
             output.WriteLine("texts:");
             foreach (var text in Object.FindObjectsOfType<Text>())
             {
@@ -251,7 +248,12 @@ namespace Start
 
         private static string Point(Vector3 p)
         {
-            return "(" + p.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.0", CultureInfo.InvariantCulture) + ")";
+            return "(" + Format(p.x) + ", " + Format(p.y) + ")";
+        }
+
+        private static string Format(float value)
+        {
+            return value.ToString("0.0", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

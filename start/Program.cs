@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using UnityEngine;
 
 namespace Start
 {
@@ -12,8 +11,7 @@ namespace Start
     {
         public static void Main(string[] args)
         {
-            PlayerPrefs.FilePath = Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.prefs");
-            SceneBuilder.Build();
+            SceneBuilder.Build(Path.Combine(Directory.GetCurrentDirectory(), SceneBuilder.PrefsFileName));
 
             string line;
             while ((line = Console.ReadLine()) != null)

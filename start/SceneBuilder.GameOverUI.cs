@@ -64,7 +64,7 @@ namespace Start
             rwFinish.SetActive(false);
 
             Make<HZTest>("HZTest", ui);
-            FindInScene<SquareAd>().SquareAnchor = Rect("Square Anchor", ui, 0, 250);
+            Managers.GetComponentInChildren<SquareAd>(true).SquareAnchor = Rect("Square Anchor", ui, 0, 250);
         }
 
         /// <summary>
@@ -134,22 +134,6 @@ namespace Start
                 if (t.name == name)
                 {
                     return t.GetComponent<T>();
-                }
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// A component of a type already built (active or not).
-        /// </summary>
-        private static T FindInScene<T>() where T : Component
-        {
-            foreach (var root in new[] { Managers, Interface, States })
-            {
-                var found = root.GetComponentsInChildren<T>(true);
-                if (found.Length > 0)
-                {
-                    return found[0];
                 }
             }
             return null;

@@ -23,9 +23,7 @@ namespace Start
             player.Header = header.transform;
             player.HeaderRenderer = header.AddComponent<SpriteRenderer>();
             player.HeaderRenderer.sprite = Spr("Header", 0.4f, 0.4f);
-            var body = header.AddComponent<Rigidbody2D>();
-            body.isKinematic = true;
-            body.gravityScale = 0;
+            header.AddComponent<Rigidbody2D>().isKinematic = true;
             Make<BoxCollider2D>("Header Collider", header.transform).size = new Vector2(0.3f, 0.3f);
             var line = Make<MeshRenderer>("SetLine", player.transform, -5, 0);
             line.transform.localScale = new Vector3(5, 0.15f, 1);

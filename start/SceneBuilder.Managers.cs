@@ -1,6 +1,5 @@
 using Assets.Classes.Core;
 using Assets.Classes.Core.Effects;
-using Assets.Classes.DevTools;
 using Assets.Classes.Foundation.Classes;
 using Assets.Classes.Game;
 using Assets.Classes.Game.ChunkInteractivity;

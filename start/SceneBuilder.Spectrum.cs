@@ -4,7 +4,6 @@ using Assets.Classes.Game.Sound.Spectrum;
 using Assets.Classes.Game.Sound.Spectrum.Images;
 using Assets.Classes.Game.Sound.Spectrum.Sprites;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Start
 {

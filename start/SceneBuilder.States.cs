@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game;
 using Assets.Classes.Game.Skins;
-using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 
 namespace Start

@@ -71,7 +71,6 @@ namespace Start
             var listeners = typeof(GameMessenger).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static);
             ((IDictionary)listeners.GetValue(null)).Clear();
             typeof(LazyInitialization).GetProperty("IsInitialized").SetValue(null, false);
-            Time.timeScale = 1f;
         }
 
         // ---- helpers ----

@@ -46,7 +46,6 @@ namespace UnityEngine
             GameObject from = source.gameObject;
             GameObject to = new GameObject(from.name, source.GetType(), from.activeSelf);
             to.tag = from.tag;
-            to.layer = from.layer;
             map[from] = to;
             Transform t = to.transform;
             map[source] = t;

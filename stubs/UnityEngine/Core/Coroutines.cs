@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's coroutine types (Unity engine is not served by any registry): YieldInstruction, Coroutine,
 // WaitForSeconds (scaled time), WaitForEndOfFrame.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,12 +11,11 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal bool done;
         internal int lastStepFrame;
         internal double resumeTime;
         internal bool atEndOfFrame;
-        internal Coroutine waitFor;
 
         internal Coroutine()
         {

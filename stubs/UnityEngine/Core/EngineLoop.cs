@@ -33,25 +33,11 @@ namespace UnityEngine
             Time.Advance();
             Raise(BeforeUpdate);
             RunStarts();
-            foreach (Component c in allComponents.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null && IsRunning(mb))
-                {
-                    Messages.Call(mb, "Update", null);
-                }
-            }
+            CallRunning("Update");
             RunInvokes();
             RunCoroutines(false);
             Raise(AfterUpdate);
-            foreach (Component c in allComponents.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null && IsRunning(mb))
-                {
-                    Messages.Call(mb, "LateUpdate", null);
-                }
-            }
+            CallRunning("LateUpdate");
             RunCoroutines(true);
             RunDestroys();
             Input.EndFrame();
@@ -93,7 +79,7 @@ namespace UnityEngine
         }
 
         // Calls the named method (any visibility) on every MonoBehaviour of every active object.
-        public static void SendMessageToAll(string methodName, object value)
+        private static void SendMessageToAll(string methodName, object value)
         {
             foreach (Component c in allComponents.ToArray())
             {
@@ -123,9 +109,17 @@ namespace UnityEngine
             }
         }
 
-        private static bool IsRunning(MonoBehaviour mb)
+        // Calls the named message on every started, enabled MonoBehaviour of an active object.
+        private static void CallRunning(string methodName)
         {
-            return mb.started && !mb.destroyed && mb.enabled && mb.owner.activeInHierarchy;
+            foreach (Component c in allComponents.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && mb.started && !mb.destroyed && mb.enabled && mb.owner.activeInHierarchy)
+                {
+                    Messages.Call(mb, methodName, null);
+                }
+            }
         }
 
         private static void RunStarts()
@@ -195,10 +189,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (type.IsInstanceOfType(go))
-                {
-                    result.Add(go);
-                }
                 foreach (Component c in go.components)
                 {
                     if (type.IsInstanceOfType(c) && !c.destroyed)
@@ -209,10 +199,6 @@ namespace UnityEngine
                             return result;
                         }
                     }
-                }
-                if (firstOnly && result.Count > 0)
-                {
-                    return result;
                 }
             }
             return result;
@@ -485,8 +471,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            Coroutine co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Step(co);
             return co;
@@ -510,8 +495,7 @@ namespace UnityEngine
                     }
                     continue;
                 }
-                if (co.atEndOfFrame || co.lastStepFrame == Time.frameCount || co.resumeTime > Time.ScaledTime + 1e-6
-                    || (co.waitFor != null && !co.waitFor.done))
+                if (co.atEndOfFrame || co.lastStepFrame == Time.frameCount || co.resumeTime > Time.ScaledTime + 1e-6)
                 {
                     continue;
                 }
@@ -523,55 +507,32 @@ namespace UnityEngine
         // Runs the coroutine to its next yield and records what it waits for.
         private static void Step(Coroutine co)
         {
-            co.waitFor = null;
             co.resumeTime = 0;
             co.lastStepFrame = Time.frameCount;
-            while (!co.done)
+            bool moved;
+            try
             {
-                IEnumerator top = co.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    co.done = true;
-                    return;
-                }
-                if (co.done)
-                {
-                    return;
-                }
-                if (!moved)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0)
-                    {
-                        co.done = true;
-                    }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator)
-                {
-                    co.stack.Push((IEnumerator)y);
-                    continue;
-                }
-                if (y is WaitForSeconds)
-                {
-                    co.resumeTime = Time.ScaledTime + ((WaitForSeconds)y).seconds;
-                }
-                else if (y is WaitForEndOfFrame)
-                {
-                    co.atEndOfFrame = true;
-                }
-                else if (y is Coroutine)
-                {
-                    co.waitFor = (Coroutine)y;
-                }
+                moved = co.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                co.done = true;
                 return;
+            }
+            if (!moved)
+            {
+                co.done = true;
+                return;
+            }
+            object y = co.routine.Current;
+            if (y is WaitForSeconds)
+            {
+                co.resumeTime = Time.ScaledTime + ((WaitForSeconds)y).seconds;
+            }
+            else if (y is WaitForEndOfFrame)
+            {
+                co.atEndOfFrame = true;
             }
         }
     }

@@ -12,12 +12,6 @@ namespace UnityEngine
         private Transform ownTransform;
 
         public string tag = "Untagged";
-        public int layer;
-
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
             : this(name, new Type[0])
@@ -26,14 +20,9 @@ namespace UnityEngine
 
         // As in Unity, `new GameObject(name, typeof(RectTransform))` gives the object a RectTransform.
         public GameObject(string name, params Type[] components)
+            : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0 ? typeof(RectTransform) : typeof(Transform), true)
         {
-            this.name = name;
-            bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
-            ownTransform = rect ? new RectTransform() : new Transform();
-            ownTransform.owner = this;
-            this.components.Add(ownTransform);
             EngineLoop.Register(this);
-            ownTransform.awoken = true;
             foreach (Type t in components)
             {
                 if (t != typeof(RectTransform) && t != typeof(Transform))
@@ -96,14 +85,11 @@ namespace UnityEngine
 
         internal Component AddComponent(Type type)
         {
-            foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
+            foreach (RequireComponent a in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type required in ((RequireComponent)a).Types)
+                if (a.Type != null && GetComponent(a.Type) == null)
                 {
-                    if (required != null && GetComponent(required) == null)
-                    {
-                        AddComponent(required);
-                    }
+                    AddComponent(a.Type);
                 }
             }
             if (type == typeof(RectTransform))
@@ -115,19 +101,14 @@ namespace UnityEngine
                 return ownTransform;
             }
             Component c = (Component)Activator.CreateInstance(type, true);
-            Attach(c);
+            c.owner = this;
+            components.Add(c);
+            EngineLoop.Register(c);
             if (activeInHierarchy)
             {
                 EngineLoop.Wake(c);
             }
             return c;
-        }
-
-        internal void Attach(Component c)
-        {
-            c.owner = this;
-            components.Add(c);
-            EngineLoop.Register(c);
         }
 
         // Turns the Transform into a RectTransform, as adding a RectTransform does in Unity.
@@ -247,11 +228,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value)

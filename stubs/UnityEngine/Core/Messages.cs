@@ -86,10 +86,11 @@ namespace UnityEngine
             {
                 return null;
             }
-            object[] args = new object[0];
-            if (chosen.GetParameters().Length == 1)
+            object[] args = Array.Empty<object>();
+            ParameterInfo[] chosenParams = chosen.GetParameters();
+            if (chosenParams.Length == 1)
             {
-                Type pt = chosen.GetParameters()[0].ParameterType;
+                Type pt = chosenParams[0].ParameterType;
                 args = new object[] { value ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null) };
             }
             try

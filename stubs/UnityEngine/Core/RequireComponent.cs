@@ -7,16 +7,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type[] Types;
+        internal readonly Type Type;
 
         public RequireComponent(Type requiredComponent)
         {
-            Types = new[] { requiredComponent };
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            Types = new[] { requiredComponent, requiredComponent2 };
+            Type = requiredComponent;
         }
     }
 }

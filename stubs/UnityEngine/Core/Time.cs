@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
 
         public static float deltaTime { get; private set; } = EngineLoop.FrameTime;
-        public static float unscaledDeltaTime { get; private set; } = EngineLoop.FrameTime;
+        public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
         public static float time { get { return (float)scaledTime; } }
         public static float unscaledTime { get { return (float)unscaledTimeTotal; } }
         public static float realtimeSinceStartup { get { return (float)unscaledTimeTotal; } }
@@ -22,7 +22,6 @@ namespace UnityEngine
         internal static void Advance()
         {
             frameCount++;
-            unscaledDeltaTime = EngineLoop.FrameTime;
             deltaTime = EngineLoop.FrameTime * timeScale;
             unscaledTimeTotal += EngineLoop.FrameTime;
             scaledTime += (double)EngineLoop.FrameTime * timeScale;
@@ -36,7 +35,6 @@ namespace UnityEngine
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             deltaTime = EngineLoop.FrameTime;
-            unscaledDeltaTime = EngineLoop.FrameTime;
         }
     }
 }
