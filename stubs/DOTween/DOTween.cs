@@ -11,7 +11,7 @@ namespace DG.Tweening
     {
         public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
         {
-            return TweenRunner.Create(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
+            return TweenRunner.Create(getter, setter, endValue, duration, TweenRunner.LerpFloat);
         }
 
         public static Tweener To(Func<Color> getter, Action<Color> setter, Color endValue, float duration)
@@ -52,10 +52,12 @@ namespace DG.Tweening
             Active.Add(t);
         }
 
-        public static TweenerCore<T> Create<T>(Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
+        public static TweenerCore<T> Create<T>(Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp,
+            UnityEngine.Object target = null)
         {
             var t = new TweenerCore<T>
             {
+                Target = target,
                 Getter = getter,
                 Setter = setter,
                 EndValue = endValue,
@@ -64,6 +66,11 @@ namespace DG.Tweening
             };
             Add(t);
             return t;
+        }
+
+        public static float LerpFloat(float a, float b, float t)
+        {
+            return a + (b - a) * t;
         }
 
         public static Color LerpColor(Color a, Color b, float t)
