@@ -104,7 +104,9 @@ namespace Start
 
             var tween = MakeChunk("Tween", 20, Dark, true, true);
             var moving = Obstacle(tween, 3, 4, 2, 2);
-            moving.gameObject.AddComponent<DOTweenAnimation>();
+            var animation = moving.gameObject.AddComponent<DOTweenAnimation>();
+            animation.Offset = new Vector3(0, -3, 0);
+            animation.Duration = 1;
             moving.gameObject.AddComponent<StopAnimationOnPlayerDie>();
             Spot(tween, -3, -2);
 

@@ -1,4 +1,5 @@
 using Assets.Classes.DevTools;
+using Assets.Classes.Game.External;
 using Assets.Classes.Game.Sound.Spectrum;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,8 +10,8 @@ namespace Start
     {
         /// <summary>
         /// The developer panel along the screen's left edge: the dev string, speed presets (the
-        /// "Wave" one applies at start), sound presets, and the speed, preset, colour mode and
-        /// spectrum readouts.
+        /// "Wave" one applies at start), sound presets, the ads test button, and the speed, preset,
+        /// colour mode and spectrum readouts.
         /// </summary>
         private static void BuildDevTools()
         {
@@ -40,6 +41,7 @@ namespace Start
                 preset.Clip = Silent("Track " + (char)('A' + i), 4);
                 Colors(out preset.AppliedBackgroundColor, out preset.AppliedTextColor, out preset.DefaultBackgroundColor, out preset.DefaultTextColor);
             }
+            Button("AdsTest", ui, -300, -720, "ADS TEST", 100, 50).gameObject.AddComponent<AdsTest>();
         }
 
         /// <summary>

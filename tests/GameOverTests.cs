@@ -57,6 +57,8 @@ namespace Game.Tests
 
             RunUntil(() => Time.timeScale == 1f, 1.5f);
             Assert.Equal(10, TelbetorGame.Instance.Diamonds);
+            EngineLoop.RunFrame();
+            Assert.Equal("10", Find<Text>("GameOver Diamonds Count").text);
             Assert.False(SoundManager.Instance.IsMuted);
             Assert.True(GameOver.Instance.RWShowed);
             Assert.Empty(Errors);
@@ -104,9 +106,12 @@ namespace Game.Tests
             GameOver.Instance.OnSkinsClick();
             RunUntil(() => SkinShop.Instance.IsEnabled, 1);
             var nodes = SkinShop.Instance.Nodes;
+            Assert.Equal("1/50", Find<Text>("Secret Skin Games Text").text);
 
             nodes[5].OnClick();
             Assert.Equal(5, TelbetorGame.Instance.Diamonds);
+            EngineLoop.RunFrame();
+            Assert.Equal("5", Find<Text>("Shop Diamonds Count").text);
             Assert.True(nodes[5].UnlockedRoot.activeSelf);
             Assert.False(nodes[5].LockedWithPriceRoot.activeSelf);
 

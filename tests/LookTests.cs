@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
+using Assets.Classes.Core.Events;
 using Assets.Classes.DevTools;
 using Assets.Classes.Game;
 using Assets.Classes.Game.ChunkInteractivity;
 using Assets.Classes.Game.Skins;
 using Assets.Classes.Game.Sound;
 using Assets.Classes.Game.Sound.Spectrum.Images;
+using DG.Tweening;
 using Start;
 using UnityEngine;
 using UnityEngine.UI;
@@ -139,6 +141,22 @@ namespace Game.Tests
             Assert.NotNull(plain.GetComponentInChildren<DestroyIfSecretLevel>());
             Assert.NotNull(secretOne.GetComponentInChildren<SecretLevelComponent>());
             Assert.Null(secretOne.GetComponentInChildren<DestroyIfSecretLevel>());
+
+            var dots = UnityEngine.Object.Instantiate(SceneBuilder.ChunkPrefabs.First(c => c.name == "Gates")).GetComponent<ColorGroup>().Sprites;
+            EngineLoop.RunFrame();
+            Assert.Single(dots.Select(d => d.color).Distinct());
+            Assert.Contains(dots[0].color, ColorThemes.Instance.CurrentSkin.Themes.Select(t => t.BackgroundColor2));
+
+            var moving = UnityEngine.Object.Instantiate(SceneBuilder.ChunkPrefabs.First(c => c.name == "Tween")).GetComponentInChildren<DOTweenAnimation>().transform;
+            EngineLoop.RunFrame();
+            var before = moving.position;
+            Run(0.5f);
+            Assert.NotEqual(before, moving.position);
+            GameMessenger.Broadcast(Gameplay.CollisionWithObstacleEN);
+            before = moving.position;
+            Run(0.5f);
+            Assert.Equal(before, moving.position);
+            Assert.Empty(Errors);
         }
     }
 }

@@ -177,6 +177,7 @@ namespace Game.Tests
         public void FailedBannerIsReloadedOnlyTwelveSecondsAfterTheFailure()
         {
             Build();
+            Find<AdsTest>("AdsTest").enabled = false;
             Run(0.1f);
             var ads = Ads.Instance;
             ads.CancelInvoke("ShowBottomBannerIfPossible");

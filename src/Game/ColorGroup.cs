@@ -9,6 +9,11 @@ namespace Assets.Classes.Game
 	{
 		public List<SpriteRenderer> Sprites;
 
+		private void Start()
+		{
+			Colorize();
+		}
+
 		/// <summary>
 		/// Every sprite gets the same colour: BackgroundColor2 of one theme picked from the current
 		/// skin.

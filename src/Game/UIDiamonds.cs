@@ -4,11 +4,14 @@ using UnityEngine.UI;
 namespace Assets.Classes.Game
 {
     /// <summary>
-    /// A text showing the player's diamonds; it is refreshed whenever it is enabled and by RefreshAll.
+    /// A text showing the player's diamonds; it follows the count each frame, as GameplayDiamonds does,
+    /// and is refreshed whenever it is enabled and by RefreshAll.
     /// </summary>
     public class UIDiamonds : MonoBehaviour
     {
         public Text Text;
+
+        private int shownDiamonds;
 
         public static void RefreshAll()
         {
@@ -20,7 +23,16 @@ namespace Assets.Classes.Game
 
         public void Refresh()
         {
-            Text.text = TelbetorGame.Instance.Diamonds.ToString();
+            shownDiamonds = TelbetorGame.Instance.Diamonds;
+            Text.text = shownDiamonds.ToString();
+        }
+
+        private void Update()
+        {
+            if (shownDiamonds != TelbetorGame.Instance.Diamonds)
+            {
+                Refresh();
+            }
         }
 
         private void OnEnable()

@@ -100,7 +100,7 @@ namespace DG.Tweening
                     Debug.LogException(e);
                 }
             }
-            Active.RemoveAll(t => t.Killed);
+            Active.RemoveAll(t => t.Killed || t.TargetGone);
         }
 
         private static void Step(Tween t, float dt)

@@ -177,6 +177,7 @@ namespace Assets.Classes.Game.Skins
         node.UpdateSecretSkinIfNeeded();
       }
       UIDiamonds.RefreshAll();
+      SingletonEntity<SecretSkinGamesPlayedCount>.Instance.Refresh();
       InitialzieBlur();
 		}
 
