@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Assets.Classes.Core.Events;
 using Assets.Classes.Game;
+using Assets.Classes.Game.External;
 using Assets.Classes.Game.GachaSystem;
 using Assets.Classes.Game.Skins;
 using Assets.Classes.Game.Sound;
@@ -49,6 +51,8 @@ namespace Game.Tests
         {
             Play();
             DieAndShowGameOver();
+            GameMessenger.Broadcast(Ads.OnV4VCSResultFetched, false);
+            Assert.Equal(0, TelbetorGame.Instance.Diamonds);
 
             GameOver.Instance.OnRWClick();
             Assert.False(GameOver.Instance.RW.activeSelf);
@@ -67,13 +71,17 @@ namespace Game.Tests
         [Fact]
         public void GachaGivesASkinThenFreeDiamondsThenCountsDown()
         {
-            PlayerPrefs.SetInt("Diamonds", 150);
+            PlayerPrefs.SetInt("Diamonds", 250);
             Play();
             DieAndShowGameOver();
             var gacha = Gacha.Instance;
+            int first = gacha.NewSkinIndex;
+            gacha.OnClick();
             Assert.True(gacha.SkinGacha.activeSelf);
             int skin = gacha.NewSkinIndex;
             Assert.InRange(skin, 3, 18);
+            Assert.NotEqual(first, skin);
+            Assert.Equal(150, TelbetorGame.Instance.Diamonds);
 
             gacha.OnClick();
             Run(0.2f);
@@ -108,6 +116,8 @@ namespace Game.Tests
             var nodes = SkinShop.Instance.Nodes;
             Assert.Equal("1/50", Find<Text>("Secret Skin Games Text").text);
 
+            GameMessenger.Broadcast(Ads.OnV4VCSResultFetched, false);
+            Assert.Equal(30, TelbetorGame.Instance.Diamonds);
             nodes[5].OnClick();
             Assert.Equal(5, TelbetorGame.Instance.Diamonds);
             EngineLoop.RunFrame();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Assets.Classes.Core.Events;
 using Assets.Classes.DevTools;
@@ -60,8 +61,13 @@ namespace Game.Tests
             Run(0.3f);
             Assert.False(themes.IsInTranslation);
             Assert.Equal(to.BackgroundColor1, to.GetColorOfElement(ColorTheme.ColorThemeColorElement.BackgroundColor1));
+            themes.ChangeTheme(4);
+            Run(0.2f);
             themes.ChangeTheme(4, false);
-            Assert.Same(themes.CurrentThemes[3], themes.CurrentTheme);
+            var fourth = themes.CurrentThemes[3];
+            Assert.Same(fourth, themes.CurrentTheme);
+            Assert.False(themes.IsInTranslation);
+            Assert.Equal(fourth.BackgroundColor1, fourth.GetColorOfElement(ColorTheme.ColorThemeColorElement.BackgroundColor1));
         }
 
         [Fact]
@@ -81,6 +87,34 @@ namespace Game.Tests
             clip.SetData(tone, 0);
             Run(1f);
             Assert.Contains(bars, b => b.transform.localScale.y > 0.3f);
+
+            var pool = SpectrumImagesPool.Instance;
+            var taken = new List<Image>();
+            while (taken.Count < pool.MaxImagesDeactivatesPerFrame + 2)
+            {
+                taken.Add(pool.SpawnImage());
+            }
+            EngineLoop.RunFrame();
+            pool.DespawnImages(taken);
+            var again = taken.Select(i => pool.SpawnImage()).ToList();
+            Run(0.2f);
+            Assert.All(again, i => Assert.True(i.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void MenuArtIntroDragsTheLineInAndEndsAtItsLayoutWhenReplayed()
+        {
+            Menu();
+            var art = MainMenuArt.Instance;
+            var mask = art.LineMask.rectTransform;
+            art.Play();
+            Run(0.45f);
+            Assert.InRange(mask.sizeDelta.x, 1f, 299f);
+            art.Play();
+            Run(1f);
+            Assert.False(art.IsPlaying);
+            Assert.Equal(300f, mask.sizeDelta.x, 3);
+            Assert.Equal(1f, art.BoxImage.transform.localScale.x, 3);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Classes.Core.Events;
 using Assets.Classes.Game;
 using Assets.Classes.Game.Sound;
 using Start;
@@ -136,6 +137,25 @@ namespace Game.Tests
             Assert.Equal("Games played: 1", Find<Text>("Menu Games Played").text);
         }
 
+        [Fact]
+        public void DeathOnAChunkBoundaryCountsOnceAndShowsGameOver()
+        {
+            Play();
+            Touch(true);
+            Run(0.3f);
+            var header = Player.Instance.Header;
+            header.position = new Vector3(Gameplay.Instance.ActiveChunks[1].WorldRect.xMin, 0, header.position.z);
+            var hit = new Player.JordanCollisionInfo(Player.JordanCollisionInfo.CollisionType.Enter,
+                Player.JordanCollisionInfo.CollisionDetectionMethod.ByCode, null, null);
+            GameMessenger.Broadcast("PlayerCollision", hit);
+            GameMessenger.Broadcast("PlayerCollision", hit);
+            RunUntil(() => GameOver.Instance.IsEnabled, 2);
+            Assert.Equal(1, TelbetorGame.Instance.GamesPlayed);
+            Run(1f);
+            Assert.Contains(Log, l => l.StartsWith("Analytics: Gameover") && l.EndsWith(", chunk=}"));
+            Assert.Empty(Errors);
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -193,15 +213,15 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(0)]
-        [InlineData(-400)]
-        public void StoredContinueDayIsParsed(int daysAgo)
+        [InlineData(0, 2)]
+        [InlineData(-400, 0)]
+        public void StoredContinueDayIsParsed(int daysAgo, int continues)
         {
             var day = DateTime.Now.AddDays(daysAgo);
             PlayerPrefs.SetString("ContinueManagement", day.Year + "." + day.Month + "." + day.Day + "_2");
             Build();
             Assert.Empty(Errors);
-            Assert.Equal(0, Gameplay.Instance.CurrentContinues);
+            Assert.Equal(continues, Gameplay.Instance.CurrentContinues);
         }
     }
 }

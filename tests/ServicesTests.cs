@@ -155,6 +155,12 @@ namespace Game.Tests
             RunUntil(() => Time.timeScale == 1f, 1.5f);
             Assert.Equal(mutedBefore, SoundManager.Instance.IsMuted);
             Assert.Equal(mutedBefore, !SoundManager.Instance.BackgroundMusicSource.isPlaying);
+
+            SoundManager.Instance.SwitchMuted();
+            CrossPromotion.Instance.ShowCrossPromotion();
+            RunUntil(() => Time.timeScale == 0f, 1);
+            RunUntil(() => Time.timeScale == 1f, 1.5f);
+            Assert.Equal(!mutedBefore, SoundManager.Instance.IsMuted);
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace Assets.Classes.Game
 
 			Color chunkColor = this.GetColorOfElement(chunk.Color);
 
-			return chunkColor == BackgroundColor1 ? BackgroundColor2 : BackgroundColor1;
+			return chunkColor == GetColorOfElement(ColorThemeColorElement.BackgroundColor1) ? BackgroundColor2 : BackgroundColor1;
 		}
 
 		public Color DetectOppositeColorOfBackfound(GameObject backgroundObject)

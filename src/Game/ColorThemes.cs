@@ -218,6 +218,8 @@ namespace Assets.Classes.Game
 				CurrentTranslationSequence.Kill();
 
 				CurrentTranslationSequence = null;
+
+				IsInTranslation = false;
 			}
 		}
 

@@ -55,9 +55,8 @@ namespace Assets.Classes.Game
         private void Awake()
         {
             initialScale = transform.localScale.x;
-            // This reads the quaternion's z component, not an angle in degrees, and it is what
-            // later gets used as the resting rotation.
-            initialRotation = transform.rotation.z;
+            // The z angle in degrees is later used as the resting rotation.
+            initialRotation = transform.rotation.eulerAngles.z;
 
             // Starts hidden until ShowAt is called.
             Hide();

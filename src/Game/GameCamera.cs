@@ -34,7 +34,7 @@ namespace Assets.Classes.Game {
         }
 
         public void EnableGfxEffects() {
-            vignette.enabled = false;
+            vignette.enabled = true;
             QualitySettings.antiAliasing = 0;
         }
 

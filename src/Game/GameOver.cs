@@ -63,9 +63,7 @@ namespace Assets.Classes.Game
         public void BackgroundFadeIn()
         {
             SetBackgroundZeroAlphaAndBlur();
-            // This fades to 1, not to DefaultBackgroundAlpha, so after a fade-in the alpha can
-            // differ from the editor value.
-            TweenBackgroundAlpha(0, 1, FadeInTime, FadeInEase, null);
+            TweenBackgroundAlpha(0, DefaultBackgroundAlpha, FadeInTime, FadeInEase, null);
         }
 
         /// <summary>
@@ -564,9 +562,8 @@ namespace Assets.Classes.Game
             rwCountdown = RWCooldown + 1;
         }
         /// <summary>
-        /// This handles "V4VCResultFetched". The ok flag is not read, so the player gets 10
-        /// diamonds on every result while this state is enabled, and the button is hidden for the
-        /// rest of this game over.
+        /// This handles "V4VCResultFetched". Only a finished video (ok) pays 10 diamonds; either
+        /// way the button is hidden for the rest of this game over.
         /// </summary>
         void OnRWComplete(bool ok)
         {
@@ -586,6 +583,11 @@ namespace Assets.Classes.Game
             RWShowed = true;
 
             SingletonEntity<SoundManager>.Instance.RWComplete();
+
+            if (!ok)
+            {
+                return;
+            }
 
             SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.CashSound, false);
 

@@ -402,8 +402,8 @@ namespace Assets.Classes.Game
         }
 
         /// <summary>
-        /// The count always starts at 0. A missing key returns early. A stored value not in
-        /// "Y.M.D_N" form throws while parsing.
+        /// The count starts at 0 and takes the stored count when it was stored today. A missing key
+        /// returns early. A stored value not in "Y.M.D_N" form throws while parsing.
         /// </summary>
         private void InitializeContinueManagement()
         {
@@ -429,6 +429,8 @@ namespace Assets.Classes.Game
             {
                 return;
             }
+
+            CurrentContinues = Convert.ToInt32(currentContinues);
         }
 
         public void EnableBlackBottom()
@@ -555,7 +557,7 @@ namespace Assets.Classes.Game
 
         private void OnPlayerCollisionWithObstacle(Player.JordanCollisionInfo c)
         {
-            if (Godmode.IsEnabled)
+            if (Godmode.IsEnabled || !IsRunning)
             {
                 return;
             }
@@ -598,7 +600,8 @@ namespace Assets.Classes.Game
             SingletonEntity<ColorThemes>.Instance.StopSkinThemesLoop();
             SingletonEntity<GameplayDiamonds>.Instance.Hide();
             FinalizeScore();
-            LastDieChunk = DetectPlayerChunk().gameObject.name;
+            var dieChunk = DetectPlayerChunk();
+            LastDieChunk = dieChunk != null ? dieChunk.gameObject.name : string.Empty;
             GameMessenger.Broadcast(CollisionWithObstacleEN);
             GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.PlayExposionEffects();
             yield return new WaitForSeconds(0.8f);

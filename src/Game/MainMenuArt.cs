@@ -82,13 +82,14 @@ namespace Assets.Classes.Game
         }
 
         /// <summary>
-        /// A running sequence is killed first so two intros never tween the same objects.
+        /// A running sequence is completed and killed first, so two intros never tween the same
+        /// objects and the next one reads the final layout.
         /// </summary>
         public void Play()
         {
             if(CurrentAnimation != null)
             {
-                CurrentAnimation.Kill(false);
+                CurrentAnimation.Kill(true);
                 CurrentAnimation = null;
             }
 
@@ -110,7 +111,7 @@ namespace Assets.Classes.Game
                 .Insert(0.0f, ScaleBox(BoxImage, 0.0f, BoxImage.transform.localScale.x, ScaleTime).SetEase(ScaleEase))
                 .Insert(0.0f, FadeBox(BoxImage, 0.0f, 1.0f, FadeTime).SetEase(FadeEase))
                 .Insert(DragDelay, DragMask(LineMask, 0.0f, dragCoreWidth, DragTime).SetEase(DragEase))
-                .Insert(0.0f, RotateBox(BoxImage, 45.0f, ScaleTime)).SetEase(ScaleEase)
+                .Insert(0.0f, RotateBox(BoxImage, 45.0f, ScaleTime).SetEase(ScaleEase))
                 
                 ;
 

@@ -116,6 +116,9 @@ namespace Assets.Classes.Game
 
         public void OnCloseClick()
         {
+            // Like a background tap, ignored during a slide so show and hide never run together.
+            if(CurrentState != MainMenuSettingsState.Showed)
+                return;
             Hide();
         }
 

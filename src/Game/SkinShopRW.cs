@@ -52,6 +52,10 @@ namespace Assets.Classes.Game
       Time.timeScale = 1;
 
       SingletonEntity<SoundManager>.Instance.RWComplete();
+      if (!b)
+      {
+        return;
+      }
       SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.CashSound);
       TelbetorGame.Instance.Diamonds += 10;
     }

@@ -30,8 +30,7 @@ namespace Assets.Classes.Game.External
 
             HZIncentivizedAd.AdDisplayListener incentivizedListener = (adState, adTag) =>
             {
-                // Complete and incomplete results both report true, so the reward is granted even
-                // when the video was not finished.
+                // Only a complete result reports true, so an unfinished video grants no reward.
                 if (adState.Equals("incentivized_result_complete"))
                 {
                     OnV4VCResult(true, string.Empty, 1);
@@ -39,7 +38,7 @@ namespace Assets.Classes.Game.External
 
                 if (adState.Equals("incentivized_result_incomplete"))
                 {
-                    OnV4VCResult(true, string.Empty, 1);
+                    OnV4VCResult(false, string.Empty, 1);
                 }
 
                 // Clears the fetching flag once a fetch resolves either way, so that

@@ -48,11 +48,12 @@ namespace Assets.Classes.Game.External
             }
 
             // Only one pending check is held; a second call before the result arrives overwrites
-            // these URLs and adds a second handler.
+            // these URLs.
             currentAppUrl = appUrl;
             currentBrowserUrl = browserUrl;
 
-            // Subscribes for a single result; the handler unsubscribes itself afterwards.
+            // Subscribes once for a single result; the handler unsubscribes itself afterwards.
+            AndroidNativeUtility.OnPackageCheckResult -= OnPackageCheckResult;
             AndroidNativeUtility.OnPackageCheckResult += OnPackageCheckResult;
             Singleton<AndroidNativeUtility>.Instance.CheckIsPackageInstalled(appPackage);
         }

@@ -43,8 +43,8 @@ namespace Assets.Classes.Game.External
 
             if (wasMuted)
             {
-                // The flag is never cleared, so after the first mute every later close toggles the
-                // sound.
+                // Cleared here, so a later close toggles the sound only if that promo muted it.
+                wasMuted = false;
                 SingletonEntity<SoundManager>.Instance.SwitchMuted();
             }
         }

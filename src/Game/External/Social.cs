@@ -30,6 +30,7 @@ namespace Assets.Classes.Game.External
                 url);
 
             AndroidSocialGate.StartShareIntent("Share", message, texture, string.Empty);
+            Destroy(texture);
         }
 
         public void GameOverShare(int score)

@@ -100,13 +100,12 @@ namespace Assets.Classes.Game.GachaSystem {
             } else if (CurrentGachaType == GachaType.Skin) {
                 Skins.Skins.Instance.UnlockSkin(NewSkinIndex);
                 TelbetorGame.Instance.Diamonds -= 100;
-                // Runs before NewSkinIndex is cleared, so a following Skin mode keeps the index
-                // just unlocked; the -1 below makes the next SetupGacha roll a fresh one.
-                SetupGacha();
                 SkinData skin = Skins.Skins.Instance.GetSkinWithIndex(NewSkinIndex);
+                // Cleared before SetupGacha, so a following Skin mode rolls a fresh locked skin.
+                NewSkinIndex = -1;
+                SetupGacha();
                 ColorThemes.Instance.ChangeSkin(skin);
                 Skins.Skins.Instance.CurrentSkinIndex = skin.Index;
-                NewSkinIndex = -1;
                 GameOver.Instance.ShowNewSkin(skin);
             }
         }

@@ -178,17 +178,17 @@ namespace Assets.Classes.Game.Skins
       // Read before RefreshState, which overwrites the Image colour.
       unselectedColor = GetComponent<Image>().color;
 
-      RefreshState();
-      InitializeSecretSkinIfNeeded();
-
       {
-        // GemsPreview is found after RefreshState, so the first refresh cannot set the icon.
+        // GemsPreview is found before RefreshState, so the first refresh sets the icon.
         var t = transform.FindChild("GemsPreview");
         if (t != null)
         {
           GemsPreview = t.GetComponent<Image>();
         }
       }
+
+      RefreshState();
+      InitializeSecretSkinIfNeeded();
     }
   }
 }

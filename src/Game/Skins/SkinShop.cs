@@ -50,15 +50,17 @@ namespace Assets.Classes.Game.Skins
         // after the social link opens.
         if (sd.UnlockType != SkinData.SkinUnlockType.ByGems)
         {
-          // FollowDeveloer calls FollowPublisher, and FollowBen opens nothing but still parks the
-          // unlock.
           if(sd.UnlockType == SkinData.SkinUnlockType.FollowDeveloer)
           {
-            SingletonEntity<External.Social>.Instance.FollowPublisher();
+            SingletonEntity<External.Social>.Instance.FollowDeveloper();
           }
           else if (sd.UnlockType == SkinData.SkinUnlockType.FollowPublisher)
           {
             SingletonEntity<External.Social>.Instance.LikePublisher();
+          }
+          else if (sd.UnlockType == SkinData.SkinUnlockType.FollowBen)
+          {
+            SingletonEntity<External.Social>.Instance.FollowBen();
           }
 
           lastDelayedUnlockIndex = n.NodeSkinData.Index;

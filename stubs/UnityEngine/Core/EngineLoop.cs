@@ -321,6 +321,12 @@ namespace UnityEngine
                 return;
             }
             GameObject go = obj as GameObject;
+            if (obj is not GameObject and not Component)
+            {
+                // An asset (a texture): it is only marked destroyed.
+                obj.destroyed = true;
+                return;
+            }
             if (go == null)
             {
                 Component c = (Component)obj;

@@ -115,12 +115,12 @@
                  }
                  else
                  {
+                     Images.Add(img);
                      if (frames > 90)
                      {
                          Debug.Log("Failed to create an image in 90 frames. skipped");
                          break;
                      }
-                     Images.Add(img);
                  }
                  // Every pass yields at least one frame, so spawning stops after about 300 frames
                  // and later bars are never created.
@@ -155,7 +155,9 @@
          {
              if (!SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported)
              {
-                 // OnDestroy skips despawning while spectrum is unsupported.
+                 // OnDestroy skips despawning while spectrum is unsupported; disabled so Update does
+                 // not run before the deferred destroy.
+                 enabled = false;
                  Destroy(gameObject);
                  return;
              }

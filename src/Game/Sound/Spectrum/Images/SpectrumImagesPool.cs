@@ -58,8 +58,8 @@
          }
  
          /// <summary>
-         /// Images are reparented and marked free at once but hidden over later frames. A lazy
-         /// sequence is enumerated again by the coroutine.
+         /// Images are reparented and marked free at once but hidden over later frames, unless
+         /// spawned again meanwhile. A lazy sequence is enumerated again by the coroutine.
          /// </summary>
          public void DespawnImages(IEnumerable<Image> images)
          {
@@ -82,7 +82,10 @@
                  {
                      yield return new WaitForEndOfFrame();
                  }
-                 i.gameObject.SetActive(false);
+                 if (FreeImages.Contains(i))
+                 {
+                     i.gameObject.SetActive(false);
+                 }
              }
          }
  
