@@ -232,7 +232,7 @@ namespace Start
                              ", mute: " + (SoundManager.Instance.IsMuted ? "on" : "off"));
             var header = Player.Instance.GetHeaderPosition();
             var death = DeathPoint.Instance;
-            output.WriteLine("line: header at " + Point(header) + (Player.Instance.IsHeaderInMoving ? ", moving" : "") +
+            output.WriteLine("line: header at " + Point(header) + (Player.Instance.IsHeaderMoving ? ", moving" : "") +
                              ", death marker " + (death.SpriteRenderer.enabled ? "at " + Point(death.transform.position) : "hidden"));
             output.WriteLine("chunks: " + string.Join(", ", Gameplay.Instance.ActiveChunks.Where(c => c != null)
                 .Select(c => c.name + " " + Format(c.WorldRect.xMin) + ".." + Format(c.WorldRect.xMax))));

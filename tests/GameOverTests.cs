@@ -37,12 +37,12 @@ namespace Game.Tests
             Assert.Equal(0f, Gameplay.Instance.CurrentScore);
             Assert.NotSame(theme, ColorThemes.Instance.CurrentTheme);
             Assert.Equal("FreeSpace", Gameplay.Instance.ActiveChunks[0].name);
-            Assert.False(Player.Instance.IsHeaderInMoving);
+            Assert.False(Player.Instance.IsHeaderMoving);
             Assert.Equal(GameCamera.Instance.transform.position.x - 2.5f, Player.Instance.GetHeaderPosition().x, 3);
 
             Touch(true);
             Run(0.5f);
-            Assert.True(Player.Instance.IsHeaderInMoving);
+            Assert.True(Player.Instance.IsHeaderMoving);
             Assert.Empty(Errors);
         }
 
@@ -51,7 +51,7 @@ namespace Game.Tests
         {
             Play();
             DieAndShowGameOver();
-            GameMessenger.Broadcast(Ads.OnV4VCSResultFetched, false);
+            GameMessenger.Broadcast(Ads.V4VCResultFetchedEventName, false);
             Assert.Equal(0, TelbetorGame.Instance.Diamonds);
 
             GameOver.Instance.OnRWClick();
@@ -85,7 +85,7 @@ namespace Game.Tests
 
             gacha.OnClick();
             Run(0.2f);
-            Assert.True(Skins.Instance.IsSkinUnloked(skin));
+            Assert.True(Skins.Instance.IsSkinUnlocked(skin));
             Assert.Equal(skin, Skins.Instance.CurrentSkinIndex);
             Assert.Equal(skin, ColorThemes.Instance.CurrentSkin.Index);
             Assert.True(GameOver.Instance.NewSkinRoot.activeSelf);
@@ -116,7 +116,7 @@ namespace Game.Tests
             var nodes = SkinShop.Instance.Nodes;
             Assert.Equal("1/50", Find<Text>("Secret Skin Games Text").text);
 
-            GameMessenger.Broadcast(Ads.OnV4VCSResultFetched, false);
+            GameMessenger.Broadcast(Ads.V4VCResultFetchedEventName, false);
             Assert.Equal(30, TelbetorGame.Instance.Diamonds);
             nodes[5].OnClick();
             Assert.Equal(5, TelbetorGame.Instance.Diamonds);
@@ -127,14 +127,14 @@ namespace Game.Tests
 
             nodes[1].OnClick();
             Assert.Contains("OpenURL: https://www.facebook.com/examplepublisher", Log);
-            Assert.False(Skins.Instance.IsSkinUnloked(1));
+            Assert.False(Skins.Instance.IsSkinUnlocked(1));
             UnityEngine.EngineLoop.SetFocus(false);
             UnityEngine.EngineLoop.SetFocus(true);
-            Assert.True(Skins.Instance.IsSkinUnloked(1));
+            Assert.True(Skins.Instance.IsSkinUnlocked(1));
             Assert.True(nodes[1].UnlockedRoot.activeSelf);
 
             nodes[19].OnClick();
-            Assert.False(Skins.Instance.IsSkinUnloked(19));
+            Assert.False(Skins.Instance.IsSkinUnlocked(19));
             Assert.True(nodes[19].SecrentSkinLockedSpecialRoot.activeSelf);
             Assert.True(SkinShop.Instance.IsEnabled);
 
@@ -192,7 +192,7 @@ namespace Game.Tests
             PlayerPrefs.SetInt("Diamonds", diamonds);
             Build();
             Assert.Equal(bought, Skins.Instance.TryBuySkin(Skins.Instance.GetSkinWithIndex(index)));
-            Assert.Equal(bought, Skins.Instance.IsSkinUnloked(index));
+            Assert.Equal(bought, Skins.Instance.IsSkinUnlocked(index));
             Assert.Equal(left, TelbetorGame.Instance.Diamonds);
         }
 

@@ -31,7 +31,7 @@ namespace Game.Tests
 
             Run(3.5f);
             Assert.True(MainMenu.Instance.IsInputEnabled);
-            Assert.False(Loading.FinObjectOfTypeResult);
+            Assert.False(Loading.IsInScene);
             Assert.Equal("Best score: 0", Find<Text>("Menu Best Score").text);
             Assert.Equal("Games played: 0", Find<Text>("Menu Games Played").text);
             Assert.Empty(Errors);
@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.Equal(0f, Gameplay.Instance.CurrentScore);
 
             Hover(2f);
-            Assert.True(Player.Instance.IsHeaderInMoving);
+            Assert.True(Player.Instance.IsHeaderMoving);
             Assert.InRange(Player.Instance.GetHeaderPosition().x - start.x, 11.5f, 12.5f);
             Assert.Equal(4f, Gameplay.Instance.CurrentScore);
             Assert.Equal("4", Find<Text>("Digit 0 Number").text);
@@ -188,9 +188,9 @@ namespace Game.Tests
             GameCamera.Instance.InvalidateViewport();
             float left = GameCamera.Instance.Viewport.xMin;
 
-            chunk.Positionate(new Vector3(left - chunk.Width / 2 + 0.05f, 0));
+            chunk.PositionAt(new Vector3(left - chunk.Width / 2 + 0.05f, 0));
             Assert.False(Gameplay.Instance.ShouldDestroyChunk(chunk));
-            chunk.Positionate(new Vector3(left - chunk.Width / 2 - 0.05f, 0));
+            chunk.PositionAt(new Vector3(left - chunk.Width / 2 - 0.05f, 0));
             Assert.True(Gameplay.Instance.ShouldDestroyChunk(chunk));
         }
 

@@ -89,7 +89,7 @@ namespace Game.Tests
         protected void DieAndShowGameOver()
         {
             Touch(true);
-            RunUntil(() => !Player.Instance.IsHeaderInMoving, 6);
+            RunUntil(() => !Player.Instance.IsHeaderMoving, 6);
             Touch(false);
             RunUntil(() => GameOver.Instance.IsEnabled, 2);
             Run(2f);

@@ -10,7 +10,7 @@ namespace Assets.Classes.Core
     {
         public IGameDatabase Database { get; private set; } = new PlayerPrefsGameDatabase();
 
-        protected virtual void OnGameDidInitialized()
+        protected virtual void OnGameInitialized()
         {
         }
 
@@ -21,7 +21,7 @@ namespace Assets.Classes.Core
 
         protected virtual void Start()
         {
-            OnGameDidInitialized();
+            OnGameInitialized();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Assets.Classes.Core
         /// <summary>
         /// Whether the scene holds an active object of this type right now.
         /// </summary>
-        public static bool FinObjectOfTypeResult
+        public static bool IsInScene
         {
             get { return FindObjectOfType<T>() != null; }
         }

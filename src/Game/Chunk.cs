@@ -134,7 +134,7 @@ namespace Assets.Classes.Game
 		/// Scans the whole hierarchy, including the chunk itself. A BackgroundIsland child is never
 		/// also treated as an Obstacle, and children without a SpriteRenderer are skipped.
 		/// </summary>
-		private void InitialzieChilds()
+		private void InitializeChildren()
 		{
 			Islands = new List<SpriteRenderer>();
 			Obstacles = new List<SpriteRenderer>();
@@ -321,12 +321,12 @@ namespace Assets.Classes.Game
 		/// Places this chunk flush to the right of the given one at the same y. Centre 0 with width
 		/// 10, followed by width 6, gives x = 0 + 5 + 3 = 8.
 		/// </summary>
-		public void PositionateAfter(Chunk chunk)
+		public void PositionAfter(Chunk chunk)
 		{
-			Positionate(new Vector3(chunk.transform.position.x + chunk.Width / 2 + this.Width / 2, chunk.transform.position.y));
+			PositionAt(new Vector3(chunk.transform.position.x + chunk.Width / 2 + this.Width / 2, chunk.transform.position.y));
 		}
 
-		public void Positionate(Vector3 middleCenter)
+		public void PositionAt(Vector3 middleCenter)
 		{
 			transform.position = middleCenter;
 		}
@@ -447,7 +447,7 @@ namespace Assets.Classes.Game
 
 		protected virtual void Start()
 		{
-			InitialzieChilds();
+			InitializeChildren();
 
 			InitializeColorManagement();
 

@@ -60,14 +60,14 @@ namespace Assets.Classes.Game
 			return chunkColor == GetColorOfElement(ColorThemeColorElement.BackgroundColor1) ? BackgroundColor2 : BackgroundColor1;
 		}
 
-		public Color DetectOppositeColorOfBackfound(GameObject backgroundObject)
+		public Color DetectOppositeColorOfBackground(GameObject backgroundObject)
 		{
 			Color color = DetectColorOfBackground(backgroundObject);
 
 			return color == BackgroundColor1 ? BackgroundColor2 : BackgroundColor1;
 		}
 
-		public ColorThemeColorElement DetectOppositeColorOfBackfoundType(GameObject backgroundObject)
+		public ColorThemeColorElement DetectOppositeColorOfBackgroundType(GameObject backgroundObject)
 		{
 			Color color = DetectColorOfBackground(backgroundObject);
 

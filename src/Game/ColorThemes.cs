@@ -20,7 +20,7 @@ namespace Assets.Classes.Game
 		/// </summary>
 		public const string ColorThemeChangedEventName = "ColorThemeChanged";
 
-		public const string SkinChangedEventName = "SkinCahnged";
+		public const string SkinChangedEventName = "SkinChanged";
 
 		public ColorTheme EditorTheme;
 
@@ -97,17 +97,17 @@ namespace Assets.Classes.Game
 		{
 			// The first change comes after 10 seconds, then every 10 seconds. The string must
 			// match the method name exactly.
-			InvokeRepeating("ChengeThemeInSkinWithTranslation", 10f, 10f);
+			InvokeRepeating("ChangeThemeInSkinWithTranslation", 10f, 10f);
 		}
 
-		public void ChengeThemeInSkinWithTranslation()
+		public void ChangeThemeInSkinWithTranslation()
 		{
 			ChangeThemeToNextRandom();
 		}
 
 		public void StopSkinThemesLoop()
 		{
-			CancelInvoke("ChengeThemeInSkinWithTranslation");
+			CancelInvoke("ChangeThemeInSkinWithTranslation");
 		}
 
 		public ColorTheme GetRandomColorTheme()

@@ -19,7 +19,7 @@ namespace Assets.Classes.Game
         /// <summary>
         /// Event name broadcast with the disposed diamond as its argument.
         /// </summary>
-        public const string DiamondsDisposedEN = "DD";
+        public const string DiamondsDisposedEN = "DiamondsDisposed";
 
         private SpriteRenderer sr;
 

@@ -17,21 +17,21 @@ namespace Assets.Classes.Game
         public List<Image> DiamonIcons;
         public Sprite DefaultDiamondIcon;
 
-        public void ChangeDiamondIcon(Sprite newS, bool updateColor)
+        public void ChangeDiamondIcon(Sprite icon, bool updateColor)
         {
-            CurrentDiamondIcon = newS;
+            CurrentDiamondIcon = icon;
             ShouldUpdateDiamondIconColor = updateColor;
 
             foreach (Image image in DiamonIcons)
             {
-                image.sprite = newS;
+                image.sprite = icon;
 
                 // A Chameleon component, if present, is switched on only while tinting is wanted.
-                Chameleon c = image.GetComponent<Chameleon>();
+                Chameleon chameleon = image.GetComponent<Chameleon>();
 
-                if (c != null)
+                if (chameleon != null)
                 {
-                    c.enabled = ShouldUpdateDiamondIconColor;
+                    chameleon.enabled = ShouldUpdateDiamondIconColor;
                 }
 
                 // Without tinting, the color is reset to white so that no leftover tint stays on

@@ -5,14 +5,14 @@ namespace Assets.Classes.Game {
     public class GameBeats : SingletonEntity<GameBeats> {
         public const string BeatEventName = "Beat";
         public float BeatsPerMinute;
-        private float lastBeatTime;
+        private float timeSinceLastBeat;
 
         public float BeatInTime;
         public float BeatOutTime;
 
         /// <summary>
         /// Example: 120 BPM gives 0.5 s between beats; zero BPM gives infinity, so no beat fires
-        /// after the one from EnabledBeats.
+        /// after the one from EnableBeats.
         /// </summary>
         public float BeatsIntervalInSeconds {
             get { return 60.0f / BeatsPerMinute; }
@@ -20,16 +20,16 @@ namespace Assets.Classes.Game {
 
         public bool IsBeatsEnabled { get; private set; }
 
-        public void EnabledBeats() {
+        public void EnableBeats() {
             IsBeatsEnabled = true;
             // Broadcasts the first beat immediately instead of waiting a full interval.
             ReportBeat();
-            lastBeatTime = 0;
+            timeSinceLastBeat = 0;
         }
 
         public void DisableBeats() {
             IsBeatsEnabled = false;
-            lastBeatTime = 0;
+            timeSinceLastBeat = 0;
         }
 
         private void ReportBeat() {
@@ -38,12 +38,12 @@ namespace Assets.Classes.Game {
 
         private void UpdateBeats() {
             if (IsBeatsEnabled) {
-                lastBeatTime += UnityEngine.Time.deltaTime;
-                if (lastBeatTime > BeatsIntervalInSeconds) {
+                timeSinceLastBeat += UnityEngine.Time.deltaTime;
+                if (timeSinceLastBeat > BeatsIntervalInSeconds) {
                     ReportBeat();
                     // Resetting to zero drops the overshoot past the interval, so beats drift
                     // slightly later on long frames.
-                    lastBeatTime = 0;
+                    timeSinceLastBeat = 0;
                 }
             }
         }

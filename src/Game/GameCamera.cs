@@ -53,7 +53,7 @@ namespace Assets.Classes.Game {
 
         private void UpdateYOffset() {
             // The 0.1 tolerance compares the float sentinel without exact equality.
-            if (Math.Abs(yOffsetPlayerAnchor - -999f) < 0.1f || !SingletonEntity<Player>.Instance.IsHeaderInMoving) {
+            if (Math.Abs(yOffsetPlayerAnchor - -999f) < 0.1f || !SingletonEntity<Player>.Instance.IsHeaderMoving) {
                 return;
             }
 

@@ -480,7 +480,7 @@ namespace Assets.Classes.Game
             // the button now.
             RWShowed = false;   
 
-            SingletonEntity<Ads>.Instance.FetchV4CVIfNeeded();
+            SingletonEntity<Ads>.Instance.FetchV4VCIfNeeded();
 
             PlayShowAnimation();
 

@@ -22,9 +22,9 @@ namespace Assets.Classes.Game
     public class Gameplay : GameState<Gameplay>
     {
         public const string StartMovingEN = "StartMoving";
-        public const string CollisionWithObstacleEN = "CollWithAsd";
+        public const string CollisionWithObstacleEN = "CollisionWithObstacle";
         public const string ObstacleTag = "Obstacle";
-        public const string PlayerTay = "Player";
+        public const string PlayerTag = "Player";
         public const string BackgroundTag = "Background";
         public const string BackgroundIslandTag = "BackgroundIsland";
         public const string ChunkElementLayer = "ChunkElement";
@@ -53,7 +53,7 @@ namespace Assets.Classes.Game
         
         public bool IsFirstImpressionAlways;
         
-        private bool isFirstImpressionChunkWasSpawned;
+        private bool wasFirstImpressionChunkSpawned;
 
         public Chunk PlayerChunk;
 
@@ -163,11 +163,11 @@ namespace Assets.Classes.Game
 
             if (GameSessions.IsFirstSession || IsFirstImpressionAlways)
             {
-                if (!isFirstImpressionChunkWasSpawned &&
+                if (!wasFirstImpressionChunkSpawned &&
                     lastChunk != null &&
                     lastChunk.GetComponent<FreeSpaceChunk>() != null)
                 {
-                    isFirstImpressionChunkWasSpawned = true;
+                    wasFirstImpressionChunkSpawned = true;
                     return FirstImpressionChunkPrefab;
                 }
             }
@@ -213,7 +213,7 @@ namespace Assets.Classes.Game
             var instance = CreateChunkInstance(chunkPrefab);
             // Must run before Add, because positioning anchors on the current last chunk in the
             // list.
-            PositionateChunkInstance(instance);
+            PositionChunkInstance(instance);
             ActiveChunks.Add(instance);
         }
 
@@ -267,7 +267,7 @@ namespace Assets.Classes.Game
             ActiveChunks.Clear();
         }
 
-        private void PositionateChunkInstance(Chunk instance)
+        private void PositionChunkInstance(Chunk instance)
         {
             var lastChunk = ActiveChunks.LastOrDefault();
 
@@ -278,13 +278,13 @@ namespace Assets.Classes.Game
                 
                 // The first chunk has nothing to follow. For example, viewport xMin -10 and Width
                 // 40 give x = -10 + 20 - 19.3 = -9.3, at the camera's height.
-                instance.Positionate(
+                instance.PositionAt(
                     new Vector3(GameCamera.Instance.Viewport.xMin + instance.Width / 2.0f - chunkOffset,
                         GameCamera.Instance.Camera.transform.position.y));
             }
             else
             {
-                instance.PositionateAfter(lastChunk);
+                instance.PositionAfter(lastChunk);
             }
         }
 
@@ -523,9 +523,9 @@ namespace Assets.Classes.Game
         {
             AddIslandToDetection(islandObject);
             // The player takes the colour opposite to the island it touches.
-            var color = ColorTheme.Current.DetectOppositeColorOfBackfoundType(islandObject);
+            var color = ColorTheme.Current.DetectOppositeColorOfBackgroundType(islandObject);
             SingletonEntity<Player>.Instance.ChangeColor(
-                ColorTheme.Current.DetectOppositeColorOfBackfound(islandObject), color);
+                ColorTheme.Current.DetectOppositeColorOfBackground(islandObject), color);
         }
 
         public bool IsHeaderAboveIsland()
@@ -595,7 +595,7 @@ namespace Assets.Classes.Game
             // Invoked by name: renaming StopRecDelayed breaks this with no compile error.
             Invoke("StopRecDelayed", 0.3f);
 
-            SingletonEntity<Player>.Instance.IsHeaderInMoving = false;
+            SingletonEntity<Player>.Instance.IsHeaderMoving = false;
             SingletonEntity<GameBeats>.Instance.DisableBeats();
             SingletonEntity<ColorThemes>.Instance.StopSkinThemesLoop();
             SingletonEntity<GameplayDiamonds>.Instance.Hide();
@@ -603,7 +603,7 @@ namespace Assets.Classes.Game
             var dieChunk = DetectPlayerChunk();
             LastDieChunk = dieChunk != null ? dieChunk.gameObject.name : string.Empty;
             GameMessenger.Broadcast(CollisionWithObstacleEN);
-            GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.PlayExposionEffects();
+            GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.PlayExplosionEffects();
             yield return new WaitForSeconds(0.8f);
             SingletonEntity<GameStates>.Instance.EnableState<GameOver>();
             currentRunTime = 0.0f;
@@ -682,7 +682,7 @@ namespace Assets.Classes.Game
 
         public void OnJordanStartMoving()
         {
-            SingletonEntity<GameBeats>.Instance.EnabledBeats();
+            SingletonEntity<GameBeats>.Instance.EnableBeats();
             IsRunning = true;
             GameMessenger.Broadcast(StartMovingEN);
 

@@ -102,9 +102,9 @@ namespace Assets.Classes.Game
 
         public void ShowPreviewWithoutAnimation(Vector3 worldStartPosition)
         {
-            StartCoroutine(ShowPreview2(worldStartPosition));
+            StartCoroutine(ShowPreviewAtEndOfFrame(worldStartPosition));
         }
-        IEnumerator ShowPreview2(Vector3 worldStartPosition)
+        IEnumerator ShowPreviewAtEndOfFrame(Vector3 worldStartPosition)
         {
             UI.enabled = true;
             // Waits until the end of the frame so the canvas is enabled before the preview is

@@ -244,7 +244,7 @@ namespace Assets.Classes.Game
             IsInputEnabled = false;
             InitializeEffects();
 
-            float loadingTime = SingletonEntity<Loading>.FinObjectOfTypeResult ? SingletonEntity<Loading>.Instance.GetLoadingTime() : 0.0f;
+            float loadingTime = SingletonEntity<Loading>.IsInScene ? SingletonEntity<Loading>.Instance.GetLoadingTime() : 0.0f;
 
             Invoke("PlayShow", loadingTime );
 

@@ -14,7 +14,7 @@ namespace Assets.Classes.Game
     public class Player : SingletonEntity<Player>
     {
         public const string CollisionEventName = "PlayerCollision";
-        public const string ColorChangedEventName = "ColorChangedASdsad";
+        public const string ColorChangedEventName = "ColorChanged";
 
         public enum PlayerColorMode
         {
@@ -78,7 +78,7 @@ namespace Assets.Classes.Game
         private bool isRunStarted;
         private ColorTheme.ColorThemeColorElement colorElement = ColorTheme.ColorThemeColorElement.BackgroundColor1;
 
-        public bool IsHeaderInMoving { get; set; }
+        public bool IsHeaderMoving { get; set; }
 
         public PlayerColorMode ColorMode { get; private set; }
 
@@ -97,7 +97,7 @@ namespace Assets.Classes.Game
 
         public void PrepareForRun()
         {
-            IsHeaderInMoving = false;
+            IsHeaderMoving = false;
             isRunStarted = false;
             Header.position = CameraTransform.position + headerStartOffset;
         }
@@ -127,8 +127,8 @@ namespace Assets.Classes.Game
             }
 
             var plane = SettleBackgroundPlane(chunk);
-            ChangeColor(ColorTheme.Current.DetectOppositeColorOfBackfound(plane),
-                ColorTheme.Current.DetectOppositeColorOfBackfoundType(plane));
+            ChangeColor(ColorTheme.Current.DetectOppositeColorOfBackground(plane),
+                ColorTheme.Current.DetectOppositeColorOfBackgroundType(plane));
         }
 
         /// <summary>
@@ -144,8 +144,8 @@ namespace Assets.Classes.Game
             }
 
             var plane = SettleBackgroundPlane(chunk);
-            SetColor(ColorTheme.Current.DetectOppositeColorOfBackfound(plane),
-                ColorTheme.Current.DetectOppositeColorOfBackfoundType(plane));
+            SetColor(ColorTheme.Current.DetectOppositeColorOfBackground(plane),
+                ColorTheme.Current.DetectOppositeColorOfBackgroundType(plane));
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Assets.Classes.Game
         /// </summary>
         public void OnHeaderContact(JordanCollisionInfo info)
         {
-            if (IsHeaderInMoving)
+            if (IsHeaderMoving)
             {
                 GameMessenger.Broadcast(CollisionEventName, info);
             }
@@ -197,7 +197,7 @@ namespace Assets.Classes.Game
         private void StartMoving()
         {
             isRunStarted = true;
-            IsHeaderInMoving = true;
+            IsHeaderMoving = true;
             runStartY = Header.position.y;
             GameCamera.Instance.InitializeYOffsetPlayerAnchor(runStartY);
             GameState<Gameplay>.Instance.OnJordanStartMoving();
@@ -266,7 +266,7 @@ namespace Assets.Classes.Game
                 return;
             }
 
-            if (IsHeaderInMoving)
+            if (IsHeaderMoving)
             {
                 Move();
                 DetectBorders();

@@ -35,9 +35,9 @@ namespace Assets.Classes.Game
         /// <summary>
         /// Applies the startup speed preset once the scene is awake.
         /// </summary>
-        protected override void OnGameDidInitialized()
+        protected override void OnGameInitialized()
         {
-            base.OnGameDidInitialized();
+            base.OnGameInitialized();
             DevTools.SpeedPreset.InitializeAllPresets();
         }
     }

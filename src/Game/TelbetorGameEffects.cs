@@ -18,7 +18,7 @@ namespace Assets.Classes.Game
 			BlinkColor(new Color(0.0f, 0.0f, 0.0f, 1.0f), 0.5f, 0.2f, null, null);
 		}
 
-		public void PlayExposionEffects()
+		public void PlayExplosionEffects()
 		{
 			Shake();
 			WhiteBlink(0.12f, 0.1f, null, null);
@@ -41,7 +41,7 @@ namespace Assets.Classes.Game
 
         public void PlayTutorialStartEffects()
         {
-			GetEffectInstanceInInstance<FadeEffect>().StartFade(new FadeEffect.FadeInfo(new Color(0.0f, 0.0f, 0.0f, 1.0f),
+			GetEffect<FadeEffect>().StartFade(new FadeEffect.FadeInfo(new Color(0.0f, 0.0f, 0.0f, 1.0f),
 				new Color(0.0f, 0.0f, 0.0f, 0.0f),
 				1.3f, Ease.Linear));
         }
@@ -66,12 +66,12 @@ namespace Assets.Classes.Game
 		 
 		public void Shake()
 		{
-			GetEffectInstanceInInstance<ShakeEffect>().Shake(ShakeEffect.ShakeInfo.Default);
+			GetEffect<ShakeEffect>().Shake(ShakeEffect.ShakeInfo.Default);
 		}
 
 		public void ShortShake()
 		{
-			GetEffectInstanceInInstance<ShakeEffect>().Shake(new ShakeEffect.ShakeInfo(new Vector3(0.048f, 0.048f, 0.0f), 0.25f));
+			GetEffect<ShakeEffect>().Shake(new ShakeEffect.ShakeInfo(new Vector3(0.048f, 0.048f, 0.0f), 0.25f));
 		}
 
 		/// <summary>
@@ -113,20 +113,20 @@ namespace Assets.Classes.Game
 		/// </summary>
 		public void WhiteBlink(float inTime, float outTime, Action inComplete, Action outComplete)
 		{
-			var guidks = Guid.NewGuid().ToString();
-			var guidk = Guid.NewGuid().ToString();
-			Blink.Play(new FadeEffect.FadeInfo(new Color(1.0f, 1.0f, 1.0f, 0.0f), new Color(1.0f, 1.0f, 1.0f, 0.88f), inTime, Ease.Linear, guidks),
-				new FadeEffect.FadeInfo(new Color(1.0f, 1.0f, 1.0f, 0.88f), new Color(1.0f, 1.0f, 1.0f, 0.0f), outTime, Ease.Linear, guidk));
+			var inPayload = Guid.NewGuid().ToString();
+			var outPayload = Guid.NewGuid().ToString();
+			Blink.Play(new FadeEffect.FadeInfo(new Color(1.0f, 1.0f, 1.0f, 0.0f), new Color(1.0f, 1.0f, 1.0f, 0.88f), inTime, Ease.Linear, inPayload),
+				new FadeEffect.FadeInfo(new Color(1.0f, 1.0f, 1.0f, 0.88f), new Color(1.0f, 1.0f, 1.0f, 0.0f), outTime, Ease.Linear, outPayload));
 			// Callbacks are stored only when non-null; OnBlinkStageComplete skips payloads with no
 			// entry, so a null callback costs nothing.
 			if (inComplete != null)
 			{
-				callbacks.Add(guidks, inComplete);
+				callbacks.Add(inPayload, inComplete);
 			} 
 		
 		    if (outComplete != null)
 		    {
-		        callbacks.Add(guidk, outComplete);
+		        callbacks.Add(outPayload, outComplete);
 		    }
 		}
 
@@ -136,18 +136,18 @@ namespace Assets.Classes.Game
 		/// </summary>
 		public void BlinkColor(Color c, float inTime, float outTime, Action inComplete, Action outComplete)
 		{
-			var guidks = Guid.NewGuid().ToString();
-			var guidk = Guid.NewGuid().ToString();
-			Blink.Play(new FadeEffect.FadeInfo(new Color(c.r, c.g, c.b, 0.0f), new Color(c.r, c.g, c.b, 1.0f), inTime, Ease.Linear, guidks),
-				new FadeEffect.FadeInfo(new Color(c.r, c.g, c.b, 1.0f), new Color(c.r, c.g, c.b, 0.0f), outTime, Ease.Linear, guidk));
+			var inPayload = Guid.NewGuid().ToString();
+			var outPayload = Guid.NewGuid().ToString();
+			Blink.Play(new FadeEffect.FadeInfo(new Color(c.r, c.g, c.b, 0.0f), new Color(c.r, c.g, c.b, 1.0f), inTime, Ease.Linear, inPayload),
+				new FadeEffect.FadeInfo(new Color(c.r, c.g, c.b, 1.0f), new Color(c.r, c.g, c.b, 0.0f), outTime, Ease.Linear, outPayload));
 			if (inComplete != null)
 			{
-				callbacks.Add(guidks, inComplete);
+				callbacks.Add(inPayload, inComplete);
 			} 
 		
 		    if (outComplete != null)
 		    {
-		        callbacks.Add(guidk, outComplete);
+		        callbacks.Add(outPayload, outComplete);
 		    }
 		}
 
@@ -159,7 +159,7 @@ namespace Assets.Classes.Game
 		{
 			base.Awake();
 			callbacks = new Dictionary<string, Action>();
-			Blink = GetEffectInstanceInInstance<BlinkEffect>();
+			Blink = GetEffect<BlinkEffect>();
 
 			if (Blink != null)
 			{

@@ -24,7 +24,7 @@ namespace Assets.Classes.Core.Effects
             }
         }
 
-        public E GetEffectInstanceInInstance<E>() where E : Component
+        public E GetEffect<E>() where E : Component
         {
             return GetComponentInChildren<E>();
         }

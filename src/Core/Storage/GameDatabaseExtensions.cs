@@ -60,8 +60,8 @@ namespace Assets.Classes.Core.Storage
                 // A missing key reads as -1, the same value SetDate writes for a null date.
                 return -1;
             }
-            var dateString = db.GetString(key);
-            var bytes = Convert.FromBase64String(dateString);
+            var base64 = db.GetString(key);
+            var bytes = Convert.FromBase64String(base64);
             var result = BitConverter.ToInt64(bytes, 0);
             return result;
         }

@@ -10,28 +10,28 @@ namespace Assets.Classes.Foundation.Extensions
         /// rotation shortens the result.
         /// </summary>
         public static float GetWorldWidth(this RectTransform t) {
-        Vector3 topLeft = t.TransformPoint(new Vector3(t.rect.xMin, t.rect.yMin));
-        Vector3 topRight = t.TransformPoint(new Vector3(t.rect.xMax, t.rect.yMin));
-        float width = System.Math.Abs(topLeft.x - topRight.x);
+        Vector3 bottomLeft = t.TransformPoint(new Vector3(t.rect.xMin, t.rect.yMin));
+        Vector3 bottomRight = t.TransformPoint(new Vector3(t.rect.xMax, t.rect.yMin));
+        float width = System.Math.Abs(bottomLeft.x - bottomRight.x);
         return width;
         }
 
         public static float GetWorldHeight(this RectTransform transform)
         {
-            var worlCorners = new Vector3[4];
+            var worldCorners = new Vector3[4];
             // Unity fills corners clockwise from bottom-left, so corners 0 and 1 share the left
             // edge.
-            transform.GetWorldCorners(worlCorners);
-            var height = Math.Abs(worlCorners[0].y - worlCorners[1].y);
+            transform.GetWorldCorners(worldCorners);
+            var height = Math.Abs(worldCorners[0].y - worldCorners[1].y);
             return height;
         }
 
         public static Rect GetWorldRect(this RectTransform rectTransform)
         {
-            var worlCorners = new Vector3[4]; 
-            rectTransform.GetWorldCorners(worlCorners);
+            var worldCorners = new Vector3[4]; 
+            rectTransform.GetWorldCorners(worldCorners);
             // Origin is the bottom-left corner; width spans the top edge, height the right edge.
-            return new Rect(worlCorners[0].x, worlCorners[0].y, Math.Abs(worlCorners[2].x - worlCorners[1].x), Math.Abs(worlCorners[3].y - worlCorners[2].y));
+            return new Rect(worldCorners[0].x, worldCorners[0].y, Math.Abs(worldCorners[2].x - worldCorners[1].x), Math.Abs(worldCorners[3].y - worldCorners[2].y));
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Assets.Classes.Game.ChunkInteractivity
 
 		void Awake()
 		{
-			GameMessenger.AddListener("CollWithAsd", OnPlayerDie);
+			GameMessenger.AddListener(Gameplay.CollisionWithObstacleEN, OnPlayerDie);
 		}
 
 		/// <summary>
@@ -26,7 +26,7 @@ namespace Assets.Classes.Game.ChunkInteractivity
 		/// </summary>
 		void OnDestroy()
 		{
-			GameMessenger.RemoveListener("CollWithAsd", OnPlayerDie);
+			GameMessenger.RemoveListener(Gameplay.CollisionWithObstacleEN, OnPlayerDie);
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Assets.Classes.Game.External
                 }
 
                 // Clears the fetching flag once a fetch resolves either way, so that
-                // FetchV4CVIfNeeded can fetch again.
+                // FetchV4VCIfNeeded can fetch again.
                 if (adState.Equals("available") || adState.Equals("fetch_failed"))
                 {
                     isV4VCFetching = false;
@@ -86,12 +86,12 @@ namespace Assets.Classes.Game.External
                 // tries to show an interstitial again right away.
                 if (adState.Equals("fetch_failed"))
                 {
-                    currentIntersitialsGameovers = 99;
+                    gameOversSinceInterstitial = 99;
                 }
 
                 if (adState.Equals("failed"))
                 {
-                    currentIntersitialsGameovers = 99;
+                    gameOversSinceInterstitial = 99;
                 }
             };
             HZInterstitialAd.SetDisplayListener(interstitialListener);
@@ -138,14 +138,14 @@ namespace Assets.Classes.Game.External
 
         public const string NoAdsPurchasedEventName = "NoAdsPurchased";
 
-        public const string OnV4VCSResultFetched = "V4VCResultFetched";
+        public const string V4VCResultFetchedEventName = "V4VCResultFetched";
 
         /// <summary>
         /// Only the showed flag is broadcast; the reward name and amount are dropped.
         /// </summary>
         void OnV4VCResult(bool showed, string n, int amount)
         {
-            GameMessenger.Broadcast(OnV4VCSResultFetched, showed);
+            GameMessenger.Broadcast(V4VCResultFetchedEventName, showed);
         }
 
         public bool CanShowV4VC => HZIncentivizedAd.IsAvailable();
@@ -156,11 +156,11 @@ namespace Assets.Classes.Game.External
             {
                 // A rewarded ad also resets the interstitial counter, which postpones the next
                 // interstitial by a full interval.
-                currentIntersitialsGameovers = 0;
+                gameOversSinceInterstitial = 0;
                 HZIncentivizedAd.Show();
                 // Fetches the next video right away; this is skipped while IsAvailable still
                 // reports true.
-                FetchV4CVIfNeeded();
+                FetchV4VCIfNeeded();
                 return true;
             }
 
@@ -168,7 +168,7 @@ namespace Assets.Classes.Game.External
         }
         
 
-        public void FetchV4CVIfNeeded()
+        public void FetchV4VCIfNeeded()
         {
             // isV4VCFetching prevents overlapping fetch requests until the listener reports
             // available or fetch_failed.
@@ -179,10 +179,10 @@ namespace Assets.Classes.Game.External
             }
         }
 
-        private int currentIntersitialsGameovers;
+        private int gameOversSinceInterstitial;
 
         private bool isV4VCFetching;
-        private bool isIntFetching;
+        private bool isInterstitialFetching;
         public int IntersitialInterval = 5;
 
         public bool IsBannerLoaded { get; private set; }
@@ -223,9 +223,9 @@ namespace Assets.Classes.Game.External
             }
             // Counts game overs; with IntersitialInterval 5 the 5th, 10th and so on try to show,
             // and a missing ad leaves the counter high so the next game over tries again.
-            currentIntersitialsGameovers++;
+            gameOversSinceInterstitial++;
 
-            if (currentIntersitialsGameovers >= IntersitialInterval)
+            if (gameOversSinceInterstitial >= IntersitialInterval)
             {
                 // In the editor the show is attempted even when Heyzap reports no interstitial
                 // available.
@@ -234,10 +234,10 @@ namespace Assets.Classes.Game.External
                     return false;
                 }
 
-                currentIntersitialsGameovers = 0;
+                gameOversSinceInterstitial = 0;
                 HZInterstitialAd.Show();
                 HZInterstitialAd.Fetch();
-                isIntFetching = false;
+                isInterstitialFetching = false;
                 Debug.Log("INtersist");
                 return true;
             }

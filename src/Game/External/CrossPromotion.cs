@@ -19,10 +19,10 @@ namespace Assets.Classes.Game.External
         }
 
 
-        private bool wasMuted;
+        private bool mutedByPromo;
 
 
-        public void InterstitielDidLoad(string fuckload)
+        public void InterstitielDidLoad(string payload)
         {
             // Freezes gameplay while the promo interstitial is on screen.
             Time.timeScale = 0f;
@@ -32,19 +32,19 @@ namespace Assets.Classes.Game.External
 
                 // Set only when this class mutes the sound, so that closing restores it only in
                 // that case.
-                wasMuted = true;
+                mutedByPromo = true;
                 SingletonEntity<SoundManager>.Instance.SwitchMuted();
             }
         }
 
-        public void InterstitielDidClose(string fuckload)
+        public void InterstitielDidClose(string payload)
         {
             Time.timeScale = 1.0f;
 
-            if (wasMuted)
+            if (mutedByPromo)
             {
                 // Cleared here, so a later close toggles the sound only if that promo muted it.
-                wasMuted = false;
+                mutedByPromo = false;
                 SingletonEntity<SoundManager>.Instance.SwitchMuted();
             }
         }

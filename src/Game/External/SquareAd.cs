@@ -28,7 +28,7 @@ namespace Assets.Classes.Game.External
         /// <summary>
         /// Callback by name from the promo plugin; marks the ad loaded and ends the fetch.
         /// </summary>
-        public void OnLoaded(string fuckload)
+        public void OnLoaded(string payload)
         {
             fetching = false;
             IsLoaded = true;

@@ -14,7 +14,7 @@ namespace Assets.Classes.Game.GachaSystem {
     /// free diamonds, or show a countdown until diamonds are available again.
     /// </summary>
     public class Gacha : SingletonEntity<Gacha> {
-        private DateTime lastGistGachaUseTime;
+        private DateTime lastDiamondsGachaUseTime;
         public GameObject SkinGacha;
         public GameObject CooldownGacha;
         public GameObject DiamondsGacha;
@@ -64,8 +64,8 @@ namespace Assets.Classes.Game.GachaSystem {
 
             // MinValue marks "never used", so the first free diamond reward is available
             // immediately without waiting for CooldownTime.
-            if (lastGistGachaUseTime == DateTime.MinValue
-                || (DateTime.Now - lastGistGachaUseTime).TotalSeconds > CooldownTime) {
+            if (lastDiamondsGachaUseTime == DateTime.MinValue
+                || (DateTime.Now - lastDiamondsGachaUseTime).TotalSeconds > CooldownTime) {
                 return GachaType.Diamonds;
             }
 
@@ -91,10 +91,10 @@ namespace Assets.Classes.Game.GachaSystem {
             if (CurrentGachaType == GachaType.Diamonds) {
                 TelbetorGame.Instance.Diamonds += DiamondsAmount;
                 SoundManager.Instance.PlaySfx(SoundManager.Instance.CashSound);
-                lastGistGachaUseTime = DateTime.Now;
+                lastDiamondsGachaUseTime = DateTime.Now;
                 // Stored with the invariant culture so Awake can parse it back on any device
                 // locale.
-                RoseGame.Instance.Database.SetString("GachaTime", lastGistGachaUseTime.ToString(CultureInfo.InvariantCulture));
+                RoseGame.Instance.Database.SetString("GachaTime", lastDiamondsGachaUseTime.ToString(CultureInfo.InvariantCulture));
                 SetupGacha();
 
             } else if (CurrentGachaType == GachaType.Skin) {
@@ -135,7 +135,7 @@ namespace Assets.Classes.Game.GachaSystem {
         private void UpdateCooldownText() {
             // Example: CooldownTime 10, used 3.4 s ago gives timeOpen 6.6, shown as "0:06";
             // seconds are truncated, not rounded.
-            double timeOpen = CooldownTime - (DateTime.Now - lastGistGachaUseTime).TotalSeconds;
+            double timeOpen = CooldownTime - (DateTime.Now - lastDiamondsGachaUseTime).TotalSeconds;
             int gameMinutes = (int)(timeOpen / 60.0);
             int gameSeconds = (int)(timeOpen - gameMinutes * 60);
 
@@ -146,7 +146,7 @@ namespace Assets.Classes.Game.GachaSystem {
 
         public void UpdateGacha() {
             if (CurrentGachaType == GachaType.Cooldown) {
-                double timeOpen = CooldownTime - (DateTime.Now - lastGistGachaUseTime).TotalSeconds;
+                double timeOpen = CooldownTime - (DateTime.Now - lastDiamondsGachaUseTime).TotalSeconds;
                 // Moving to Diamonds here only avoids a blank frame; SetupGacha recomputes the
                 // mode and may pick Skin instead.
                 if (timeOpen <= 0) {
@@ -162,10 +162,10 @@ namespace Assets.Classes.Game.GachaSystem {
             // Starts with no pending skin so the first Skin setup rolls one.
             NewSkinIndex = -1;
             if (!RoseGame.Instance.Database.ContainsKey("GachaTime")) {
-                lastGistGachaUseTime = DateTime.MinValue;
+                lastDiamondsGachaUseTime = DateTime.MinValue;
             } else {
                 // Expects the invariant-culture string written by OnClick.
-                lastGistGachaUseTime = DateTime.Parse(RoseGame.Instance.Database.GetString("GachaTime"), CultureInfo.InvariantCulture);
+                lastDiamondsGachaUseTime = DateTime.Parse(RoseGame.Instance.Database.GetString("GachaTime"), CultureInfo.InvariantCulture);
             }
         }
     }

@@ -111,7 +111,7 @@ namespace Assets.Classes.Game.Skins
         }
       }
 
-      var isUnlocked = SingletonEntity<Skins>.Instance.IsSkinUnloked(NodeSkinData.Index);
+      var isUnlocked = SingletonEntity<Skins>.Instance.IsSkinUnlocked(NodeSkinData.Index);
       if (!isUnlocked)
       {
         UnlockedRoot.gameObject.SetActive(false);

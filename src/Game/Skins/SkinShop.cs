@@ -34,7 +34,7 @@ namespace Assets.Classes.Game.Skins
     public void ProcessSkinNodeClick(SSSkinNode n)
     {
       SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
-      var unlocked = SingletonEntity<Skins>.Instance.IsSkinUnloked(n.NodeSkinData.Index);
+      var unlocked = SingletonEntity<Skins>.Instance.IsSkinUnlocked(n.NodeSkinData.Index);
       var sd = n.NodeSkinData;
       if(unlocked)
       {
@@ -108,7 +108,7 @@ namespace Assets.Classes.Game.Skins
       }
     }
 
-    private void InitialzieBlur()
+    private void InitializeBlur()
     {
     }
 
@@ -138,7 +138,7 @@ namespace Assets.Classes.Game.Skins
     public void ResetGameData()
     {
       // This clears every PlayerPrefs key, not only skin keys; the refresh then recreates the
-      // defaults through IsSkinUnloked.
+      // defaults through IsSkinUnlocked.
       PlayerPrefs.DeleteAll();
 
       foreach(var node in Nodes)
@@ -180,7 +180,7 @@ namespace Assets.Classes.Game.Skins
       }
       UIDiamonds.RefreshAll();
       SingletonEntity<SecretSkinGamesPlayedCount>.Instance.Refresh();
-      InitialzieBlur();
+      InitializeBlur();
 		}
 
 		public override void OnGameStateLeave()

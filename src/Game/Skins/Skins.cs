@@ -15,7 +15,7 @@ namespace Assets.Classes.Game.Skins
   public class Skins : SingletonEntity<Skins>
   {
     /// <summary>
-    /// The flat price checked by CanUnlockSkin and IsGatchaEnabled; TryBuySkin uses each skin's own
+    /// The flat price checked by CanUnlockSkin and IsGachaEnabled; TryBuySkin uses each skin's own
     /// DiamondsNeeded.
     /// </summary>
     public const int SkinPrice = 100;
@@ -31,7 +31,7 @@ namespace Assets.Classes.Game.Skins
     {
       get
       {
-        return DataHoldersOfNonSecretSkins().Any(holder => !IsSkinUnloked(holder.Data.Index) && !holder.Data.IsSecret);
+        return DataHoldersOfNonSecretSkins().Any(holder => !IsSkinUnlocked(holder.Data.Index) && !holder.Data.IsSecret);
       }
     }
 
@@ -40,7 +40,7 @@ namespace Assets.Classes.Game.Skins
       get
       {
         // Indices 0 to 2 are never counted, whatever their unlock type.
-        return DataHoldersOfNonSecretSkins().Any(holder => !IsSkinUnloked(holder.Data.Index) && holder.Data.Index > 2);
+        return DataHoldersOfNonSecretSkins().Any(holder => !IsSkinUnlocked(holder.Data.Index) && holder.Data.Index > 2);
       }
     }
 
@@ -71,7 +71,7 @@ namespace Assets.Classes.Game.Skins
       return "CurrentSkin";
     }
 
-    public bool IsSkinUnloked(int index)
+    public bool IsSkinUnlocked(int index)
     {
       var db = SingletonEntity<RoseGame>.Instance.Database;
       if(!db.ContainsKey(GetSkinUnlockedKey(index)))
@@ -104,11 +104,11 @@ namespace Assets.Classes.Game.Skins
       }
     }
 
-    public bool IsGatchaEnabled
+    public bool IsGachaEnabled
     {
       get
       {
-        return DataHoldersOfNonSecretSkins().Any(holder => !IsSkinUnloked(holder.Data.Index) && holder.Data.UnlockType == SkinData.SkinUnlockType.ByGems) && TelbetorGame.Instance.Diamonds >= SkinPrice;
+        return DataHoldersOfNonSecretSkins().Any(holder => !IsSkinUnlocked(holder.Data.Index) && holder.Data.UnlockType == SkinData.SkinUnlockType.ByGems) && TelbetorGame.Instance.Diamonds >= SkinPrice;
       }
     }
 
@@ -120,7 +120,7 @@ namespace Assets.Classes.Game.Skins
       }
 
       // As in HasLockedGemSkins, indices 0 to 2 are never picked.
-      var charms = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnloked(holder.Data.Index) && holder.Data.Index > 2);
+      var charms = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnlocked(holder.Data.Index) && holder.Data.Index > 2);
       // HasLockedSkins can be true when every locked skin has an index of 2 or lower, so this
       // needs its own empty check.
       if(!charms.Any())
@@ -132,7 +132,7 @@ namespace Assets.Classes.Game.Skins
       return rnd.Data.Index;
     }
 
-    public int UnclockRandomSkin()
+    public int UnlockRandomSkin()
     {
       if (!HasLockedSkins)
       {
@@ -141,7 +141,7 @@ namespace Assets.Classes.Game.Skins
 
       // Unlike GetRandomSkinToUnlock, this can pick any non-secret locked skin, including indices
       // 0 to 2.
-      var l = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnloked(holder.Data.Index));
+      var l = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnlocked(holder.Data.Index));
 
       var rnd = l.ToList().SimpleRandom(); 
       UnlockSkin(rnd.Data.Index);

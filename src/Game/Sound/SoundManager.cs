@@ -29,7 +29,7 @@ namespace Assets.Classes.Game.Sound
         public SoundFx UIInput2Sound;
         
 
-        private bool foceWasMutedBefore;
+        private bool wasMutedBeforeForceMute;
         /// <summary>
         /// Persisted under "SoundMuted"; reading it when the key is absent writes false first, so a
         /// missing key counts as unmuted.
@@ -103,14 +103,14 @@ namespace Assets.Classes.Game.Sound
         /// </summary>
         public void ForceMute()
         {
-            foceWasMutedBefore = IsMuted;
+            wasMutedBeforeForceMute = IsMuted;
             IsMuted = true;
             RefreshMuted();
         }
 
         public void ForceUnMute()
         {
-            IsMuted = foceWasMutedBefore;
+            IsMuted = wasMutedBeforeForceMute;
             RefreshMuted();
         }
 
@@ -197,9 +197,9 @@ namespace Assets.Classes.Game.Sound
         /// </summary>
         private void LinkEvents()
         {
-            LinkEventWithSound<Diamond>("DD", DiamondCollectSound);
-            LinkEventWithSound("ColorChangedASdsad", ColorChangedoSound);
-            LinkEventWithSound("CollWithAsd", CrashSound);
+            LinkEventWithSound<Diamond>(Diamond.DiamondsDisposedEN, DiamondCollectSound);
+            LinkEventWithSound(Player.ColorChangedEventName, ColorChangedoSound);
+            LinkEventWithSound(Gameplay.CollisionWithObstacleEN, CrashSound);
             
         }
         public SkinSound CurrentBackgroundMusic { get; private set; }
@@ -248,7 +248,7 @@ namespace Assets.Classes.Game.Sound
 
             // This applies the UI volume at once, so the fade that follows starts from silence and
             // rises to the UI volume over 0.5 s.
-            EnableBackgorundMusicUIState(true);
+            EnableBackgroundMusicUIState(true);
             var originalVolume = BackgroundMusicSource.volume;
             BackgroundMusicSource.volume = 0f;
             BackgroundMusicSource.DOFade(originalVolume, 0.5f);
@@ -263,9 +263,9 @@ namespace Assets.Classes.Game.Sound
         /// Immediate mode sets the UI values directly. Otherwise the source first jumps to the
         /// gameplay values, then tweens to the UI values over 0.8 s.
         /// </summary>
-        public void EnableBackgorundMusicUIState(bool immidiate = false)
+        public void EnableBackgroundMusicUIState(bool immediate = false)
         {
-            if (immidiate)
+            if (immediate)
             {
                 if(BackgroundMusicUsesAnimatedVolume)
                     BackgroundMusicSource.volume = BackgroundMusicUIVolume;
@@ -289,7 +289,7 @@ namespace Assets.Classes.Game.Sound
         /// The source jumps to the UI values, then volume fades to the gameplay level over 0.9 s.
         /// The pitch tween lasts 0 s, so pitch snaps at once.
         /// </summary>
-        public void DisableBackgroundMusicUIState(bool immidiate = false)
+        public void DisableBackgroundMusicUIState(bool immediate = false)
         {
             if (BackgroundMusicUsesAnimatedVolume)
                 BackgroundMusicSource.volume = this.BackgroundMusicUIVolume;
@@ -308,14 +308,14 @@ namespace Assets.Classes.Game.Sound
 
         private void OnCollisionWithObstacle()
         {
-            EnableBackgorundMusicUIState();
+            EnableBackgroundMusicUIState();
         }
         
         private void InitializeBackgroundMusic()
         {
             GameMessenger.AddListener("StartMoving", OnMovingStarted);
-            GameMessenger.AddListener("CollWithAsd", OnCollisionWithObstacle);
-            EnableBackgorundMusicUIState(immidiate:true);
+            GameMessenger.AddListener(Gameplay.CollisionWithObstacleEN, OnCollisionWithObstacle);
+            EnableBackgroundMusicUIState(immediate:true);
         }
         
         private void Awake()

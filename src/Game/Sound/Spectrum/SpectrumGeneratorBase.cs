@@ -60,15 +60,15 @@ namespace Assets.Classes.Game.Sound.Spectrum
         /// The result is clamped to the input's length, so asking for 300 of 256 returns 256
         /// values.
         /// </summary>
-        protected float[] CutSpectrumData(float[] spectrumData, int lenghtNeeded)
+        protected float[] CutSpectrumData(float[] spectrumData, int lengthNeeded)
         {
-            if (lenghtNeeded > spectrumData.Length)
+            if (lengthNeeded > spectrumData.Length)
             {
-                lenghtNeeded = spectrumData.Length;
-                Debug.Log("lenghtNeeded > spectrumData.Length");
+                lengthNeeded = spectrumData.Length;
+                Debug.Log("lengthNeeded > spectrumData.Length");
             }
-            float[] utilizableData = new float[lenghtNeeded];
-            for (int i = 0; i < lenghtNeeded; i++)
+            float[] utilizableData = new float[lengthNeeded];
+            for (int i = 0; i < lengthNeeded; i++)
             {
                 utilizableData[i] = spectrumData[i];
             }

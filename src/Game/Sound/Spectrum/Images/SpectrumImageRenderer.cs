@@ -41,7 +41,7 @@
              }
          }
  
-         private void PositionateImage(Image i,
+         private void PositionImage(Image i,
            float lx, float width)
          {
              i.rectTransform.anchoredPosition = new Vector2(lx, 0);
@@ -64,7 +64,7 @@
              img.rectTransform.localScale = TemplateImage.rectTransform.localScale;
              Image image = img.GetComponent<Image>();
              image.rectTransform.SetParent(transform, worldPositionStays: false);
-             PositionateImage(image, lx, width);
+             PositionImage(image, lx, width);
              return image;
          }
  
@@ -90,7 +90,7 @@
              // Runs synchronously inside Start up to the first yield, so Images is never null in
              // Update.
              Images = new List<Image>();
-             PositionateImage(TemplateImage, 0, w); 
+             PositionImage(TemplateImage, 0, w); 
              Images.Add(TemplateImage);
              for (int i = 1; i < c; i++)
              {

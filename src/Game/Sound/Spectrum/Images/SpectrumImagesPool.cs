@@ -19,7 +19,7 @@
          public int MaxImagesDeactivatesPerFrame = 10;
  
          private int spawnsThisFrame;
-         private int deactivesThisFrame;
+         private int deactivationsThisFrame;
  
          public Image SpawnImage()
          {
@@ -69,16 +69,16 @@
                  FreeImages.Add(image);
              }
  
-             StartCoroutine(DeactivateImagesContiniusly(images));
+             StartCoroutine(DeactivateImagesContinuously(images));
          }
  
-         System.Collections.IEnumerator DeactivateImagesContiniusly(IEnumerable<Image> images)
+         System.Collections.IEnumerator DeactivateImagesContinuously(IEnumerable<Image> images)
          {
              foreach (Image i in images)
              {
-                 deactivesThisFrame++;
+                 deactivationsThisFrame++;
                  // The counter is shared by every running deactivation coroutine.
-                 if (deactivesThisFrame > MaxImagesDeactivatesPerFrame)
+                 if (deactivationsThisFrame > MaxImagesDeactivatesPerFrame)
                  {
                      yield return new WaitForEndOfFrame();
                  }
@@ -92,7 +92,7 @@
          void Update()
          {
              spawnsThisFrame = 0;
-             deactivesThisFrame = 0;
+             deactivationsThisFrame = 0;
          }
          
          void Awake()
