@@ -61,7 +61,7 @@ namespace Assets.Classes.Game
         {
             // Registered in Awake and removed only in OnDestroy, matching the component's
             // lifetime.
-            GameMessenger.AddListener("ColorThemeChanged", RefreshColor);
+            GameMessenger.AddListener(ColorThemes.ColorThemeChangedEventName, RefreshColor);
             this.graphic = GetComponent<Graphic>();
             // Cached before Start's first refresh.
             this.sRenderer = GetComponent<SpriteRenderer>();
@@ -80,7 +80,7 @@ namespace Assets.Classes.Game
 
         private void OnDestroy()
         {
-            GameMessenger.RemoveListener("ColorThemeChanged", RefreshColor);
+            GameMessenger.RemoveListener(ColorThemes.ColorThemeChangedEventName, RefreshColor);
         }
 
     }

@@ -143,7 +143,7 @@ namespace Assets.Classes.Game
 
 			foreach (Transform child in childs)
 			{
-				if (child.CompareTag("BackgroundIsland"))
+				if (child.CompareTag(Gameplay.BackgroundIslandTag))
 				{
 					SpriteRenderer spr = child.GetComponent<SpriteRenderer>();
 
@@ -155,7 +155,7 @@ namespace Assets.Classes.Game
 					continue;
 				}
 
-				if (child.CompareTag("Obstacle"))
+				if (child.CompareTag(Gameplay.ObstacleTag))
 				{
 					SpriteRenderer spr = child.GetComponent<SpriteRenderer>();
 
@@ -427,7 +427,7 @@ namespace Assets.Classes.Game
 				yield return new WaitForEndOfFrame();
 			}
 
-			GameMessenger.RemoveListener("ColorThemeChanged", OnColorThemeChanged);
+			GameMessenger.RemoveListener(ColorThemes.ColorThemeChangedEventName, OnColorThemeChanged);
 
 			Destroy(gameObject);
 		}

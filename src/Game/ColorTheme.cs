@@ -132,7 +132,7 @@ namespace Assets.Classes.Game
 
 			foreach (Transform child in childs)
 			{
-				if (child.CompareTag("BackgroundIsland"))
+				if (child.CompareTag(Gameplay.BackgroundIslandTag))
 				{
 					SpriteRenderer spr = child.GetComponent<SpriteRenderer>();
 
@@ -146,7 +146,7 @@ namespace Assets.Classes.Game
 					continue;
 				}
 
-				if (child.CompareTag("Obstacle"))
+				if (child.CompareTag(Gameplay.ObstacleTag))
 				{
 					SpriteRenderer spr = child.GetComponent<SpriteRenderer>();
 

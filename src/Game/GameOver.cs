@@ -633,7 +633,7 @@ namespace Assets.Classes.Game
         {
             rwInitialScale = RW.transform.localScale;
 
-            GameMessenger.AddListener<bool>("V4VCResultFetched", OnRWComplete);
+            GameMessenger.AddListener<bool>(Ads.V4VCResultFetchedEventName, OnRWComplete);
         }
         /// <summary>
         /// This starts at 4, so the first Show brings it to 3 and the reward button stays hidden

@@ -711,7 +711,7 @@ namespace Assets.Classes.Game
 
         private void InitializeScore()
         {
-            GameMessenger.AddListener("Beat", OnGameBeat);
+            GameMessenger.AddListener(GameBeats.BeatEventName, OnGameBeat);
         }
 
         private void FinalizeScore()
@@ -736,7 +736,7 @@ namespace Assets.Classes.Game
             InitializeChunksIfNeeded();
             InitializeContinueManagement();
             InitializeScore();
-            GameMessenger.AddListener<Player.JordanCollisionInfo>("PlayerCollision", OnJordanCollision);
+            GameMessenger.AddListener<Player.JordanCollisionInfo>(Player.CollisionEventName, OnJordanCollision);
         }
 
         private void Start()

@@ -23,7 +23,7 @@ namespace Assets.Classes.Game
             {
                 lastDiamonds = TelbetorGame.Instance.Diamonds;
                 // The text is rewritten only when the count changes, for example "37/100".
-                Text.text = lastDiamonds + "/100";
+                Text.text = lastDiamonds + "/" + Skins.Skins.SkinPrice;
             }
         }
 

@@ -66,7 +66,7 @@ namespace Assets.Classes.Game
             // Listens to its own state broadcasts so the background is only active while the popup
             // is not fully hidden.
             GameMessenger.AddListener<MainMenuSettingsState>(MainMenuStateChangedEventName, OnSettingsStateChanged);
-            GameMessenger.AddListener("NoAdsPurchased", OnAdsRemoved);
+            GameMessenger.AddListener(Ads.NoAdsPurchasedEventName, OnAdsRemoved);
 
             UIBackground.gameObject.SetActive(true);
 			UIBackground.color = new Color(showedBackgroundColor.r, showedBackgroundColor.g, showedBackgroundColor.b, 0.0f); ;

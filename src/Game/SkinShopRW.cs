@@ -19,7 +19,7 @@ namespace Assets.Classes.Game
 		{
       // The listener stays registered for the object's lifetime, since no matching removal is
       // shown.
-      GameMessenger.AddListener<bool>("V4VCResultFetched", OnComplete);
+      GameMessenger.AddListener<bool>(Ads.V4VCResultFetchedEventName, OnComplete);
     }
 
     public void Refresh()

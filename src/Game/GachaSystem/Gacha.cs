@@ -57,7 +57,7 @@ namespace Assets.Classes.Game.GachaSystem {
         public GachaType GetCurrentGachaType() {
             // Skin mode takes priority over the free reward whenever the player holds at least 100
             // diamonds and a locked gem skin remains.
-            if (TelbetorGame.Instance.Diamonds >= 100
+            if (TelbetorGame.Instance.Diamonds >= Skins.Skins.SkinPrice
                 && Skins.Skins.Instance.HasLockedGemSkins) {
                 return GachaType.Skin;
             }
@@ -99,7 +99,7 @@ namespace Assets.Classes.Game.GachaSystem {
 
             } else if (CurrentGachaType == GachaType.Skin) {
                 Skins.Skins.Instance.UnlockSkin(NewSkinIndex);
-                TelbetorGame.Instance.Diamonds -= 100;
+                TelbetorGame.Instance.Diamonds -= Skins.Skins.SkinPrice;
                 SkinData skin = Skins.Skins.Instance.GetSkinWithIndex(NewSkinIndex);
                 // Cleared before SetupGacha, so a following Skin mode rolls a fresh locked skin.
                 NewSkinIndex = -1;

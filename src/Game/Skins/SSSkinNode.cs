@@ -15,7 +15,7 @@ namespace Assets.Classes.Game.Skins
   {
     /// <summary>
     /// Secret skins stay locked until this many games have been played; SecretSkinGamesPlayedCount
-    /// repeats 50 as text.
+    /// shows it as the goal.
     /// </summary>
     public const int SecretSkinNeededGames = 50;
 

@@ -13,8 +13,7 @@ namespace Assets.Classes.Game.Skins
 
     public void Refresh()
     {
-      // The goal 50 is written by hand and has to match SSSkinNode.SecretSkinNeededGames.
-      Text.text = TelbetorGame.Instance.GamesPlayed + "/50";
+      Text.text = TelbetorGame.Instance.GamesPlayed + "/" + SSSkinNode.SecretSkinNeededGames;
     }
   }
 }

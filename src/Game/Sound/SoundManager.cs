@@ -313,7 +313,7 @@ namespace Assets.Classes.Game.Sound
         
         private void InitializeBackgroundMusic()
         {
-            GameMessenger.AddListener("StartMoving", OnMovingStarted);
+            GameMessenger.AddListener(Gameplay.StartMovingEN, OnMovingStarted);
             GameMessenger.AddListener(Gameplay.CollisionWithObstacleEN, OnCollisionWithObstacle);
             EnableBackgroundMusicUIState(immediate:true);
         }
