@@ -51,12 +51,12 @@ namespace Assets.Classes.DevTools
             var builder = new StringBuilder();
             if (ShowFPS)
             {
-                builder.Append(SingletonEntity<FPSSupervisor>.Instance.FramesPerSecond + " fps");
+                builder.Append(FPSSupervisor.Instance.FramesPerSecond + " fps");
                 builder.Append(" | ");
             }
             if (ShowCurrentChunk)
             {
-                var chunk = GameState<Gameplay>.Instance.DetectPlayerChunk();
+                var chunk = Gameplay.Instance.DetectPlayerChunk();
                 // No chunk segment is written while DetectPlayerChunk returns null.
                 if (chunk != null)
                 {
@@ -66,12 +66,12 @@ namespace Assets.Classes.DevTools
             }
             if (ShowCurrentTheme)
             {
-                builder.Append(ColorTheme.Current.gameObject.name + ", " + SingletonEntity<ColorThemes>.Instance.CurrentSkin.Name);
+                builder.Append(ColorTheme.Current.gameObject.name + ", " + ColorThemes.Instance.CurrentSkin.Name);
                 builder.Append(" | ");
             }
             if (ShowScore)
             {
-                builder.Append((int)GameState<Gameplay>.Instance.CurrentScore);
+                builder.Append((int)Gameplay.Instance.CurrentScore);
                 builder.Append(" | ");
             }
             if (ShowDate)
@@ -92,15 +92,15 @@ namespace Assets.Classes.DevTools
             {
                 return;
             }
-            if (ShowFPS && lastFps != SingletonEntity<FPSSupervisor>.Instance.FramesPerSecond)
+            if (ShowFPS && lastFps != FPSSupervisor.Instance.FramesPerSecond)
             {
                 Refresh();
-                lastFps = SingletonEntity<FPSSupervisor>.Instance.FramesPerSecond;
+                lastFps = FPSSupervisor.Instance.FramesPerSecond;
             }
             // The player's chunk is only looked up while Gameplay is enabled.
-            if (ShowCurrentChunk && GameState<Gameplay>.Instance.IsEnabled)
+            if (ShowCurrentChunk && Gameplay.Instance.IsEnabled)
             {
-                var chunk = GameState<Gameplay>.Instance.DetectPlayerChunk();
+                var chunk = Gameplay.Instance.DetectPlayerChunk();
                 if (chunk != null && lastChunk != chunk.name)
                 {
                     lastChunk = chunk.name;
@@ -111,15 +111,15 @@ namespace Assets.Classes.DevTools
             {
                 if (ColorTheme.Current.gameObject.name != lastTheme)
                 {
-                    lastTheme = ColorTheme.Current.gameObject.name + ", " + SingletonEntity<ColorThemes>.Instance.CurrentSkin.Name;
+                    lastTheme = ColorTheme.Current.gameObject.name + ", " + ColorThemes.Instance.CurrentSkin.Name;
                     Refresh();
                 }
             }
-            if (GameState<Gameplay>.Instance.IsEnabled)
+            if (Gameplay.Instance.IsEnabled)
             {
-                if (GameState<Gameplay>.Instance.CurrentScore != lastScore)
+                if (Gameplay.Instance.CurrentScore != lastScore)
                 {
-                    lastScore = (int)GameState<Gameplay>.Instance.CurrentScore;
+                    lastScore = (int)Gameplay.Instance.CurrentScore;
                     Refresh();
                 }
             }

@@ -33,8 +33,8 @@ namespace Assets.Classes.DevTools
             }
             IsApplied = true;
 
-            SingletonEntity<SoundManager>.Instance.BackgroundMusicSource.clip = Clip;
-            SingletonEntity<SoundManager>.Instance.BackgroundMusicSource.Play();
+            SoundManager.Instance.BackgroundMusicSource.clip = Clip;
+            SoundManager.Instance.BackgroundMusicSource.Play();
 
             // The previous preset loses its applied flag before this one becomes Current, then
             // every preset repaints.

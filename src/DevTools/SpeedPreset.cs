@@ -39,12 +39,12 @@ namespace Assets.Classes.DevTools
             IsApplied = true;
 
             // Saved under the GameObject name, so renaming the object changes the stored value.
-            SingletonEntity<RoseGame>.Instance.Database.SetString("CurrentPreset", gameObject.name);
+            RoseGame.Instance.Database.SetString("CurrentPreset", gameObject.name);
 
-            SingletonEntity<Player>.Instance.UserInputXTranslation = Horizontal;
-            SingletonEntity<Player>.Instance.UserInputYOffsetUp = VerticalUp;
-            SingletonEntity<Player>.Instance.UserInputYOffsetDown = VerticalDown;
-            SingletonEntity<Player>.Instance.YOffsetLimit = VerticalLimit;
+            Player.Instance.UserInputXTranslation = Horizontal;
+            Player.Instance.UserInputYOffsetUp = VerticalUp;
+            Player.Instance.UserInputYOffsetDown = VerticalDown;
+            Player.Instance.YOffsetLimit = VerticalLimit;
 
             // When Current is this preset, as on startup, this clears its own flag. The next lines
             // set it back.
@@ -54,14 +54,14 @@ namespace Assets.Classes.DevTools
 
             RefreshUIStates();
 
-            if (SingletonEntity<UIPlayerSpeed>.IsExist)
+            if (UIPlayerSpeed.IsExist)
             {
-                SingletonEntity<UIPlayerSpeed>.Instance.Refresh();
+                UIPlayerSpeed.Instance.Refresh();
             }
 
-            if (SingletonEntity<UICurrentPreset>.IsExist)
+            if (UICurrentPreset.IsExist)
             {
-                SingletonEntity<UICurrentPreset>.Instance.Refresh();
+                UICurrentPreset.Instance.Refresh();
             }
             else
             {

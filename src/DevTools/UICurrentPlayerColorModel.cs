@@ -14,7 +14,7 @@ namespace Assets.Classes.DevTools
         /// </summary>
         void Start()
         {
-            Text.text = "PlayerColorMode: "+SingletonEntity<Player>.Instance.DetectColorMode();
+            Text.text = "PlayerColorMode: "+Player.Instance.DetectColorMode();
         }
     }
 }

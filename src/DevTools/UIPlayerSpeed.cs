@@ -11,7 +11,7 @@ namespace Assets.Classes.DevTools
 
         public void Refresh()
         {
-            Player player = SingletonEntity<Player>.Instance;
+            Player player = Player.Instance;
             // Example: 5, 3, 2 and 600 give "Horizontal: 5", "Vertical: 3/2", "Vertical Limit:
             // 600" on three lines.
             string str = "Horizontal: {0}\nVertical: {1}/{2}\nVertical Limit: {3}";

@@ -23,7 +23,7 @@ namespace Assets.Classes.Game
 
         private void SetLevel(int level)
         {
-            var quality = SingletonEntity<GraphicsQuality>.Instance;
+            var quality = GraphicsQuality.Instance;
             quality.SetAntialiasingLevel(quality.DetectAntialiasingMode() == GraphicsQuality.AntialiasingMode.Disabled ? 0 : level);
         }
     }

@@ -259,7 +259,7 @@ namespace Assets.Classes.Game
 			{
 				GameObject spot = spots.NonRecurringRandom();
 
-				Diamond diamond = SingletonEntity<DiamondPool>.Instance.SpawnDiamond();
+				Diamond diamond = DiamondPool.Instance.SpawnDiamond();
 
 				// Parented so diamonds move with the chunk.
 				diamond.transform.parent = transform;
@@ -282,7 +282,7 @@ namespace Assets.Classes.Game
 		/// </summary>
 		public void InitializePattern()
 		{
-			Sprite pattern = SingletonEntity<ColorThemes>.Instance.CurrentSkin.SkinPattern;
+			Sprite pattern = ColorThemes.Instance.CurrentSkin.SkinPattern;
 
 			if (pattern != null && Color == ColorTheme.ColorThemeColorElement.BackgroundColor2)
 				BackgroundPlaneRenderer.sprite = pattern;
@@ -389,7 +389,7 @@ namespace Assets.Classes.Game
 			}
 			else
 			{
-				BackgroundPlaneRenderer.color = SingletonEntity<ColorThemes>.Instance.EditorTheme.GetColorOfElement(Color);
+				BackgroundPlaneRenderer.color = ColorThemes.Instance.EditorTheme.GetColorOfElement(Color);
 			}
 		}
 
@@ -464,11 +464,11 @@ namespace Assets.Classes.Game
 		/// </summary>
 		protected virtual void OnDestroy()
 		{
-			if (SingletonEntity<DiamondPool>.IsExist && Diamonds != null && Diamonds.Any())
+			if (DiamondPool.IsExist && Diamonds != null && Diamonds.Any())
 			{
 				foreach (Diamond diamond in Diamonds)
 				{
-					SingletonEntity<DiamondPool>.Instance.ReleaseDiamond(diamond);
+					DiamondPool.Instance.ReleaseDiamond(diamond);
 				}
 			}
 

@@ -20,7 +20,7 @@ namespace Assets.Classes.Game
 		/// </summary>
 		public void Colorize()
 		{
-			Color color = SingletonEntity<ColorThemes>.Instance.CurrentSkin.Themes.NonRecurringRandom().BackgroundColor2;
+			Color color = ColorThemes.Instance.CurrentSkin.Themes.NonRecurringRandom().BackgroundColor2;
 
 			foreach (SpriteRenderer sprite in Sprites)
 			{

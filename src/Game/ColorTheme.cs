@@ -25,7 +25,7 @@ namespace Assets.Classes.Game
 
 		public static ColorTheme Current
 		{
-			get { return SingletonEntity<ColorThemes>.Instance.CurrentTheme; }
+			get { return ColorThemes.Instance.CurrentTheme; }
 		}
 
 		public Color ObstacleColor;
@@ -48,7 +48,7 @@ namespace Assets.Classes.Game
 				return spr.color;
 			}
 
-			Chunk chunk = GameState<Gameplay>.Instance.DetectPlayerChunk();
+			Chunk chunk = Gameplay.Instance.DetectPlayerChunk();
 
 			if (chunk == null)
 			{
@@ -85,16 +85,16 @@ namespace Assets.Classes.Game
 				case ColorThemeColorElement.BackgroundColor1:
 				{
 					return
-						SingletonEntity<ColorThemes>.Instance.IsInTranslation
-							? SingletonEntity<ColorThemes>.Instance.CurrentBGColor1TranslationColor
+						ColorThemes.Instance.IsInTranslation
+							? ColorThemes.Instance.CurrentBGColor1TranslationColor
 							: BackgroundColor1;
 				}
 
 				case ColorThemeColorElement.BackgroundColor2:
 				{
 					return
-						SingletonEntity<ColorThemes>.Instance.IsInTranslation
-							? SingletonEntity<ColorThemes>.Instance.CurrentBGColor2TranslationColor
+						ColorThemes.Instance.IsInTranslation
+							? ColorThemes.Instance.CurrentBGColor2TranslationColor
 							: BackgroundColor2;
 				}
 

@@ -79,13 +79,13 @@ namespace Assets.Classes.Game
 			ChangeThemeToInitial();
 
 			// try to load new skin's music
-			SingletonEntity<SoundManager>.Instance.SetBackgroundMusic(data.Sound);
+			SoundManager.Instance.SetBackgroundMusic(data.Sound);
 
 			// change diamond icon
 			if (data.DiamondIcon != null)
-				SingletonEntity<DiamondIconManager>.Instance.ChangeDiamondIcon(data.DiamondIcon, data.ShouldUpdateDiamondIconColor);
+				DiamondIconManager.Instance.ChangeDiamondIcon(data.DiamondIcon, data.ShouldUpdateDiamondIconColor);
 			else
-				SingletonEntity<DiamondIconManager>.Instance.SetDefaultDiamondIcon();
+				DiamondIconManager.Instance.SetDefaultDiamondIcon();
 
 			// broadcast event
 			GameMessenger.Broadcast(SkinChangedEventName);
@@ -284,7 +284,7 @@ namespace Assets.Classes.Game
 
 		void Start()
 		{
-			ChangeSkin(SingletonEntity<Skins.Skins>.Instance.GetSkinWithCurrentIndex());
+			ChangeSkin(Skins.Skins.Instance.GetSkinWithCurrentIndex());
 		}
 
 		void Update()

@@ -9,7 +9,7 @@ namespace Assets.Classes.Game
 		{
 			// Needs a Chunk on the same object and reports it to Gameplay as soon as it is
 			// created.
-			GameState<Gameplay>.Instance.OnContinueChunkSpawned(GetComponent<Chunk>());
+			Gameplay.Instance.OnContinueChunkSpawned(GetComponent<Chunk>());
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Assets.Classes.Game
     {
         public void DeveloperTwitter()
         {
-            SingletonEntity<External.Social>.Instance.FollowDeveloper();
+            External.Social.Instance.FollowDeveloper();
         }
 
         /// <summary>
@@ -28,17 +28,17 @@ namespace Assets.Classes.Game
 
         public void PublisherTwitter()
         {
-            SingletonEntity<External.Social>.Instance.FollowPublisher();
+            External.Social.Instance.FollowPublisher();
         }
 
         public void PublisherFacebook()
         {
-            SingletonEntity<External.Social>.Instance.LikePublisher();
+            External.Social.Instance.LikePublisher();
         }
 
         public void PublisherYoutube()
         {
-            SingletonEntity<External.Social>.Instance.WatchPublisher();
+            External.Social.Instance.WatchPublisher();
         }
 
         /// <summary>
@@ -47,17 +47,17 @@ namespace Assets.Classes.Game
         /// </summary>
         public void SorryBroTwitter()
         {
-            SingletonEntity<External.Social>.Instance.FollowSorryBro();
+            External.Social.Instance.FollowSorryBro();
         }
 
         public void SorryBroFacebook()
         {
-            SingletonEntity<External.Social>.Instance.LikeSorryBro();
+            External.Social.Instance.LikeSorryBro();
         }
 
         public void SorryBroYoutube()
         {
-            SingletonEntity<External.Social>.Instance.WatchSorryBro();
+            External.Social.Instance.WatchSorryBro();
         }
     }
 }

@@ -37,9 +37,9 @@ namespace Assets.Classes.Game
         {
             // Tints with the theme color while the icon manager allows tinting, otherwise shows
             // the sprite untinted.
-            if (SingletonEntity<DiamondIconManager>.Instance.ShouldUpdateDiamondIconColor)
+            if (DiamondIconManager.Instance.ShouldUpdateDiamondIconColor)
             {
-                sr.color = SingletonEntity<ColorThemes>.Instance.CurrentTheme.GetColorOfElement(ColorTheme.ColorThemeColorElement.BackgroundColor2);
+                sr.color = ColorThemes.Instance.CurrentTheme.GetColorOfElement(ColorTheme.ColorThemeColorElement.BackgroundColor2);
             }
             else
             {
@@ -57,7 +57,7 @@ namespace Assets.Classes.Game
             // The renderer is fetched here rather than in Awake because Update relies on sr, which
             // Start sets by calling Spawn.
             sr = GetComponentInChildren<SpriteRenderer>();
-            sr.sprite = SingletonEntity<DiamondIconManager>.Instance.CurrentDiamondIcon;
+            sr.sprite = DiamondIconManager.Instance.CurrentDiamondIcon;
 
             UpdateColor();
 

@@ -19,7 +19,7 @@ namespace Assets.Classes.Game
 
         private Diamond InstantiateDiamond()
         {
-            Diamond diamondPrefab = GameState<Gameplay>.Instance.DiamondPrefab;
+            Diamond diamondPrefab = Gameplay.Instance.DiamondPrefab;
             Diamond d = Instantiate(diamondPrefab.gameObject).GetComponent<Diamond>();
             return d;
         }

@@ -11,10 +11,10 @@ namespace Assets.Classes.Game
     {
         private void Awake()
         {
-            if (GameState<Gameplay>.Instance.IsEnabled)
+            if (Gameplay.Instance.IsEnabled)
             {
             // Expects a Chunk on the same GameObject; GetComponent returns null otherwise.
-            GameState<Gameplay>.Instance.OnFreeSpaceChunkSpawned(GetComponent<Chunk>());
+            Gameplay.Instance.OnFreeSpaceChunkSpawned(GetComponent<Chunk>());
             }
         }
     }

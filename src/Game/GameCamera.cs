@@ -15,7 +15,7 @@ namespace Assets.Classes.Game {
         private float yOffsetPlayerAnchor = -999;
 
         public static GameCamera Instance {
-            get { return (SingletonEntity<RoseCamera>.Instance) as GameCamera; }
+            get { return (RoseCamera.Instance) as GameCamera; }
         }
 
         public float YOffsetMultiplier = 0.1f;
@@ -48,16 +48,16 @@ namespace Assets.Classes.Game {
 
 
         private void UpdateBackgroundColor() {
-            Camera.backgroundColor = SingletonEntity<ColorThemes>.Instance.CurrentTheme.BackgroundColor2;
+            Camera.backgroundColor = ColorThemes.Instance.CurrentTheme.BackgroundColor2;
         }
 
         private void UpdateYOffset() {
             // The 0.1 tolerance compares the float sentinel without exact equality.
-            if (Math.Abs(yOffsetPlayerAnchor - -999f) < 0.1f || !SingletonEntity<Player>.Instance.IsHeaderMoving) {
+            if (Math.Abs(yOffsetPlayerAnchor - -999f) < 0.1f || !Player.Instance.IsHeaderMoving) {
                 return;
             }
 
-            float currPosition = SingletonEntity<Player>.Instance.GetHeaderPosition().y;
+            float currPosition = Player.Instance.GetHeaderPosition().y;
             float diff = currPosition - yOffsetPlayerAnchor;
 
             // Example: with multiplier 0.1, the player header rising 20 units above its anchor

@@ -10,6 +10,7 @@ using Assets.Classes.Core.Events;
 using Assets.Classes.Game.Sound;
 using Assets.Classes.Core.Effects;
 using Assets.Classes.Game.GachaSystem;
+using SmartLocalization;
 
 namespace Assets.Classes.Game
 {
@@ -21,7 +22,7 @@ namespace Assets.Classes.Game
         {
             // This resets the square ad at most once per game over, and only if one was shown.
             // OnGameStateEnter clears both flags.
-            if (!SingletonEntity<SquareAd>.Instance.ShowedInThisGameOver || squareHided)
+            if (!SquareAd.Instance.ShowedInThisGameOver || squareHided)
             {
                 return;
             }
@@ -173,7 +174,7 @@ namespace Assets.Classes.Game
 
         void PlayWhoosh()
         {
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.MainMenuWhooshSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.MainMenuWhooshSound, false);
         }
 
         #endregion
@@ -214,9 +215,9 @@ namespace Assets.Classes.Game
 
             GameCamera.Instance.ResetYOffset();
 
-            SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
+            SoundManager.Instance.PlayUIInputSfx();
 
-            GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, TranslateToGameplay, null);
+            TelbetorGameEffects.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, TranslateToGameplay, null);
         }
 
         /// <summary>
@@ -224,7 +225,7 @@ namespace Assets.Classes.Game
         /// </summary>
         public void OnSoundClick()
         {
-            SingletonEntity<SoundManager>.Instance.SwitchMuted();
+            SoundManager.Instance.SwitchMuted();
         }
 
         /// <summary>
@@ -239,9 +240,9 @@ namespace Assets.Classes.Game
 
             LockInput();
 
-            SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
+            SoundManager.Instance.PlayUIInputSfx();
 
-            GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, TranslateToSkinShop, null);
+            TelbetorGameEffects.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, TranslateToSkinShop, null);
         }
         /// <summary>
         /// Like and share are put off by 0.5 s, and the flag drops extra taps made before the
@@ -262,7 +263,7 @@ namespace Assets.Classes.Game
         public void OnLikeClickDelayed()
         {
             isLikeDelayed = false;
-            SingletonEntity<Social>.Instance.LikePublisher();
+            Social.Instance.LikePublisher();
         }
         public void OnHomeClick()
         {
@@ -284,10 +285,10 @@ namespace Assets.Classes.Game
                 return;
             }
 
-            SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
+            SoundManager.Instance.PlayUIInputSfx();
 
-            SingletonEntity<Telemetry>.Instance.SendLeaderboardOpen();
-            SingletonEntity<Leaderboard>.Instance.Show();
+            Telemetry.Instance.SendLeaderboardOpen();
+            Leaderboard.Instance.Show();
         }
 
         /// <summary>
@@ -316,12 +317,12 @@ namespace Assets.Classes.Game
         {
             isShareDelayed = false;
 
-            SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
+            SoundManager.Instance.PlayUIInputSfx();
 
-            SingletonEntity<Telemetry>.Instance.SendShareClick();
+            Telemetry.Instance.SendShareClick();
 
             // The float score is cast to int, dropping any fraction.
-            SingletonEntity<Social>.Instance.GameOverShare((int)GameState<Gameplay>.Instance.CurrentScore);
+            Social.Instance.GameOverShare((int)Gameplay.Instance.CurrentScore);
         }
 
         /// <summary>
@@ -335,7 +336,7 @@ namespace Assets.Classes.Game
             // screen.
             NewSkinRoot.gameObject.SetActive(false);
 
-            SingletonEntity<GameStates>.Instance.EnableState<Gameplay>(Gameplay.GameplayTranslationSource.Gameover);
+            GameStates.Instance.EnableState<Gameplay>(Gameplay.GameplayTranslationSource.Gameover);
         }
 
         /// <summary>
@@ -345,7 +346,7 @@ namespace Assets.Classes.Game
         {
             SetVisible(false);
 
-            SingletonEntity<GameStates>.Instance.EnableState<SkinShop>();
+            GameStates.Instance.EnableState<SkinShop>();
         }
         #endregion
 
@@ -359,7 +360,7 @@ namespace Assets.Classes.Game
         {
             HideSquare();
 
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.GachaNewSkin, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.GachaNewSkin, false);
 
             NewSkinTheme1.color = data.Theme1.BackgroundColor2;
             NewSkinTheme2.color = data.Theme2.BackgroundColor2;
@@ -376,15 +377,15 @@ namespace Assets.Classes.Game
         /// </summary>
         void InitializeScore()
         {
-            CurrentScoreText.text = string.Format(SmartLocalization.LanguageManager.Instance.GetTextValue("Gameover.Top.CurrentScore"),
-                GameState<Gameplay>.Instance.CurrentScore);
+            CurrentScoreText.text = string.Format(LanguageManager.Instance.GetTextValue("Gameover.Top.CurrentScore"),
+                Gameplay.Instance.CurrentScore);
 
-            BestScoreText.text = string.Format(SmartLocalization.LanguageManager.Instance.GetTextValue("Gameover.Top.BestScore"),
+            BestScoreText.text = string.Format(LanguageManager.Instance.GetTextValue("Gameover.Top.BestScore"),
                 TelbetorGame.Instance.BestScore);
 
             if (GamesPlayedText != null)
             {
-                GamesPlayedText.text = string.Format(SmartLocalization.LanguageManager.Instance.GetTextValue("Gameover.Top.GamesPlayed"),
+                GamesPlayedText.text = string.Format(LanguageManager.Instance.GetTextValue("Gameover.Top.GamesPlayed"),
                     TelbetorGame.Instance.GamesPlayed);
             }
         }
@@ -434,7 +435,7 @@ namespace Assets.Classes.Game
 
         public void OnShowAnimationComplete()
         {
-            bool ss = SingletonEntity<SquareAd>.Instance.ShowIfNeeded();
+            bool ss = SquareAd.Instance.ShowIfNeeded();
 
             // This runs only when the reward button is active. If a square ad was shown, the
             // button is hidden so the two never appear together.
@@ -463,7 +464,7 @@ namespace Assets.Classes.Game
         {
             Canvas.gameObject.SetActive(true);
 
-            SingletonEntity<AntialiasingManager>.Instance.OnUIEnter();
+            AntialiasingManager.Instance.OnUIEnter();
 
             // The 0.45 s delay lets the fade-in and the showing clip start before chunk
             // destruction and a full GC run, which can stall a frame.
@@ -480,7 +481,7 @@ namespace Assets.Classes.Game
             // the button now.
             RWShowed = false;   
 
-            SingletonEntity<Ads>.Instance.FetchV4VCIfNeeded();
+            Ads.Instance.FetchV4VCIfNeeded();
 
             PlayShowAnimation();
 
@@ -492,7 +493,7 @@ namespace Assets.Classes.Game
 
             PrepareNoAdsButton();
 
-            SingletonEntity<Gacha>.Instance.SetupGacha();
+            Gacha.Instance.SetupGacha();
 
             SetupRW();
 
@@ -503,8 +504,8 @@ namespace Assets.Classes.Game
                 PrepareRWForAnimation();
             }
 
-            SingletonEntity<Telemetry>.Instance.SubmitGameover((int)GameState<Gameplay>.Instance.CurrentScore, GameState<Gameplay>.Instance.LastDieChunk);
-            SingletonEntity<Leaderboard>.Instance.Submit((int)GameState<Gameplay>.Instance.CurrentScore);
+            Telemetry.Instance.SubmitGameover((int)Gameplay.Instance.CurrentScore, Gameplay.Instance.LastDieChunk);
+            Leaderboard.Instance.Submit((int)Gameplay.Instance.CurrentScore);
 
             UIDiamonds.RefreshAll();
 
@@ -516,13 +517,13 @@ namespace Assets.Classes.Game
 
             Animator.Play("CopyrightOpen");
 
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.MainMenuWhooshSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.MainMenuWhooshSound, false);
         }
         public void OnCopyrightCloseClick()
         {
             Animator.Play("CopyrightClose");
 
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.MainMenuWhooshSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.MainMenuWhooshSound, false);
         }
         public bool CanShowRW
         {
@@ -538,9 +539,9 @@ namespace Assets.Classes.Game
 
             RW.gameObject.SetActive(false);
 
-            SingletonEntity<SoundManager>.Instance.ForceMute();
+            SoundManager.Instance.ForceMute();
 
-            SingletonEntity<Telemetry>.Instance.SendRewardedVideoClick();
+            Telemetry.Instance.SendRewardedVideoClick();
 
             // Time is frozen while the video plays. OnRWComplete restores timeScale to 1 only
             // while this state is enabled; otherwise it returns before that line.
@@ -548,7 +549,7 @@ namespace Assets.Classes.Game
 
             ShowRWFinish();
 
-            SingletonEntity<Ads>.Instance.ShowV4VCIfPossible();
+            Ads.Instance.ShowV4VCIfPossible();
         }
         public void ShowRWFinish()
         {
@@ -582,23 +583,23 @@ namespace Assets.Classes.Game
             // RWShowed makes SetupRW hide the button until Show clears it on the next game over.
             RWShowed = true;
 
-            SingletonEntity<SoundManager>.Instance.RWComplete();
+            SoundManager.Instance.RWComplete();
 
             if (!ok)
             {
                 return;
             }
 
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.CashSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.CashSound, false);
 
             TelbetorGame.Instance.Diamonds += 10;
-            SingletonEntity<Gacha>.Instance.SetupGacha();
+            Gacha.Instance.SetupGacha();
 
             SetupRW();
         }
         public void OnRWBackClick()
         {
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.MainMenuWhooshSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.MainMenuWhooshSound, false);
 
             Animator.Play("RWBack");
         }
@@ -613,7 +614,7 @@ namespace Assets.Classes.Game
 
             // The button appears only when a video is available, the cooldown has run out and no
             // square ad was shown in this game over, because both would use the same screen space.
-            if (SingletonEntity<Ads>.Instance.CanShowV4VC && GameState<GameOver>.Instance.CanShowRW && !SingletonEntity<SquareAd>.Instance.ShowedInThisGameOver)
+            if (Ads.Instance.CanShowV4VC && GameOver.Instance.CanShowRW && !SquareAd.Instance.ShowedInThisGameOver)
             {
                 Debug.Log("Show rw");
 
@@ -667,11 +668,11 @@ namespace Assets.Classes.Game
                 return;
             }
 
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.CashSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.CashSound, false);
 
-            SingletonEntity<Telemetry>.Instance.SendNoAdsClick();
+            Telemetry.Instance.SendNoAdsClick();
 
-            SingletonEntity<NoAds>.Instance.Purchase();
+            NoAds.Instance.Purchase();
         }
         void InitializeNoAdsButton()
         {
@@ -679,7 +680,7 @@ namespace Assets.Classes.Game
         }
         public void PrepareNoAdsButton()
         {
-            if (SingletonEntity<NoAds>.Instance.IsNoAdsPurchased)
+            if (NoAds.Instance.IsNoAdsPurchased)
             {
                 NoAdsButton.gameObject.transform.parent.gameObject.SetActive(false);
             }
@@ -703,9 +704,9 @@ namespace Assets.Classes.Game
             // The reload runs only after a failure was recorded (time not 0) and more than 12 real
             // seconds have passed. realtimeSinceStartup ignores timeScale, so the freeze during
             // the video does not stop the timer.
-            if (SingletonEntity<Ads>.Instance.IsBannerFailToLoad && lastBannerReloadAttemptTime != 0 && Time.realtimeSinceStartup - lastBannerReloadAttemptTime > 12)
+            if (Ads.Instance.IsBannerFailToLoad && lastBannerReloadAttemptTime != 0 && Time.realtimeSinceStartup - lastBannerReloadAttemptTime > 12)
             {
-                SingletonEntity<Ads>.Instance.AttemptBannerReload();
+                Ads.Instance.AttemptBannerReload();
             }
         }
         public bool IsShowingInterstitial { get; private set; }
@@ -733,11 +734,11 @@ namespace Assets.Classes.Game
         {
             ReloadBannerIfNeeded();
 
-            GameState<Gameplay>.Instance.DestroyAllChunkInstancesAsync();
+            Gameplay.Instance.DestroyAllChunkInstancesAsync();
 
             // A forced collection is a blocking call; it runs here while the game-over screen
             // hides gameplay.
-            System.GC.Collect();
+            GC.Collect();
         }
         void Start()
         {
@@ -751,14 +752,14 @@ namespace Assets.Classes.Game
         public override void OnGameStateEnter(object model)
         {
             squareHided = false;
-            SingletonEntity<SquareAd>.Instance.ShowedInThisGameOver = false;
+            SquareAd.Instance.ShowedInThisGameOver = false;
 
             Animator.enabled = true;
             Animator.Play("Hided");
 
             Debug.Log(rwCountdown);
 
-            SingletonEntity<ShareGif>.Instance.SaveRecIfNeeded();
+            ShareGif.Instance.SaveRecIfNeeded();
 
             StartCoroutine(OnGameStateEnterInternal());
         }
@@ -769,7 +770,7 @@ namespace Assets.Classes.Game
 
             // If an interstitial starts, Show is put off until OnInterstitialHided. In the editor
             // that call is faked after 2 s, because no real ad closes there.
-            IsShowingInterstitial = SingletonEntity<Ads>.Instance.ShowGameOverInterstitialIfPossible();
+            IsShowingInterstitial = Ads.Instance.ShowGameOverInterstitialIfPossible();
             if (IsShowingInterstitial && !Application.isEditor)
             {
 
@@ -786,12 +787,12 @@ namespace Assets.Classes.Game
 
         public override void OnGameStateUpdate()
         {
-            SingletonEntity<Gacha>.Instance.UpdateGacha();
+            Gacha.Instance.UpdateGacha();
         }
 
         public override void OnGameStateLeave()
         {
-            SingletonEntity<DeathPoint>.Instance.Hide();
+            DeathPoint.Instance.Hide();
 
             // The screen is reset to "Hided", invisible and inactive so the next entry starts from
             // the same hidden state.
@@ -799,9 +800,9 @@ namespace Assets.Classes.Game
             SetVisible(false);
             Canvas.gameObject.SetActive(false);
 
-            SingletonEntity<AntialiasingManager>.Instance.OnUIExit();
+            AntialiasingManager.Instance.OnUIExit();
 
-            SingletonEntity<ShareGif>.Instance.ResetIfNeeded();
+            ShareGif.Instance.ResetIfNeeded();
 
             HideSquare();
         }
@@ -819,12 +820,12 @@ namespace Assets.Classes.Game
         public void OnComplete()
         {
             // This is called from an animation event at the end of the showing clip.
-            GameState<GameOver>.Instance.OnShowAnimationComplete();
+            GameOver.Instance.OnShowAnimationComplete();
         }
 
         public void Play(SoundFx s)
         {
-            SingletonEntity<SoundManager>.Instance.PlaySfx(s, false);
+            SoundManager.Instance.PlaySfx(s, false);
         }
 
         public void PlaySound1()

@@ -316,7 +316,7 @@ namespace Assets.Classes.Game
         /// </summary>
         public Chunk DetectPlayerChunk()
         {
-            var playerX = SingletonEntity<Player>.Instance.GetHeaderPosition().x;
+            var playerX = Player.Instance.GetHeaderPosition().x;
             for (int index = 0; index < ActiveChunks.Count; index++)
             {
                 var chunk = ActiveChunks[index];
@@ -467,15 +467,15 @@ namespace Assets.Classes.Game
 
             // The colour theme changes for every run except one entered straight from the main
             // menu.
-            if (SingletonEntity<GameStates>.Instance.PreviousState != GameState<MainMenu>.Instance)
-                SingletonEntity<ColorThemes>.Instance.ChangeThemeToNextRandom(true);
+            if (GameStates.Instance.PreviousState != MainMenu.Instance)
+                ColorThemes.Instance.ChangeThemeToNextRandom(true);
             
             CurrentScore = 0.0f;
             
-            SingletonEntity<GameBeats>.Instance.DisableBeats();
+            GameBeats.Instance.DisableBeats();
             currentRunTime = 0.0f;
 
-            SingletonEntity<Player>.Instance.PrepareForRun();
+            Player.Instance.PrepareForRun();
 
             // From Gameover or Skins, old chunks are dropped and a fresh FreeSpaceChunk starts the
             // world. From the main menu the preloaded chunks stay, and a FreeSpaceChunk must exist
@@ -491,10 +491,10 @@ namespace Assets.Classes.Game
                     OnFreeSpaceChunkSpawned(FindObjectOfType<FreeSpaceChunk>().GetComponent<Chunk>());
             }
 
-            SingletonEntity<Player>.Instance.ResetColor();
+            Player.Instance.ResetColor();
             // Needs a scene object named "SetLine" with a MeshRenderer. It is looked up again on
             // every run.
-            SingletonEntity<Player>.Instance.LineRenderer = GameObject.Find("SetLine").GetComponent<MeshRenderer>();
+            Player.Instance.LineRenderer = GameObject.Find("SetLine").GetComponent<MeshRenderer>();
         }
 
         /// <summary>
@@ -507,16 +507,16 @@ namespace Assets.Classes.Game
 
             StartIslandDetection();
 
-            SingletonEntity<Player>.Instance.PrepareForRun();
+            Player.Instance.PrepareForRun();
 
-            SingletonEntity<GameBeats>.Instance.DisableBeats();
+            GameBeats.Instance.DisableBeats();
             currentRunTime = 0.0f;
 
             DestroyAllChunkInstances();
             SpawnContinueChunkInstance();
 
-            SingletonEntity<Player>.Instance.ResetColor();
-            SingletonEntity<Player>.Instance.LineRenderer = GameObject.Find("SetLine").GetComponent<MeshRenderer>();
+            Player.Instance.ResetColor();
+            Player.Instance.LineRenderer = GameObject.Find("SetLine").GetComponent<MeshRenderer>();
         }
 
         private void OnPlayerCollisionEnterWithIsland(GameObject islandObject)
@@ -524,14 +524,14 @@ namespace Assets.Classes.Game
             AddIslandToDetection(islandObject);
             // The player takes the colour opposite to the island it touches.
             var color = ColorTheme.Current.DetectOppositeColorOfBackgroundType(islandObject);
-            SingletonEntity<Player>.Instance.ChangeColor(
+            Player.Instance.ChangeColor(
                 ColorTheme.Current.DetectOppositeColorOfBackground(islandObject), color);
         }
 
         public bool IsHeaderAboveIsland()
         {
             // A zero direction makes RaycastAll a point query at the header's position.
-            var hits = Physics2D.RaycastAll(SingletonEntity<Player>.Instance.GetHeaderPosition(), Vector2.zero);
+            var hits = Physics2D.RaycastAll(Player.Instance.GetHeaderPosition(), Vector2.zero);
 
             foreach (var hit in hits)
             {
@@ -551,7 +551,7 @@ namespace Assets.Classes.Game
             // still over another.
             if (!IsHeaderAboveIsland())
             {
-                SingletonEntity<Player>.Instance.ChangeColorToOppositeOfBackground();
+                Player.Instance.ChangeColorToOppositeOfBackground();
             }
         }
 
@@ -564,7 +564,7 @@ namespace Assets.Classes.Game
 
             if (c != null && c.Collision != null)
             {
-                SingletonEntity<Player>.Instance.FixObstacleCollision(c.Collision);
+                Player.Instance.FixObstacleCollision(c.Collision);
             }
             // The death marker goes at the first contact point, at the header's depth.
             // Code-detected deaths have no collision and use the header's position.
@@ -573,14 +573,14 @@ namespace Assets.Classes.Game
             {
                 var point = c.Collision.contacts[0].point;
                 position = new Vector3(point.x, c.Collision.contacts[0].point.y,
-                    SingletonEntity<Player>.Instance.GetHeaderPosition().z);
+                    Player.Instance.GetHeaderPosition().z);
             }
             else
             {
-                position = SingletonEntity<Player>.Instance.GetHeaderPosition();
+                position = Player.Instance.GetHeaderPosition();
             }
 
-            SingletonEntity<DeathPoint>.Instance.ShowAt(position);
+            DeathPoint.Instance.ShowAt(position);
 
             StartCoroutine(OnPlayerCollisionWithObstacleInternal(c));
         }
@@ -595,23 +595,23 @@ namespace Assets.Classes.Game
             // Invoked by name: renaming StopRecDelayed breaks this with no compile error.
             Invoke("StopRecDelayed", 0.3f);
 
-            SingletonEntity<Player>.Instance.IsHeaderMoving = false;
-            SingletonEntity<GameBeats>.Instance.DisableBeats();
-            SingletonEntity<ColorThemes>.Instance.StopSkinThemesLoop();
-            SingletonEntity<GameplayDiamonds>.Instance.Hide();
+            Player.Instance.IsHeaderMoving = false;
+            GameBeats.Instance.DisableBeats();
+            ColorThemes.Instance.StopSkinThemesLoop();
+            GameplayDiamonds.Instance.Hide();
             FinalizeScore();
             var dieChunk = DetectPlayerChunk();
             LastDieChunk = dieChunk != null ? dieChunk.gameObject.name : string.Empty;
             GameMessenger.Broadcast(CollisionWithObstacleEN);
-            GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.PlayExplosionEffects();
+            TelbetorGameEffects.ImplementationInstance.PlayExplosionEffects();
             yield return new WaitForSeconds(0.8f);
-            SingletonEntity<GameStates>.Instance.EnableState<GameOver>();
+            GameStates.Instance.EnableState<GameOver>();
             currentRunTime = 0.0f;
         }
 
         public void StopRecDelayed()
         {
-            SingletonEntity<ShareGif>.Instance.StopRecIfNeeded();
+            ShareGif.Instance.StopRecIfNeeded();
         }
 
         private void OnPlayerCollisionWithDiamond(Player.JordanCollisionInfo c)
@@ -631,15 +631,15 @@ namespace Assets.Classes.Game
 
         public void OnFreeSpaceChunkSpawned(Chunk chunk)
         {
-            SingletonEntity<GameplayTips>.Instance.ShowBottomWithoutAnimation();
-            SingletonEntity<GameplayTips>.Instance.ShowPreviewWithoutAnimation(
-                SingletonEntity<Player>.Instance.GetHeaderPosition());
-            SingletonEntity<GameplayTips>.Instance.PlayFirstChunkFirstShow();
+            GameplayTips.Instance.ShowBottomWithoutAnimation();
+            GameplayTips.Instance.ShowPreviewWithoutAnimation(
+                Player.Instance.GetHeaderPosition());
+            GameplayTips.Instance.PlayFirstChunkFirstShow();
         }
 
         public void OnContinueChunkSpawned(Chunk chunk)
         {
-            SingletonEntity<GameplayTips>.Instance.ShowBottomWithoutAnimation();
+            GameplayTips.Instance.ShowBottomWithoutAnimation();
         }
 
         /// <summary>
@@ -682,14 +682,14 @@ namespace Assets.Classes.Game
 
         public void OnJordanStartMoving()
         {
-            SingletonEntity<GameBeats>.Instance.EnableBeats();
+            GameBeats.Instance.EnableBeats();
             IsRunning = true;
             GameMessenger.Broadcast(StartMovingEN);
 
-            SingletonEntity<GameplayTips>.Instance.HideBottomAnimated();
-            SingletonEntity<GameplayTips>.Instance.HidePreviewWithoutAnimation();
-            SingletonEntity<ShareGif>.Instance.StartRecIfNeeded();
-            SingletonEntity<ColorThemes>.Instance.StartSkinThemesLoop();
+            GameplayTips.Instance.HideBottomAnimated();
+            GameplayTips.Instance.HidePreviewWithoutAnimation();
+            ShareGif.Instance.StartRecIfNeeded();
+            ColorThemes.Instance.StartSkinThemesLoop();
         }
 
         public int BestScore
@@ -747,12 +747,12 @@ namespace Assets.Classes.Game
         {
             // Must come first, because StartRun branches on CurrentContext.
             FetchContextFromModel(model);
-            SingletonEntity<GameplayDiamonds>.Instance.Show();
+            GameplayDiamonds.Instance.Show();
             GameCamera.Instance.ResetYOffset();
 
-            SingletonEntity<SpectrumManager>.Instance.EnableImageGeneratorWithPreset(
+            SpectrumManager.Instance.EnableImageGeneratorWithPreset(
                 SpectrumGeneratorBase.SpectrumMeshGeneratorPreset.ForGameplay);
-            SingletonEntity<Borders>.Instance.Show();
+            Borders.Instance.Show();
             StartRun();
             EnableBlackBottom();
         }

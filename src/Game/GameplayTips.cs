@@ -134,17 +134,17 @@ namespace Assets.Classes.Game
         /// </summary>
         private void Update()
         {
-            if (GameState<GameOver>.Instance.IsEnabled)
+            if (GameOver.Instance.IsEnabled)
             {
                 UI.enabled = true;
             }
 
-            if (!GameState<Gameplay>.Instance.IsRunning)
+            if (!Gameplay.Instance.IsRunning)
             {
                 UI.enabled = true;
             }
 
-            if (GameState<Gameplay>.Instance.CurrentScore > 4)
+            if (Gameplay.Instance.CurrentScore > 4)
             {
                 UI.enabled = false;
             }

@@ -18,8 +18,8 @@ namespace Assets.Classes.Game
                 return;
 
             IsInitialized = true;
-            SingletonEntity<Ads>.Instance.InitializeAds();
-            SingletonEntity<Leaderboard>.Instance.Initialize();
+            Ads.Instance.InitializeAds();
+            Leaderboard.Instance.Initialize();
         }
     }
 }

@@ -3,6 +3,7 @@ using Assets.Classes.Core;
 using Assets.Classes.Core.Events;
 using Assets.Classes.Core.States;
 using Assets.Classes.Game.External;
+using Assets.Classes.Game.Sound;
 using Assets.Classes.Game.Sound.Spectrum;
 using DG.Tweening;
 using SmartLocalization;
@@ -54,12 +55,12 @@ namespace Assets.Classes.Game
         
         public void OnLeaderboardClick()
         {
-            SingletonEntity<Leaderboard>.Instance.Show();
+            Leaderboard.Instance.Show();
         }
 
         public void OnYouTubeClick()
         {
-            SingletonEntity<External.Social>.Instance.LikePublisher();
+            External.Social.Instance.LikePublisher();
         }
 
         /// <summary>
@@ -72,7 +73,7 @@ namespace Assets.Classes.Game
                 return;
 
             IsInputEnabled = false;
-            SingletonEntity<Assets.Classes.Game.Sound.SoundManager>.Instance.PlayUIInputSfx();
+            SoundManager.Instance.PlayUIInputSfx();
             PlayHidingAnimation();
 			StopThemeChangeLoop();
         }
@@ -85,7 +86,7 @@ namespace Assets.Classes.Game
         {
             UI.enabled = false;
             CurrentState = MainMenuState.Hided;
-            SingletonEntity<GameStates>.Instance.EnableState<Gameplay>(Gameplay.GameplayContext.NewRun);
+            GameStates.Instance.EnableState<Gameplay>(Gameplay.GameplayContext.NewRun);
         }
 
         /// <summary>
@@ -129,7 +130,7 @@ namespace Assets.Classes.Game
 
         private void PlayWhoosh()
         {
-            SingletonEntity<Assets.Classes.Game.Sound.SoundManager>.Instance.PlaySfx(SingletonEntity<Assets.Classes.Game.Sound.SoundManager>.Instance.MainMenuWhooshSound, false);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.MainMenuWhooshSound, false);
         }
 
         public void InitializeEffects()
@@ -163,7 +164,7 @@ namespace Assets.Classes.Game
 
         public void ShowCrossPromotion()
         {
-            SingletonEntity<CrossPromotion>.Instance.ShowCrossPromotion();
+            CrossPromotion.Instance.ShowCrossPromotion();
         }
 
         /// <summary>
@@ -178,7 +179,7 @@ namespace Assets.Classes.Game
 
         public void StartBackgroundColorTranslationToThemeColor()
         {
-            Background.DOColor(SingletonEntity<ColorThemes>.Instance.CurrentTheme.BackgroundColor2, 0.7f);
+            Background.DOColor(ColorThemes.Instance.CurrentTheme.BackgroundColor2, 0.7f);
         }
 
         private void InitializeStats()
@@ -198,7 +199,7 @@ namespace Assets.Classes.Game
 
 		private void ChangeTheme()
 		{
-            SingletonEntity<ColorThemes>.Instance.ChangeThemeToNextRandom(true);
+            ColorThemes.Instance.ChangeThemeToNextRandom(true);
 		}
 
 		private void StopThemeChangeLoop()
@@ -217,15 +218,15 @@ namespace Assets.Classes.Game
 
         private void Start()
         {
-			SingletonEntity<AntialiasingManager>.Instance.OnUIEnter();
+			AntialiasingManager.Instance.OnUIEnter();
             LazyInitialization.Initialize();
-            if(!SingletonEntity<Classes.Game.External.NoAds>.Instance.IsNoAdsPurchased)
+            if(!NoAds.Instance.IsNoAdsPurchased)
                 ShowCrossPromotion();
         }
 
         public void InitLeaderboard()
         {
-            SingletonEntity<Leaderboard>.Instance.Initialize();
+            Leaderboard.Instance.Initialize();
         }
 
         /// <summary>
@@ -237,14 +238,14 @@ namespace Assets.Classes.Game
             UI.enabled = true;
             Animator.enabled = true;
 
-            SingletonEntity<SpectrumManager>.Instance.EnableImageGeneratorWithPreset(SpectrumGeneratorBase.SpectrumMeshGeneratorPreset.ForMainMenu);
+            SpectrumManager.Instance.EnableImageGeneratorWithPreset(SpectrumGeneratorBase.SpectrumMeshGeneratorPreset.ForMainMenu);
 
             UIDiamonds.RefreshAll();
             InitializeStats();
             IsInputEnabled = false;
             InitializeEffects();
 
-            float loadingTime = SingletonEntity<Loading>.IsInScene ? SingletonEntity<Loading>.Instance.GetLoadingTime() : 0.0f;
+            float loadingTime = Loading.IsInScene ? Loading.Instance.GetLoadingTime() : 0.0f;
 
             Invoke("PlayShow", loadingTime );
 
@@ -258,7 +259,7 @@ namespace Assets.Classes.Game
         {
             base.OnGameStateLeave();
             UI.gameObject.SetActive(false);
-            SingletonEntity<AntialiasingManager>.Instance.OnUIExit();
+            AntialiasingManager.Instance.OnUIExit();
         }
 
         public override void OnGameStateUpdate()

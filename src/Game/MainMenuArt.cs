@@ -132,8 +132,8 @@ namespace Assets.Classes.Game
 
         private void Awake()
         {
-            Preload(SingletonEntity<ColorThemes>.Instance.CurrentTheme.BackgroundColor1,
-                SingletonEntity<ColorThemes>.Instance.CurrentTheme.BackgroundColor1);
+            Preload(ColorThemes.Instance.CurrentTheme.BackgroundColor1,
+                ColorThemes.Instance.CurrentTheme.BackgroundColor1);
         }
     }
 }

@@ -7,6 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Assets.Classes.Game
@@ -75,7 +76,7 @@ namespace Assets.Classes.Game
 
         void Start()
         {
-            if (SingletonEntity<Ads>.Instance.IsAdsRemoved)
+            if (Ads.Instance.IsAdsRemoved)
             {
                 UINoAdsButton.gameObject.SetActive(false);
             }
@@ -110,7 +111,7 @@ namespace Assets.Classes.Game
 
         public void OnRemoveAdsClick()
         {
-            SingletonEntity<Ads>.Instance.PurchaseNoAds();
+            Ads.Instance.PurchaseNoAds();
             FireSettingsClickEvent(MainMenuSettingsOption.RemoveAds);
         }
 
@@ -131,7 +132,7 @@ namespace Assets.Classes.Game
                 return;
 
             var data = eventData as PointerEventData;
-            var results = new System.Collections.Generic.List<RaycastResult>();
+            var results = new List<RaycastResult>();
             raycaster.Raycast(data, results);
 
             // Closes only when the hit stack contains the background and not the popup, so taps on

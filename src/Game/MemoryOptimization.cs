@@ -24,7 +24,7 @@ namespace Assets.Classes.Game
 			{
 				if (Time.frameCount % 30 == 0)
 				{
-					System.GC.Collect();
+					GC.Collect();
 				}
 			}
 		}

@@ -120,7 +120,7 @@ namespace Assets.Classes.Game
 
         public void ChangeColorToOppositeOfBackground()
         {
-            var chunk = GameState<Gameplay>.Instance.DetectPlayerChunk();
+            var chunk = Gameplay.Instance.DetectPlayerChunk();
             if (chunk == null)
             {
                 return;
@@ -137,10 +137,10 @@ namespace Assets.Classes.Game
         /// </summary>
         public void ResetColor()
         {
-            var chunk = GameState<Gameplay>.Instance.DetectPlayerChunk();
+            var chunk = Gameplay.Instance.DetectPlayerChunk();
             if (chunk == null)
             {
-                chunk = GameState<Gameplay>.Instance.ActiveChunks[0];
+                chunk = Gameplay.Instance.ActiveChunks[0];
             }
 
             var plane = SettleBackgroundPlane(chunk);
@@ -200,7 +200,7 @@ namespace Assets.Classes.Game
             IsHeaderMoving = true;
             runStartY = Header.position.y;
             GameCamera.Instance.InitializeYOffsetPlayerAnchor(runStartY);
-            GameState<Gameplay>.Instance.OnJordanStartMoving();
+            Gameplay.Instance.OnJordanStartMoving();
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace Assets.Classes.Game
         {
             GameCamera.Instance.InvalidateViewport();
             var viewport = GameCamera.Instance.Viewport;
-            var borders = SingletonEntity<Borders>.Instance;
+            var borders = Borders.Instance;
             var y = Header.position.y;
             if (y > viewport.yMax - borders.TopHeight || y < viewport.yMin + borders.BottomHeight)
             {
@@ -252,7 +252,7 @@ namespace Assets.Classes.Game
 
         private void Update()
         {
-            if (!GameState<Gameplay>.Instance.IsEnabled)
+            if (!Gameplay.Instance.IsEnabled)
             {
                 return;
             }

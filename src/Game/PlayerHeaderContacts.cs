@@ -25,7 +25,7 @@ namespace Assets.Classes.Game
 
         private void Report(Player.JordanCollisionInfo.CollisionType type, Collider2D other, Collision2D collision)
         {
-            SingletonEntity<Player>.Instance.OnHeaderContact(new Player.JordanCollisionInfo(type,
+            Player.Instance.OnHeaderContact(new Player.JordanCollisionInfo(type,
                 Player.JordanCollisionInfo.CollisionDetectionMethod.ByPhysics2D, other, collision));
         }
     }

@@ -25,10 +25,10 @@ namespace Assets.Classes.Game
         {
             // The score is redrawn only when the int cache differs from the gameplay score, so the
             // text is not rebuilt every frame.
-            if (System.Math.Abs(currentScore - GameState<Gameplay>.Instance.CurrentScore) > 0.01f)
+            if (System.Math.Abs(currentScore - Gameplay.Instance.CurrentScore) > 0.01f)
             {
                 // The cast truncates any fractional score, so 12.9 shows as 12.
-                currentScore = (int)GameState<Gameplay>.Instance.CurrentScore;
+                currentScore = (int)Gameplay.Instance.CurrentScore;
                 if (UIScoreNumber != null)
                 {
                     UIScoreNumber.text = currentScore.ToString(CultureInfo.InvariantCulture);
@@ -37,7 +37,7 @@ namespace Assets.Classes.Game
                 {
                     // The shadow colour is refreshed together with the text so a skin change shows
                     // on the next score change.
-                    Shadow.effectColor = SingletonEntity<ColorThemes>.Instance.CurrentTheme.GetColorOfElement(ColorTheme.ColorThemeColorElement.BackgroundColor1);
+                    Shadow.effectColor = ColorThemes.Instance.CurrentTheme.GetColorOfElement(ColorTheme.ColorThemeColorElement.BackgroundColor1);
                 }
             }
         }

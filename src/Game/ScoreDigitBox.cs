@@ -35,7 +35,7 @@ namespace Assets.Classes.Game
 
         private void Update()
         {
-            currentDigit = GetDigitFromNumber((int)GameState<Gameplay>.Instance.CurrentScore, DigitIndex);
+            currentDigit = GetDigitFromNumber((int)Gameplay.Instance.CurrentScore, DigitIndex);
 
             if (currentDigit == -1)
             {

@@ -24,22 +24,22 @@ namespace Assets.Classes.Game
 
     public void Refresh()
     {
-      RW.gameObject.SetActive(SingletonEntity<Ads>.Instance.CanShowV4VC);
+      RW.gameObject.SetActive(Ads.Instance.CanShowV4VC);
     }
 
     public void OnClick()
     {
       RW.gameObject.SetActive(false);
-      SingletonEntity<SoundManager>.Instance.ForceMute();
-      SingletonEntity<Telemetry>.Instance.SendRewardedVideoClick();
+      SoundManager.Instance.ForceMute();
+      Telemetry.Instance.SendRewardedVideoClick();
       // Time is frozen while the ad plays; only OnComplete sets it back to 1.
       Time.timeScale = 0;
-      SingletonEntity<Ads>.Instance.ShowV4VCIfPossible();
+      Ads.Instance.ShowV4VCIfPossible();
     }
 
     public void OnComplete(bool b)
     {
-      var s = GameState<SkinShop>.Instance;
+      var s = SkinShop.Instance;
       // Results that arrive while the shop state is not active are dropped, and time scale stays
       // at 0 in that case.
       if(!s.IsEnabled)
@@ -48,15 +48,15 @@ namespace Assets.Classes.Game
       }
 
       RW.gameObject.SetActive(false);
-      GameState<GameOver>.Instance.ResetRWCooldown();
+      GameOver.Instance.ResetRWCooldown();
       Time.timeScale = 1;
 
-      SingletonEntity<SoundManager>.Instance.RWComplete();
+      SoundManager.Instance.RWComplete();
       if (!b)
       {
         return;
       }
-      SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.CashSound);
+      SoundManager.Instance.PlaySfx(SoundManager.Instance.CashSound);
       TelbetorGame.Instance.Diamonds += 10;
     }
 	}

@@ -7,7 +7,7 @@ namespace Assets.Classes.Game
     {
         public static TelbetorGame Instance
         {
-            get { return SingletonEntity<RoseGame>.Instance as TelbetorGame; }
+            get { return RoseGame.Instance as TelbetorGame; }
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Assets.Classes.Game
 
         public void RefreshState()
         {
-            var muted = SingletonEntity<SoundManager>.Instance.IsMuted;
+            var muted = SoundManager.Instance.IsMuted;
             OnIcon.SetActive(!muted);
             OffIcon.SetActive(muted);
         }

@@ -53,7 +53,7 @@ namespace Assets.Classes.Core.Effects
                 return;
             }
 
-            var cameraTransform = SingletonEntity<RoseCamera>.Instance.Camera.transform;
+            var cameraTransform = RoseCamera.Instance.Camera.transform;
             var offset = new Vector3(Random.Range(-1.0f, 1.0f) * strength.x, Random.Range(-1.0f, 1.0f) * strength.y,
                 Random.Range(-1.0f, 1.0f) * strength.z) * power;
             cameraTransform.position = cameraTransform.position - appliedOffset + offset;

@@ -19,7 +19,7 @@ namespace Assets.Classes.Core.States
         /// </summary>
         protected virtual void OnTranslationComplete()
         {
-            SingletonEntity<GameStates>.Instance.RegisterTranslationComplete(this);
+            GameStates.Instance.RegisterTranslationComplete(this);
         }
 
         /// <summary>

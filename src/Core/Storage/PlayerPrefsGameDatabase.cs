@@ -48,7 +48,7 @@ namespace Assets.Classes.Core.Storage
         /// </summary>
         public string GetString(string key)
         {
-            if (!SingletonEntity<RoseGame>.Instance.Database.ContainsKey(key))
+            if (!RoseGame.Instance.Database.ContainsKey(key))
             {
                 return string.Empty;
             }

@@ -12,7 +12,7 @@ namespace Assets.Classes.Foundation.Extensions
         public static float GetWorldWidth(this RectTransform t) {
         Vector3 bottomLeft = t.TransformPoint(new Vector3(t.rect.xMin, t.rect.yMin));
         Vector3 bottomRight = t.TransformPoint(new Vector3(t.rect.xMax, t.rect.yMin));
-        float width = System.Math.Abs(bottomLeft.x - bottomRight.x);
+        float width = Math.Abs(bottomLeft.x - bottomRight.x);
         return width;
         }
 

@@ -8,6 +8,6 @@ namespace Assets.Classes.Game.ChunkInteractivity
 		/// <summary>
 		/// Depends only on the current skin index, so it changes whenever the skin does.
 		/// </summary>
-		public bool IsActive { get { return SingletonEntity<Skins.Skins>.Instance.CurrentSkinIndex == 19; } }
+		public bool IsActive { get { return Skins.Skins.Instance.CurrentSkinIndex == 19; } }
 	}
 }

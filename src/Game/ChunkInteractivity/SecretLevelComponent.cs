@@ -10,7 +10,7 @@ namespace Assets.Classes.Game.ChunkInteractivity
 		/// </summary>
 		private void Awake()
 		{
-			if (!SingletonEntity<SecretLevel>.Instance.IsActive)
+			if (!SecretLevel.Instance.IsActive)
 				Destroy(gameObject);
 		}
 	}

@@ -70,7 +70,7 @@ namespace Assets.Classes.Game.External
                 if (adState == "error" && !IsBannerLoaded)
                 {
                     IsBannerFailToLoad = true;
-                    GameState<GameOver>.Instance.RegisterBannerLoadFail();
+                    GameOver.Instance.RegisterBannerLoadFail();
                 }
             };
             HZBannerAd.SetDisplayListener(bannerListener);
@@ -79,7 +79,7 @@ namespace Assets.Classes.Game.External
             {
                 if (adState.Equals("hide"))
                 {
-                    GameState<GameOver>.Instance.OnInterstitialHided();
+                    GameOver.Instance.OnInterstitialHided();
                 }
 
                 // A value of 99 passes any IntersitialInterval up to 99, so the next game over
@@ -100,7 +100,7 @@ namespace Assets.Classes.Game.External
         /// <summary>
         /// Ads count as removed exactly when the game database holds a NoAds key.
         /// </summary>
-        public bool IsAdsRemoved => SingletonEntity<RoseGame>.Instance.Database.ContainsKey("NoAds");
+        public bool IsAdsRemoved => RoseGame.Instance.Database.ContainsKey("NoAds");
 
         public void ShowTest()
         {
@@ -110,7 +110,7 @@ namespace Assets.Classes.Game.External
         
         public void PurchaseNoAds()
         {
-            SingletonEntity<NoAds>.Instance.Purchase();
+            NoAds.Instance.Purchase();
         }
 
         private void InitializeNoAdsPurchaseCallbacks()
@@ -128,12 +128,12 @@ namespace Assets.Classes.Game.External
 
         public void ShowPreloader()
         {
-            SingletonEntity<NoAds>.Instance.ShowPreloader();
+            NoAds.Instance.ShowPreloader();
         }
 
         public void HidePreloader()
         {
-            SingletonEntity<NoAds>.Instance.HidePreloader();
+            NoAds.Instance.HidePreloader();
         }
 
         public const string NoAdsPurchasedEventName = "NoAdsPurchased";

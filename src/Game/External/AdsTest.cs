@@ -10,7 +10,7 @@ namespace Assets.Classes.Game.External
     {
         public void ShowTest()
         {
-            SingletonEntity<Ads>.Instance.ShowTest();
+            Ads.Instance.ShowTest();
         }
 
         private bool isInitialized;
@@ -18,7 +18,7 @@ namespace Assets.Classes.Game.External
 
         private void Initialize()
         {
-            SingletonEntity<Ads>.Instance.ShowBottomBannerIfPossible();
+            Ads.Instance.ShowBottomBannerIfPossible();
         }
 
         /// <summary>

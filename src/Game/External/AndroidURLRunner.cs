@@ -55,7 +55,7 @@ namespace Assets.Classes.Game.External
             // Subscribes once for a single result; the handler unsubscribes itself afterwards.
             AndroidNativeUtility.OnPackageCheckResult -= OnPackageCheckResult;
             AndroidNativeUtility.OnPackageCheckResult += OnPackageCheckResult;
-            Singleton<AndroidNativeUtility>.Instance.CheckIsPackageInstalled(appPackage);
+            AndroidNativeUtility.Instance.CheckIsPackageInstalled(appPackage);
         }
 
         static void OnPackageCheckResult(AN_PackageCheckResult res)

@@ -12,7 +12,7 @@ namespace Assets.Classes.Game.External
     {
         public void ShowCrossPromotion()
         {
-            if (SingletonEntity<NoAds>.Instance.IsNoAdsPurchased == false)
+            if (NoAds.Instance.IsNoAdsPurchased == false)
             {
                 TelbetorPromo.RequestTelbetorPromo();
             }
@@ -27,13 +27,13 @@ namespace Assets.Classes.Game.External
             // Freezes gameplay while the promo interstitial is on screen.
             Time.timeScale = 0f;
 
-            if (SingletonEntity<SoundManager>.Instance.IsMuted == false)
+            if (SoundManager.Instance.IsMuted == false)
             {
 
                 // Set only when this class mutes the sound, so that closing restores it only in
                 // that case.
                 mutedByPromo = true;
-                SingletonEntity<SoundManager>.Instance.SwitchMuted();
+                SoundManager.Instance.SwitchMuted();
             }
         }
 
@@ -45,7 +45,7 @@ namespace Assets.Classes.Game.External
             {
                 // Cleared here, so a later close toggles the sound only if that promo muted it.
                 mutedByPromo = false;
-                SingletonEntity<SoundManager>.Instance.SwitchMuted();
+                SoundManager.Instance.SwitchMuted();
             }
         }
     }

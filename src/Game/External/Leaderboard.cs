@@ -14,7 +14,7 @@ namespace Assets.Classes.Game.External
 
         public void Show()
         {
-            Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById("YOUR_LEADERBOARD_ID");
+            GooglePlayManager.Instance.ShowLeaderBoardById("YOUR_LEADERBOARD_ID");
         }
 
         public void Initialize()
@@ -25,7 +25,7 @@ namespace Assets.Classes.Game.External
             }
 
             isInit = true;
-            Singleton<GooglePlayConnection>.Instance.Connect();
+            GooglePlayConnection.Instance.Connect();
             GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
         }
 
@@ -38,14 +38,14 @@ namespace Assets.Classes.Game.External
             //The result will tell us if the information loaded successfully or if an error occurred
             if (result.IsSucceeded)
             {
-                if (Singleton<GooglePlayManager>.Instance.GetLeaderBoard(curId) == null)
+                if (GooglePlayManager.Instance.GetLeaderBoard(curId) == null)
                 {
                     Debug.Log(curId + " not found in leader boards list");
                     return;
                 }
 
                 // myLeaderBoard is in the list of GPLeaderBoards, we can use it now
-                GPLeaderBoard theLeaderboard = Singleton<GooglePlayManager>.Instance.GetLeaderBoard(curId);
+                GPLeaderBoard theLeaderboard = GooglePlayManager.Instance.GetLeaderBoard(curId);
             }
             else
             {
@@ -55,7 +55,7 @@ namespace Assets.Classes.Game.External
 
         public void Submit(int score)
         {
-            GooglePlayManager instance = Singleton<GooglePlayManager>.Instance;
+            GooglePlayManager instance = GooglePlayManager.Instance;
 
             // Submits to the fixed leaderboard id; nothing here checks whether the connection has
             // been made first.

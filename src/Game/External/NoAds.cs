@@ -18,13 +18,13 @@ namespace Assets.Classes.Game.External
 
         public bool IsNoAdsPurchased
         {
-            get { return SingletonEntity<RoseGame>.Instance.Database.ContainsKey(DatabaseKey); }
+            get { return RoseGame.Instance.Database.ContainsKey(DatabaseKey); }
         }
 
         public void Purchase()
         {
             ShowPreloader();
-            BillingStore.Purchase(SingletonEntity<GameExternals>.Instance.NoAdsId, OnPurchaseResult);
+            BillingStore.Purchase(GameExternals.Instance.NoAdsId, OnPurchaseResult);
         }
 
         public void RestorePurchase()
@@ -55,7 +55,7 @@ namespace Assets.Classes.Game.External
         private void OnRestoreResult(IList<string> productIds)
         {
             HidePreloader();
-            if (productIds.Contains(SingletonEntity<GameExternals>.Instance.NoAdsId))
+            if (productIds.Contains(GameExternals.Instance.NoAdsId))
             {
                 RegisterPurchase();
             }
@@ -63,7 +63,7 @@ namespace Assets.Classes.Game.External
 
         private void RegisterPurchase()
         {
-            SingletonEntity<RoseGame>.Instance.Database.SetBool(DatabaseKey, true);
+            RoseGame.Instance.Database.SetBool(DatabaseKey, true);
             GameMessenger.Broadcast(Ads.NoAdsPurchasedEventName);
         }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using Assets.Classes.Core;
+using SmartLocalization;
 using UnityEngine;
 
 namespace Assets.Classes.Game.External
@@ -26,7 +27,7 @@ namespace Assets.Classes.Game.External
                 : "http://play.google.com/store/apps/details?id=com.example.wire";
 
             // The localized format string takes {0} as the score and {1} as the store URL.
-            string message = string.Format(SmartLocalization.LanguageManager.Instance.GetTextValue("Gameover.ShareMessage"), score,
+            string message = string.Format(LanguageManager.Instance.GetTextValue("Gameover.ShareMessage"), score,
                 url);
 
             AndroidSocialGate.StartShareIntent("Share", message, texture, string.Empty);

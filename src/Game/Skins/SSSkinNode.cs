@@ -78,7 +78,7 @@ namespace Assets.Classes.Game.Skins
         return;
       }
 
-      GameState<SkinShop>.Instance.ProcessSkinNodeClick(this);
+      SkinShop.Instance.ProcessSkinNodeClick(this);
       RefreshState();
     }
 
@@ -98,7 +98,7 @@ namespace Assets.Classes.Game.Skins
         if (GemsPreview != null)
         {
           // When the skin has no icon of its own, the shared default diamond icon is used.
-          var sp = NodeSkinData.DiamondIcon == null ? SingletonEntity<DiamondIconManager>.Instance.DefaultDiamondIcon : NodeSkinData.DiamondIcon;
+          var sp = NodeSkinData.DiamondIcon == null ? DiamondIconManager.Instance.DefaultDiamondIcon : NodeSkinData.DiamondIcon;
           GemsPreview.sprite = sp;
         }
       }
@@ -111,7 +111,7 @@ namespace Assets.Classes.Game.Skins
         }
       }
 
-      var isUnlocked = SingletonEntity<Skins>.Instance.IsSkinUnlocked(NodeSkinData.Index);
+      var isUnlocked = Skins.Instance.IsSkinUnlocked(NodeSkinData.Index);
       if (!isUnlocked)
       {
         UnlockedRoot.gameObject.SetActive(false);
@@ -159,7 +159,7 @@ namespace Assets.Classes.Game.Skins
           }
         }
 
-        if (SingletonEntity<Skins>.Instance.CurrentSkinIndex == NodeSkinData.Index)
+        if (Skins.Instance.CurrentSkinIndex == NodeSkinData.Index)
         {
           GetComponent<Image>().color = SelectedColor;
         }
@@ -173,7 +173,7 @@ namespace Assets.Classes.Game.Skins
     public void Initialize()
     {
       var index = transform.GetSiblingIndex();
-      NodeSkinData = SingletonEntity<Skins>.Instance.GetSkinWithIndex(index);
+      NodeSkinData = Skins.Instance.GetSkinWithIndex(index);
 
       // Read before RefreshState, which overwrites the Image colour.
       unselectedColor = GetComponent<Image>().color;

@@ -33,16 +33,16 @@ namespace Assets.Classes.Game.Skins
 
     public void ProcessSkinNodeClick(SSSkinNode n)
     {
-      SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
-      var unlocked = SingletonEntity<Skins>.Instance.IsSkinUnlocked(n.NodeSkinData.Index);
+      SoundManager.Instance.PlayUIInputSfx();
+      var unlocked = Skins.Instance.IsSkinUnlocked(n.NodeSkinData.Index);
       var sd = n.NodeSkinData;
       if(unlocked)
       {
-        SingletonEntity<ColorThemes>.Instance.ChangeSkin(n.NodeSkinData);
-        SingletonEntity<Skins>.Instance.CurrentSkinIndex = n.NodeSkinData.Index;
+        ColorThemes.Instance.ChangeSkin(n.NodeSkinData);
+        Skins.Instance.CurrentSkinIndex = n.NodeSkinData.Index;
         TranslateToGameplay();
 
-        SingletonEntity<Telemetry>.Instance.SendSkinSelected(n.NodeSkinData.Name);
+        Telemetry.Instance.SendSkinSelected(n.NodeSkinData.Name);
       }
       else
       {
@@ -52,31 +52,31 @@ namespace Assets.Classes.Game.Skins
         {
           if(sd.UnlockType == SkinData.SkinUnlockType.FollowDeveloer)
           {
-            SingletonEntity<External.Social>.Instance.FollowDeveloper();
+            External.Social.Instance.FollowDeveloper();
           }
           else if (sd.UnlockType == SkinData.SkinUnlockType.FollowPublisher)
           {
-            SingletonEntity<External.Social>.Instance.LikePublisher();
+            External.Social.Instance.LikePublisher();
           }
           else if (sd.UnlockType == SkinData.SkinUnlockType.FollowBen)
           {
-            SingletonEntity<External.Social>.Instance.FollowBen();
+            External.Social.Instance.FollowBen();
           }
 
           lastDelayedUnlockIndex = n.NodeSkinData.Index;
 
-          SingletonEntity<Telemetry>.Instance.SendSkinPurchased(n.NodeSkinData.Name);
+          Telemetry.Instance.SendSkinPurchased(n.NodeSkinData.Name);
         }
         else
         {
-          if(SingletonEntity<Skins>.Instance.TryBuySkin(sd))
+          if(Skins.Instance.TryBuySkin(sd))
           {
-            SingletonEntity<Telemetry>.Instance.SendSkinPurchased(n.NodeSkinData.Name);
-            SingletonEntity<SoundManager>.Instance.PlaySfx(SingletonEntity<SoundManager>.Instance.CashSound);
+            Telemetry.Instance.SendSkinPurchased(n.NodeSkinData.Name);
+            SoundManager.Instance.PlaySfx(SoundManager.Instance.CashSound);
             // If the bought skin was the gacha's highlighted new skin, the gacha chooses another.
-            if(n.NodeSkinData.Index == SingletonEntity<Gacha>.Instance.NewSkinIndex)
+            if(n.NodeSkinData.Index == Gacha.Instance.NewSkinIndex)
             {
-              SingletonEntity<Gacha>.Instance.UpdateNewSkinIndex();
+              Gacha.Instance.UpdateNewSkinIndex();
             }
           }
         }
@@ -98,7 +98,7 @@ namespace Assets.Classes.Game.Skins
       {
         if(lastDelayedUnlockIndex != -1)
         {
-          SingletonEntity<Skins>.Instance.UnlockSkin(lastDelayedUnlockIndex);
+          Skins.Instance.UnlockSkin(lastDelayedUnlockIndex);
           lastDelayedUnlockIndex = -1;
           foreach(var node in Nodes)
           {
@@ -117,8 +117,8 @@ namespace Assets.Classes.Game.Skins
       GameCamera.Instance.ResetYOffset();
       // The state changes only when the blink callback runs, so the shop stays active during the
       // blink.
-      GameEffectsImplementationBase<TelbetorGameEffects>.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, () => {
-        SingletonEntity<GameStates>.Instance.EnableState<Gameplay>(Gameplay.GameplayTranslationSource.Skins);
+      TelbetorGameEffects.ImplementationInstance.BlinkColor(Color.black, 0.23f, 0.4f, () => {
+        GameStates.Instance.EnableState<Gameplay>(Gameplay.GameplayTranslationSource.Skins);
       }, null);
     }
 
@@ -126,7 +126,7 @@ namespace Assets.Classes.Game.Skins
     {
       foreach(var n in Nodes)
       {
-        SingletonEntity<Skins>.Instance.UnlockSkin(n.NodeSkinData.Index);
+        Skins.Instance.UnlockSkin(n.NodeSkinData.Index);
       }
 
       foreach (var node in Nodes)
@@ -149,21 +149,21 @@ namespace Assets.Classes.Game.Skins
 
 		public void OnRPClick()
 		{
-      SingletonEntity<NoAds>.Instance.RestorePurchase();
+      NoAds.Instance.RestorePurchase();
 		}
 
     public void OnBackClick()
     {
-      SingletonEntity<SoundManager>.Instance.PlayUIInputSfx();
+      SoundManager.Instance.PlayUIInputSfx();
       TranslateToGameplay();
     }
 
 		public override void OnGameStateEnter(object model)
 		{
 			Canvas.gameObject.SetActive(true);
-      SingletonEntity<SkinShopRW>.Instance.Refresh();
+      SkinShopRW.Instance.Refresh();
 
-      SingletonEntity<Telemetry>.Instance.SendSkinsShopOpen();
+      Telemetry.Instance.SendSkinsShopOpen();
       foreach (var node in Nodes)
       {
         node.RefreshState();
@@ -179,7 +179,7 @@ namespace Assets.Classes.Game.Skins
         node.UpdateSecretSkinIfNeeded();
       }
       UIDiamonds.RefreshAll();
-      SingletonEntity<SecretSkinGamesPlayedCount>.Instance.Refresh();
+      SecretSkinGamesPlayedCount.Instance.Refresh();
       InitializeBlur();
 		}
 

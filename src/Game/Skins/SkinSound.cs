@@ -34,14 +34,14 @@ namespace Assets.Classes.Game.Skins
     /// </summary>
     public static float GetCurrentSpectrumMultiplier()
     {
-      return SingletonEntity<ColorThemes>.Instance.CurrentSkin.Sound.SpectrumGameplayMultiplier;
+      return ColorThemes.Instance.CurrentSkin.Sound.SpectrumGameplayMultiplier;
     }
 
     public static float GetCurrentSpectrumMultiplier(SpectrumGeneratorBase.SpectrumMeshGeneratorPreset p)
     {
       // Any preset other than ForGameplay, not just the main menu one, gets the main menu
       // multiplier.
-      return p == SpectrumGeneratorBase.SpectrumMeshGeneratorPreset.ForGameplay ? SingletonEntity<ColorThemes>.Instance.CurrentSkin.Sound.SpectrumGameplayMultiplier : SingletonEntity<ColorThemes>.Instance.CurrentSkin.Sound.SpectrumMainMenuMultiplier;
+      return p == SpectrumGeneratorBase.SpectrumMeshGeneratorPreset.ForGameplay ? ColorThemes.Instance.CurrentSkin.Sound.SpectrumGameplayMultiplier : ColorThemes.Instance.CurrentSkin.Sound.SpectrumMainMenuMultiplier;
     }
   }
 }

@@ -73,7 +73,7 @@ namespace Assets.Classes.Game.Skins
 
     public bool IsSkinUnlocked(int index)
     {
-      var db = SingletonEntity<RoseGame>.Instance.Database;
+      var db = RoseGame.Instance.Database;
       if(!db.ContainsKey(GetSkinUnlockedKey(index)))
       {
         // On the first query the flag is written, and only skin 0 starts unlocked.
@@ -86,13 +86,13 @@ namespace Assets.Classes.Game.Skins
 
     public void UnlockSkin(int index)
     {
-      var db = SingletonEntity<RoseGame>.Instance.Database;
+      var db = RoseGame.Instance.Database;
       db.SetBool(GetSkinUnlockedKey(index), true);
     }
 
     public void UnlockSkin(int index, bool unlock)
     {
-      var db = SingletonEntity<RoseGame>.Instance.Database;
+      var db = RoseGame.Instance.Database;
       db.SetBool(GetSkinUnlockedKey(index), unlock);
     }
 
@@ -152,7 +152,7 @@ namespace Assets.Classes.Game.Skins
     {
       get
       {
-        var db = SingletonEntity<RoseGame>.Instance.Database;
+        var db = RoseGame.Instance.Database;
         if (!db.ContainsKey(GetCurrentSkinKey()))
         {
           // The default selection is written on the first read so later reads find the key.
@@ -163,7 +163,7 @@ namespace Assets.Classes.Game.Skins
       }
       set
       {
-        var db = SingletonEntity<RoseGame>.Instance.Database;
+        var db = RoseGame.Instance.Database;
         db.SetInt(GetCurrentSkinKey(), value);
       }
     }

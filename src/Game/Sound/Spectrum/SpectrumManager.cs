@@ -12,7 +12,7 @@
      public class SpectrumManager : SingletonEntity<SpectrumManager>
      {
          public bool IsSpectrumSupported { get; set; }
-         public bool IsAffectOnLineColorSupported { get { return SingletonEntity<Player>.Instance.ColorMode == Player.PlayerColorMode.GPUBased; } }
+         public bool IsAffectOnLineColorSupported { get { return Player.Instance.ColorMode == Player.PlayerColorMode.GPUBased; } }
  
  
          public List<SpectrumImagesGenerator> ImageGenerators;

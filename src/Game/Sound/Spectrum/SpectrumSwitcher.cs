@@ -9,8 +9,8 @@
          /// </summary>
          public void Switch()
          {
-             SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported =
-               !SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported;
+             SpectrumManager.Instance.IsSpectrumSupported =
+               !SpectrumManager.Instance.IsSpectrumSupported;
          }
      }
  }

@@ -58,7 +58,7 @@
              }
              else
              {
-                 img = SingletonEntity<SpectrumImagesPool>.Instance.SpawnImage();
+                 img = SpectrumImagesPool.Instance.SpawnImage();
                  if (img == null) return null;
              }
              img.rectTransform.localScale = TemplateImage.rectTransform.localScale;
@@ -153,7 +153,7 @@
          }
          void Start()
          {
-             if (!SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported)
+             if (!SpectrumManager.Instance.IsSpectrumSupported)
              {
                  // OnDestroy skips despawning while spectrum is unsupported; disabled so Update does
                  // not run before the deferred destroy.
@@ -164,9 +164,9 @@
              if (FromPool)
              {
                  // Falls back to Instantiate when no pool exists.
-                 FromPool = SingletonEntity<SpectrumImagesPool>.IsExist;
+                 FromPool = SpectrumImagesPool.IsExist;
              }
-             Generator = SingletonEntity<SpectrumManager>.Instance.GetImageGeneratorByPreset(Preset);
+             Generator = SpectrumManager.Instance.GetImageGeneratorByPreset(Preset);
              awakeTime = Time.realtimeSinceStartup;
  
              if (CustomLenght > Generator.SLenght)
@@ -222,11 +222,11 @@
  
          void OnDestroy()
          {
-             if (FromPool && SingletonEntity<SpectrumImagesPool>.IsExist &&
-               SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported)
+             if (FromPool && SpectrumImagesPool.IsExist &&
+               SpectrumManager.Instance.IsSpectrumSupported)
              {
                  // The template belongs to this renderer and is not returned.
-                 SingletonEntity<SpectrumImagesPool>.Instance.DespawnImages(
+                 SpectrumImagesPool.Instance.DespawnImages(
                    Images.Where(image => !image.Equals(TemplateImage)));
  
              }

@@ -28,7 +28,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Sprites
 
         private void Start()
         {
-            if (!SingletonEntity<SpectrumManager>.Instance.IsSpectrumSupported)
+            if (!SpectrumManager.Instance.IsSpectrumSupported)
             {
                 // Update still runs in this frame, before the destroy takes effect.
                 enabled = false;
@@ -36,7 +36,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Sprites
                 return;
             }
 
-            generator = SingletonEntity<SpectrumManager>.Instance.GetImageGeneratorByPreset(Preset);
+            generator = SpectrumManager.Instance.GetImageGeneratorByPreset(Preset);
             int count = (CustomLenght == -1 || CustomLenght > generator.SLenght) ? generator.SLenght : CustomLenght;
 
             var area = GetComponent<SpriteRenderer>();
