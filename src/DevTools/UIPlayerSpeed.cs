@@ -15,8 +15,7 @@ namespace Assets.Classes.DevTools
             // Example: 5, 3, 2 and 600 give "Horizontal: 5", "Vertical: 3/2", "Vertical Limit:
             // 600" on three lines.
             string str = "Horizontal: {0}\nVertical: {1}/{2}\nVertical Limit: {3}";
-            string text = string.Format(str, player.UserInputXTranslation, player.UserInputYOffsetUp, player.UserInputYOffsetDown, player.YOffsetLimit);
-            Text.text = text;
+            Text.text = string.Format(str, player.UserInputXTranslation, player.UserInputYOffsetUp, player.UserInputYOffsetDown, player.YOffsetLimit);
         }
 
         void Start()

@@ -53,9 +53,7 @@ namespace Assets.Classes.Game
 		{
 			get
 			{
-				Vector3 chunkBasePosition = transform.position;
-
-				return new Rect(chunkBasePosition.x - this.Width / 2, transform.position.y + this.Height / 2, this.Width,
+				return new Rect(transform.position.x - this.Width / 2, transform.position.y + this.Height / 2, this.Width,
 						this.Height);
 			}
 		}
@@ -81,8 +79,6 @@ namespace Assets.Classes.Game
 			else
 			{
 				IsHorizontalMirrored = false;
-
-				transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, transform.localScale.z);
 			}
 		}
 
@@ -97,8 +93,6 @@ namespace Assets.Classes.Game
 			else
 			{
 				IsVerticalMirrored = false;
-
-				transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, transform.localScale.z);
 			}
 		}
 
@@ -336,23 +330,17 @@ namespace Assets.Classes.Game
 			Gizmos.color = UnityEngine.Color.red;
 
 			// horizontal
-			Vector3 chunkBasePosition = transform.position;
-			Gizmos.DrawLine(new Vector3(chunkBasePosition.x - this.Width / 2, transform.position.y + this.Height / 2),
+			Gizmos.DrawLine(new Vector3(transform.position.x - this.Width / 2, transform.position.y + this.Height / 2),
 					new Vector3(transform.position.x + this.Width / 2, transform.position.y + this.Height / 2));
 
-			Vector3 basePosition = this.transform.position;
-			Gizmos.DrawLine(new Vector3(basePosition.x - this.Width / 2, transform.position.y - this.Height / 2),
+			Gizmos.DrawLine(new Vector3(transform.position.x - this.Width / 2, transform.position.y - this.Height / 2),
 					new Vector3(transform.position.x + this.Width / 2, transform.position.y - this.Height / 2));
 
 			// vertical
-			Vector3 chunkBasePosition2 = this.transform.position;
-
-			Gizmos.DrawLine(new Vector3(chunkBasePosition2.x - this.Width / 2, transform.position.y + this.Height / 2),
+			Gizmos.DrawLine(new Vector3(transform.position.x - this.Width / 2, transform.position.y + this.Height / 2),
 					new Vector3(transform.position.x - this.Width / 2, transform.position.y - this.Height / 2));
 
-			Vector3 chunkBasePosition3 = this.transform.position;
-
-			Gizmos.DrawLine(new Vector3(chunkBasePosition3.x + this.Width / 2, transform.position.y + this.Height / 2),
+			Gizmos.DrawLine(new Vector3(transform.position.x + this.Width / 2, transform.position.y + this.Height / 2),
 					new Vector3(transform.position.x + this.Width / 2, transform.position.y - this.Height / 2));
 		}
 
@@ -402,7 +390,7 @@ namespace Assets.Classes.Game
 			// Only x and y follow the chunk; the plane keeps its own z.
 			BackgroundPlaneRenderer.transform.SetPositionXY(this.transform.position);
 
-			SetScaleBySize(BackgroundPlaneRenderer.gameObject, BackgroundPlaneRenderer.GetComponent<SpriteRenderer>().bounds, Width, Height);
+			SetScaleBySize(BackgroundPlaneRenderer.gameObject, BackgroundPlaneRenderer.bounds, Width, Height);
 		}
 
 		public void DestroyAsync()

@@ -144,12 +144,8 @@ namespace Assets.Classes.Game
 
 			if (withTranslation)
 			{
-				Color currentBgColor1New = newTheme.BackgroundColor1;
-				Color currentBgColor2New = newTheme.BackgroundColor2;
-				Color currentObstacleNew = newTheme.ObstacleColor;
-
-				StartTranslation(currentBgColor1Old, currentBgColor1New, currentBgColor2Old, currentBgColor2New, currentObstacleOld,
-					currentObstacleNew);
+				StartTranslation(currentBgColor1Old, newTheme.BackgroundColor1, currentBgColor2Old, newTheme.BackgroundColor2, currentObstacleOld,
+					newTheme.ObstacleColor);
 			}
 
 			// Broadcast whether or not a fade runs.
@@ -186,9 +182,7 @@ namespace Assets.Classes.Game
 		{
 			Gameplay gameplay = FindObjectOfType<Gameplay>();
 
-			List<Chunk> chunks = gameplay.ChunksPrefabs;
-
-			foreach (Chunk chunk in chunks)
+			foreach (Chunk chunk in gameplay.ChunksPrefabs)
 			{
 				Debug.Log("Apply to " + chunk.gameObject.name);
 

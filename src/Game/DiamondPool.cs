@@ -19,9 +19,7 @@ namespace Assets.Classes.Game
 
         private Diamond InstantiateDiamond()
         {
-            Diamond diamondPrefab = Gameplay.Instance.DiamondPrefab;
-            Diamond d = Instantiate(diamondPrefab.gameObject).GetComponent<Diamond>();
-            return d;
+            return Instantiate(Gameplay.Instance.DiamondPrefab.gameObject).GetComponent<Diamond>();
         }
 
         public void ReleaseDiamond(Diamond d)

@@ -24,9 +24,7 @@ namespace Assets.Classes.Game
 
         private void Awake()
         {
-            bool shouldDisable = IsOldDevice();
-
-            if (shouldDisable)
+            if (IsOldDevice())
             {
                 if (Method == DisableMethod.Disable)
                 {

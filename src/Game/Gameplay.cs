@@ -131,17 +131,15 @@ namespace Assets.Classes.Game
         public bool ShouldDestroyChunk(Chunk chunk)
         {
             GameCamera.Instance.InvalidateViewport();
-            var viewport = GameCamera.Instance.Viewport;
             // A chunk is destroyed only once it lies entirely left of the viewport.
-            return viewport.xMin > chunk.WorldRect.xMax;
+            return GameCamera.Instance.Viewport.xMin > chunk.WorldRect.xMax;
         }
 
         public List<Chunk> ActiveChunks { get; private set; }
 
         private Chunk GetRandomChunkPrefab()
         {
-            var instance = ChunksPrefabs.NonRecurringRandom();
-            return instance;
+            return ChunksPrefabs.NonRecurringRandom();
         }
 
         /// <summary>
@@ -572,7 +570,7 @@ namespace Assets.Classes.Game
             if (c != null && c.Collision != null)
             {
                 var point = c.Collision.contacts[0].point;
-                position = new Vector3(point.x, c.Collision.contacts[0].point.y,
+                position = new Vector3(point.x, point.y,
                     Player.Instance.GetHeaderPosition().z);
             }
             else
@@ -648,10 +646,9 @@ namespace Assets.Classes.Game
         /// </summary>
         public void OnJordanCollision(Player.JordanCollisionInfo collisionInfo)
         {
-            var islandTag = BackgroundIslandTag;
             if (collisionInfo.Type == Player.JordanCollisionInfo.CollisionType.Enter && collisionInfo.DetectionMethod == Player.JordanCollisionInfo.CollisionDetectionMethod.ByPhysics2D)
             {
-                if (collisionInfo.Collider.gameObject.CompareTag(islandTag))
+                if (collisionInfo.Collider.gameObject.CompareTag(BackgroundIslandTag))
                 {
                     OnPlayerCollisionEnterWithIsland(collisionInfo.Collider.gameObject);
                 }
@@ -666,7 +663,7 @@ namespace Assets.Classes.Game
             }
             else if (collisionInfo.Type == Player.JordanCollisionInfo.CollisionType.Leave)
             {
-                if (collisionInfo.Collider.gameObject.CompareTag(islandTag))
+                if (collisionInfo.Collider.gameObject.CompareTag(BackgroundIslandTag))
                 {
                     OnPlayerCollisionLeaveWithIsland(collisionInfo.Collider.gameObject);
                 }

@@ -37,10 +37,6 @@ namespace Assets.Classes.Game
         public float SplashTime = 2f;
         public float ThemeChangeIntreval = 2f;
 
-        public MainMenu()
-        {
-
-        }
         
         public enum MainMenuState
         {
@@ -143,8 +139,7 @@ namespace Assets.Classes.Game
 
         public void PlaySplash()
         {
-            string clipName = "Splash";
-            Animator.Play(clipName);
+            Animator.Play("Splash");
         }
 
         /// <summary>
@@ -154,9 +149,7 @@ namespace Assets.Classes.Game
         {
             IsInputEnabled = true;
 
-            string clipName = "MM-afterLoading";
-            clipName = "MM-afterLoading" ;
-            Animator.Play(clipName);
+            Animator.Play("MM-afterLoading");
 
             StartEffects();
             StartThemeChangeLoop();

@@ -48,15 +48,13 @@ namespace Assets.Classes.Game
         public Tweener ScaleBox(Image box, float scaleFrom, float scaleTo, float time)
         {
             box.rectTransform.localScale = new Vector3(scaleFrom, scaleFrom, box.rectTransform.localScale.z);
-            var tweener = box.rectTransform.DOScale(scaleTo, time);
-            return tweener;
+            return box.rectTransform.DOScale(scaleTo, time);
         }
 
         public Tweener FadeBox(Image box, float fadeFrom, float fadeTo, float time)
         {
             box.color = new Color(box.color.r, box.color.g, box.color.b, fadeFrom);
-            var tweener = box.DOFade( fadeTo, time);
-            return tweener;
+            return box.DOFade( fadeTo, time);
         }
 
         /// <summary>
@@ -67,8 +65,7 @@ namespace Assets.Classes.Game
         {
             var quaternion = box.transform.localRotation;
             box.transform.SetRotationZ(from);
-            var tweener = box.transform.DORotate(quaternion.eulerAngles, time);
-            return tweener;
+            return box.transform.DORotate(quaternion.eulerAngles, time);
         }
 
         public Sequence CurrentAnimation { get; private set; }
@@ -76,8 +73,6 @@ namespace Assets.Classes.Game
 
         public void Preload(Color borderColor, Color centerColor)
         {
-            Vector2 pivot = LineImage.sprite.pivot;
-
             LineImage.color = centerColor;
         }
 

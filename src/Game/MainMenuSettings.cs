@@ -70,7 +70,7 @@ namespace Assets.Classes.Game
             GameMessenger.AddListener(Ads.NoAdsPurchasedEventName, OnAdsRemoved);
 
             UIBackground.gameObject.SetActive(true);
-			UIBackground.color = new Color(showedBackgroundColor.r, showedBackgroundColor.g, showedBackgroundColor.b, 0.0f); ;
+			UIBackground.color = new Color(showedBackgroundColor.r, showedBackgroundColor.g, showedBackgroundColor.b, 0.0f);
             UIPopup.rectTransform.position = HidedAnchor.position;
         }
 

@@ -36,8 +36,7 @@ namespace Assets.Classes.Core.Storage
                 return null;
             }
 
-            var date = DateTime.FromBinary(value);
-            return date;
+            return DateTime.FromBinary(value);
         }
         #endregion
 
@@ -50,8 +49,7 @@ namespace Assets.Classes.Core.Storage
         public static void SetLong(this IGameDatabase db, string key, long value)
         {
             var bytes = BitConverter.GetBytes(value);
-            var result = Convert.ToBase64String(bytes);
-            db.SetString(key, result);
+            db.SetString(key, Convert.ToBase64String(bytes));
         }
         public static long GetLong(this IGameDatabase db, string key)
         {
@@ -62,8 +60,7 @@ namespace Assets.Classes.Core.Storage
             }
             var base64 = db.GetString(key);
             var bytes = Convert.FromBase64String(base64);
-            var result = BitConverter.ToInt64(bytes, 0);
-            return result;
+            return BitConverter.ToInt64(bytes, 0);
         }
         #endregion
 
@@ -84,8 +81,7 @@ namespace Assets.Classes.Core.Storage
             {
                 return null;
             }
-            var version = new Version(db.GetString(key));
-            return version;
+            return new Version(db.GetString(key));
         }
         #endregion
     }

@@ -34,9 +34,7 @@ namespace Assets.Classes.Core.Storage
             {
                 return false;
             }
-            var value = PlayerPrefs.GetInt(key);
-
-            return value != 0;
+            return PlayerPrefs.GetInt(key) != 0;
         }
         public void SetString(string key, string value)
         {

@@ -37,8 +37,7 @@ namespace Assets.Classes.Foundation.Classes
         /// </summary>
         public int SizeInBytes()
         {
-            var size = _center.SizeInBytes();
-            return size += sizeof(float);
+            return _center.SizeInBytes() + sizeof(float);
         }
     }
 }

@@ -55,11 +55,9 @@ namespace Assets.Classes.Game.External
 
         public void Submit(int score)
         {
-            GooglePlayManager instance = GooglePlayManager.Instance;
-
             // Submits to the fixed leaderboard id; nothing here checks whether the connection has
             // been made first.
-            instance.SubmitScoreById("YOUR_LEADERBOARD_ID", score);
+            GooglePlayManager.Instance.SubmitScoreById("YOUR_LEADERBOARD_ID", score);
         }
 
         private void Awake()

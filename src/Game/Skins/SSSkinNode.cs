@@ -98,8 +98,7 @@ namespace Assets.Classes.Game.Skins
         if (GemsPreview != null)
         {
           // When the skin has no icon of its own, the shared default diamond icon is used.
-          var sp = NodeSkinData.DiamondIcon == null ? DiamondIconManager.Instance.DefaultDiamondIcon : NodeSkinData.DiamondIcon;
-          GemsPreview.sprite = sp;
+          GemsPreview.sprite = NodeSkinData.DiamondIcon == null ? DiamondIconManager.Instance.DefaultDiamondIcon : NodeSkinData.DiamondIcon;
         }
       }
 
@@ -147,10 +146,9 @@ namespace Assets.Classes.Game.Skins
 
         if (FillColors)
         {
-          var theme = NodeSkinData;
           // themes[0] to themes[3] always exist because Themes builds four entries, though an
           // entry can be null.
-          var themes = theme.Themes;
+          var themes = NodeSkinData.Themes;
           {
             Theme1.color = themes[0].BackgroundColor2;
             Theme2.color = themes[1].BackgroundColor2;

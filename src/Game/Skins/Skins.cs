@@ -210,8 +210,7 @@ namespace Assets.Classes.Game.Skins
         var key = "SkinShop.SkinName." + holder.gameObject.name;
         // Falls back to the object name when the lookup gives null; an empty string is kept as it
         // is.
-        var text = LanguageManager.Instance.GetTextValue(key) ?? holder.gameObject.name;
-        holder.Data.Name = text;
+        holder.Data.Name = LanguageManager.Instance.GetTextValue(key) ?? holder.gameObject.name;
       }
     }
 

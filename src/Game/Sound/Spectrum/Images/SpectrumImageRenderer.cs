@@ -25,7 +25,6 @@
          public float CustomMultiplier = 1;
          public SpectrumGeneratorBase.SpectrumMeshGeneratorPreset Preset;
          public bool InitialyDisabled = false;
-         private float awakeTime;
          private bool isAllImagesSpawned;
  
          public List<Image> Images { get; private set; }
@@ -62,10 +61,9 @@
                  if (img == null) return null;
              }
              img.rectTransform.localScale = TemplateImage.rectTransform.localScale;
-             Image image = img.GetComponent<Image>();
-             image.rectTransform.SetParent(transform, worldPositionStays: false);
-             PositionImage(image, lx, width);
-             return image;
+             img.rectTransform.SetParent(transform, worldPositionStays: false);
+             PositionImage(img, lx, width);
+             return img;
          }
  
          private float CalculateImageWidth()
@@ -74,8 +72,7 @@
  
              // Gives each bar an equal share of the rect minus the gap, e.g. 300 wide, 10 bars,
              // offset 1 gives 29.
-             float fullw = width / ImagesCount - ImagesOffset;
-             return Mathf.Abs(fullw);
+             return Mathf.Abs(width / ImagesCount - ImagesOffset);
          }
  
          private System.Collections.IEnumerator GenerateImages(float w)
@@ -132,7 +129,6 @@
              }
              // Update scales nothing until this is set.
              isAllImagesSpawned = true;
-             float loadTime = Time.realtimeSinceStartup - awakeTime;
              transform.rotation = oldRot;
              // Update sets enabled from IsEnabled every frame, so this hiding lasts only until
              // then.
@@ -167,7 +163,6 @@
                  FromPool = SpectrumImagesPool.IsExist;
              }
              Generator = SpectrumManager.Instance.GetImageGeneratorByPreset(Preset);
-             awakeTime = Time.realtimeSinceStartup;
  
              if (CustomLenght > Generator.SLenght)
              {

@@ -18,8 +18,7 @@ namespace Assets.Classes.Game.Sound.Spectrum.Images
             NormalizeSpectrumData(spectrumData, oldData);
             for (int i = 0; i < spectrumData.Length; i++)
             {
-                var data = spectrumData[i];
-                oldData[i] = data;
+                oldData[i] = spectrumData[i];
             }
 
             // Bins beyond the sampled length keep their previous value.

@@ -51,9 +51,7 @@
              SpectrumImageRenderer[] spectrumImageRenderers = FindObjectsOfType<SpectrumImageRenderer>();
              foreach (SpectrumImageRenderer imageRenderer in spectrumImageRenderers.Where(imageRenderer => imageRenderer.FromPool))
              {
-                 SpectrumImageRenderer imageRenderer1 = imageRenderer;
-                 IEnumerable<Image> res = imageRenderer.Images.Where(image => image != imageRenderer1.TemplateImage);
-                 DespawnImages(res);
+                 DespawnImages(imageRenderer.Images.Where(image => image != imageRenderer.TemplateImage));
              }
          }
  
