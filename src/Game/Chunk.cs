@@ -133,9 +133,9 @@ namespace Assets.Classes.Game
 			Islands = new List<SpriteRenderer>();
 			Obstacles = new List<SpriteRenderer>();
 
-			Transform[] childs = GetComponentsInChildren<Transform>();
+			Transform[] children = GetComponentsInChildren<Transform>();
 
-			foreach (Transform child in childs)
+			foreach (Transform child in children)
 			{
 				if (child.CompareTag(Gameplay.BackgroundIslandTag))
 				{

@@ -78,9 +78,9 @@ namespace Assets.Classes.Game
 		/// BackgroundColor1Darken yields the same colour as BackgroundColor1, including during a
 		/// fade. Unknown values throw.
 		/// </summary>
-		public Color GetColorOfElement(ColorThemeColorElement color)
+		public Color GetColorOfElement(ColorThemeColorElement element)
 		{
-			switch (color)
+			switch (element)
 			{
 				case ColorThemeColorElement.BackgroundColor1:
 				{
@@ -103,12 +103,10 @@ namespace Assets.Classes.Game
 					return ObstacleColor;
 				case ColorThemeColorElement.BackgroundColor1Darken:
 
-					Color TargetColor = GetColorOfElement(ColorThemeColorElement.BackgroundColor1);
-
-					return TargetColor;
+					return GetColorOfElement(ColorThemeColorElement.BackgroundColor1);
 				default:
 
-					throw new ArgumentOutOfRangeException("color");
+					throw new ArgumentOutOfRangeException("element");
 			}
 		}
 
@@ -128,9 +126,9 @@ namespace Assets.Classes.Game
 		{
 			chunk.UpdateBackgroundPlane();
 
-			Transform[] childs = chunk.GetComponentsInChildren<Transform>();
+			Transform[] children = chunk.GetComponentsInChildren<Transform>();
 
-			foreach (Transform child in childs)
+			foreach (Transform child in children)
 			{
 				if (child.CompareTag(Gameplay.BackgroundIslandTag))
 				{

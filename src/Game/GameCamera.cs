@@ -62,8 +62,7 @@ namespace Assets.Classes.Game {
 
             // Example: with multiplier 0.1, the player header rising 20 units above its anchor
             // lifts the camera 2 units.
-            float dif2 = diff * YOffsetMultiplier;
-            Camera.transform.SetPositionY(yOffsetCameraAnchor + dif2);
+            Camera.transform.SetPositionY(yOffsetCameraAnchor + diff * YOffsetMultiplier);
         }
 
         public void InitializeYOffsetPlayerAnchor(float y) {

@@ -45,15 +45,15 @@ namespace Assets.Classes.Game
 
         public float DefaultBlurSize;
 
-        protected void TweenBackgroundAlpha(float from, float to, float time, Ease ease, Action c)
+        protected void TweenBackgroundAlpha(float from, float to, float time, Ease ease, Action onComplete)
         {
             Background.color = new Color(Background.color.r, Background.color.g, Background.color.b, from);
             Background.DOFade(to, time)
                 .SetEase(ease).OnComplete(() =>
                 {
-                    if (c != null)
+                    if (onComplete != null)
                     {
-                        c();
+                        onComplete();
                     }
                 });
         }
@@ -123,14 +123,14 @@ namespace Assets.Classes.Game
         /// </summary>
         public Ease FadeOutEase = Ease.Linear;
 
-        protected void PlayAnimation(string a)
+        protected void PlayAnimation(string stateName)
         {
-            Animator.Play(a);
+            Animator.Play(stateName);
         }
 
-        protected void PlayAnimation(string a, int l)
+        protected void PlayAnimation(string stateName, int layer)
         {
-            Animator.Play(a, l);
+            Animator.Play(stateName, layer);
         }
 
         bool isFirstShowing = true;
@@ -144,10 +144,10 @@ namespace Assets.Classes.Game
         {
             // This shares isFirstShowing with GetShowingAnimationName; whichever runs first uses
             // up the "ShowingFirst" clip.
-            string an = (!isFirstShowing) ? "ShowingDefault" : "ShowingFirst";
+            string animationName = (!isFirstShowing) ? "ShowingDefault" : "ShowingFirst";
             isFirstShowing = false;
 
-            PlayAnimation(an);
+            PlayAnimation(animationName);
             PlayAnimation("TitleShowing", 1);
         }
 
@@ -156,10 +156,10 @@ namespace Assets.Classes.Game
             // This is a getter with a side effect: the first call returns "ShowingFirst" and
             // clears the flag, so every later call returns "ShowingDefault". A second call in the
             // same showing gets the wrong name.
-            string an = (!isFirstShowing) ? "ShowingDefault" : "ShowingFirst";
+            string animationName = (!isFirstShowing) ? "ShowingDefault" : "ShowingFirst";
             isFirstShowing = false;
 
-            return an;
+            return animationName;
         }
 
         protected void PlayHidingAnimation()
@@ -394,9 +394,9 @@ namespace Assets.Classes.Game
         /// <summary>
         /// Задать видимость состояния.
         /// </summary>
-        public void SetVisible(bool v)
+        public void SetVisible(bool visible)
         {
-            Canvas.enabled = v;
+            Canvas.enabled = visible;
         }
 
         public Text CurrentScoreText;
@@ -435,13 +435,13 @@ namespace Assets.Classes.Game
 
         public void OnShowAnimationComplete()
         {
-            bool ss = SquareAd.Instance.ShowIfNeeded();
+            bool squareShown = SquareAd.Instance.ShowIfNeeded();
 
             // This runs only when the reward button is active. If a square ad was shown, the
             // button is hidden so the two never appear together.
             if (RW.activeSelf)
             {
-                RW.gameObject.SetActive(!ss);
+                RW.gameObject.SetActive(!squareShown);
             }
 
             if (RW.activeSelf)
@@ -451,7 +451,7 @@ namespace Assets.Classes.Game
 
             // On devices that are not high-end the panel moves to the "Squared" layout to make
             // room for the square ad.
-            if (ss && !GameCamera.Instance.IsHighendDevice)
+            if (squareShown && !GameCamera.Instance.IsHighendDevice)
             {
                 Animator.Play("Squared");
             }
@@ -823,9 +823,9 @@ namespace Assets.Classes.Game
             GameOver.Instance.OnShowAnimationComplete();
         }
 
-        public void Play(SoundFx s)
+        public void Play(SoundFx sound)
         {
-            SoundManager.Instance.PlaySfx(s, false);
+            SoundManager.Instance.PlaySfx(sound, false);
         }
 
         public void PlaySound1()

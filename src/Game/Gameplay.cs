@@ -521,9 +521,9 @@ namespace Assets.Classes.Game
         {
             AddIslandToDetection(islandObject);
             // The player takes the colour opposite to the island it touches.
-            var color = ColorTheme.Current.DetectOppositeColorOfBackgroundType(islandObject);
+            var element = ColorTheme.Current.DetectOppositeColorOfBackgroundType(islandObject);
             Player.Instance.ChangeColor(
-                ColorTheme.Current.DetectOppositeColorOfBackground(islandObject), color);
+                ColorTheme.Current.DetectOppositeColorOfBackground(islandObject), element);
         }
 
         public bool IsHeaderAboveIsland()
@@ -553,23 +553,23 @@ namespace Assets.Classes.Game
             }
         }
 
-        private void OnPlayerCollisionWithObstacle(Player.JordanCollisionInfo c)
+        private void OnPlayerCollisionWithObstacle(Player.JordanCollisionInfo collisionInfo)
         {
             if (Godmode.IsEnabled || !IsRunning)
             {
                 return;
             }
 
-            if (c != null && c.Collision != null)
+            if (collisionInfo != null && collisionInfo.Collision != null)
             {
-                Player.Instance.FixObstacleCollision(c.Collision);
+                Player.Instance.FixObstacleCollision(collisionInfo.Collision);
             }
             // The death marker goes at the first contact point, at the header's depth.
             // Code-detected deaths have no collision and use the header's position.
             Vector3 position;
-            if (c != null && c.Collision != null)
+            if (collisionInfo != null && collisionInfo.Collision != null)
             {
-                var point = c.Collision.contacts[0].point;
+                var point = collisionInfo.Collision.contacts[0].point;
                 position = new Vector3(point.x, point.y,
                     Player.Instance.GetHeaderPosition().z);
             }
@@ -580,14 +580,14 @@ namespace Assets.Classes.Game
 
             DeathPoint.Instance.ShowAt(position);
 
-            StartCoroutine(OnPlayerCollisionWithObstacleInternal(c));
+            StartCoroutine(OnPlayerCollisionWithObstacleInternal(collisionInfo));
         }
 
         /// <summary>
         /// IsRunning is cleared first. The score is finalized before the broadcast, so listeners
         /// see the updated best. The 0.8 s wait lets the explosion play before GameOver.
         /// </summary>
-        IEnumerator OnPlayerCollisionWithObstacleInternal(Player.JordanCollisionInfo c)
+        IEnumerator OnPlayerCollisionWithObstacleInternal(Player.JordanCollisionInfo collisionInfo)
         {
             IsRunning = false;
             // Invoked by name: renaming StopRecDelayed breaks this with no compile error.
@@ -612,9 +612,9 @@ namespace Assets.Classes.Game
             ShareGif.Instance.StopRecIfNeeded();
         }
 
-        private void OnPlayerCollisionWithDiamond(Player.JordanCollisionInfo c)
+        private void OnPlayerCollisionWithDiamond(Player.JordanCollisionInfo collisionInfo)
         {
-            var diamond = c.Collider.gameObject.GetComponent<Diamond>();
+            var diamond = collisionInfo.Collider.gameObject.GetComponent<Diamond>();
 
             // The same diamond can report several collisions before it disappears. This guard
             // counts it only once.

@@ -120,15 +120,15 @@ namespace Assets.Classes.Game.Skins
       }
 
       // As in HasLockedGemSkins, indices 0 to 2 are never picked.
-      var charms = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnlocked(holder.Data.Index) && holder.Data.Index > 2);
+      var candidates = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnlocked(holder.Data.Index) && holder.Data.Index > 2);
       // HasLockedSkins can be true when every locked skin has an index of 2 or lower, so this
       // needs its own empty check.
-      if(!charms.Any())
+      if(!candidates.Any())
       {
         return -1;
       }
 
-      var rnd = charms.ToList().SimpleRandom();
+      var rnd = candidates.ToList().SimpleRandom();
       return rnd.Data.Index;
     }
 
@@ -141,9 +141,9 @@ namespace Assets.Classes.Game.Skins
 
       // Unlike GetRandomSkinToUnlock, this can pick any non-secret locked skin, including indices
       // 0 to 2.
-      var l = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnlocked(holder.Data.Index));
+      var lockedHolders = DataHoldersOfNonSecretSkins().Where(holder => !IsSkinUnlocked(holder.Data.Index));
 
-      var rnd = l.ToList().SimpleRandom(); 
+      var rnd = lockedHolders.ToList().SimpleRandom(); 
       UnlockSkin(rnd.Data.Index);
       return rnd.Data.Index;
     }

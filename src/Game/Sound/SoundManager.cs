@@ -134,8 +134,7 @@ namespace Assets.Classes.Game.Sound
             }
             else
             {
-                var gameCamera = GameCamera.Instance.transform;
-                AudioSource.PlayClipAtPoint(sfx.Clip, gameCamera.position, sfx.Volume);
+                AudioSource.PlayClipAtPoint(sfx.Clip, GameCamera.Instance.transform.position, sfx.Volume);
             }
         }
 

@@ -48,10 +48,10 @@ namespace Assets.Classes.Game.Sound.Spectrum
             for (int i = 0; i < SLenght; i++)
             {
                 float current = actual[i];
-                float currentData = old[i];
+                float previous = old[i];
                 // Each bin keeps its own velocity in dataVelocity between frames. With SSmoothTime
                 // 0.3, a jump reaches its target over roughly that many seconds.
-                float val = Mathf.SmoothDamp(currentData, current, ref dataVelocity[i], SSmoothTime);
+                float val = Mathf.SmoothDamp(previous, current, ref dataVelocity[i], SSmoothTime);
                 actual[i] = val;
             }
         }
