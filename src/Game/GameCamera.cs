@@ -15,7 +15,7 @@ namespace Assets.Classes.Game {
         private float yOffsetPlayerAnchor = -999;
 
         public static GameCamera Instance {
-            get { return (RoseCamera.Instance) as GameCamera; }
+            get { return RoseCamera.Instance as GameCamera; }
         }
 
         public float YOffsetMultiplier = 0.1f;

@@ -100,7 +100,7 @@ namespace Assets.Classes.Game.External
         /// <summary>
         /// Ads count as removed exactly when the game database holds a NoAds key.
         /// </summary>
-        public bool IsAdsRemoved => RoseGame.Instance.Database.ContainsKey("NoAds");
+        public bool IsAdsRemoved => RoseGame.Instance.Database.ContainsKey(NoAds.DatabaseKey);
 
         public void ShowTest()
         {

@@ -12,7 +12,7 @@ namespace Assets.Classes.Game.External
     /// </summary>
     public class NoAds : SingletonEntity<NoAds>
     {
-        private const string DatabaseKey = "NoAds";
+        public const string DatabaseKey = "NoAds";
 
         public GameObject Preloader;
 
